@@ -1,0 +1,21 @@
+using Facebook.Unity;
+using UnityEngine;
+
+namespace ALLATRO.Sdk.Helper.FacebookHelper
+{
+    public class FbLifeAsk : MonoBehaviour
+    {
+
+        // Use this for initialization
+        void Start()
+        {
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace ALLATRO.Sdk.Helper.FacebookHelper
+{
+    public class FbLifeSend : MonoBehaviour
+    {
+        public void LifeSend()
+        {
+
+        }
+    }
+}

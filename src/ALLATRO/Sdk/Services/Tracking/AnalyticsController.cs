@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using UnityEngine.Scripting;
+
+namespace ALLATRO.Sdk.Services.Tracking
+{
+    /// <summary>
+    /// Fan-out to every registered helper; one helper throwing does not stop the others or reach
+    /// the caller.
+    /// </summary>
+    public class AnalyticsController : IAnalyticsHelper
+    {
+        /// <summary>
+        /// Starts empty and nothing shown adds to it, so each call currently loops zero times.
+        /// </summary>
+        private List<IAnalyticsHelper> analyticsHelpers;
+
+        public AnalyticsController()
+        {
+            analyticsHelpers = new List<IAnalyticsHelper>();
+        }
+
+        public void StartSession()
+        {
+            for (int i = 0; i < analyticsHelpers.Count; i++)
+            {
+                try
+                {
+                    analyticsHelpers[i].StartSession();
+                }
+                catch (System.Exception ex)
+                {
+                }
+            }
+        }
+
+        public void StopSession()
+        {
+            for (int i = 0; i < analyticsHelpers.Count; i++)
+            {
+                try
+                {
+                    analyticsHelpers[i].StopSession();
+                }
+                catch (System.Exception ex)
+                {
+                }
+            }
+        }
+
+        public void LogScreen(string screen)
+        {
+            for (int i = 0; i < analyticsHelpers.Count; i++)
+            {
+                try
+                {
+                    analyticsHelpers[i].LogScreen(screen);
+                }
+                catch (System.Exception ex)
+                {
+                }
+            }
+        }
+
+        /// <summary>
+        /// The value argument is not forwarded, so helpers always receive their default of 0.
+        /// </summary>
+        public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value = 0)
+        {
+            for (int i = 0; i < analyticsHelpers.Count; i++)
+            {
+                try
+                {
+                    analyticsHelpers[i].LogEvent(eventCategory, eventAction, eventLabel);
+                }
+                catch (System.Exception ex)
+                {
+                }
+            }
+        }
+
+        /// <summary>
+        /// Exceptions are swallowed per helper, so a failed transaction log is silent.
+        /// </summary>
+        public void LogTransaction(string transactionId, string store, float revenue, string currencyCode)
+        {
+            for (int i = 0; i < analyticsHelpers.Count; i++)
+            {
+                try
+                {
+                    analyticsHelpers[i].LogTransaction(transactionId, store, revenue, currencyCode);
+                }
+                catch (System.Exception ex)
+                {
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+namespace ALLATRO.Sdk.Services.Tracking
+{
+	/// <summary>
+	/// Sandbox and release endpoints are picked per flag in RequestHelper; the cache keys must stay
+	/// fixed or saved PlayerPrefs values are lost.
+	/// </summary>
+	public class Constants
+	{
+		public const string SDK_VERSION = "2.0.9";
+		public const string SERVER_SANDBOX_URL = "http://sandbox-api.example/";
+		public const string SERVER_RELEASE_URL = "https://api.example/";
+		public const string GET_UTM_SANDBOX_API_URL_IOS = "http://sandbox-api.example:8200/test.html";
+		public const string GET_UTM_RELEASE_API_URL_IOS = "https://deeplink.example/index.html";
+		public const string NOTIFICATION_EVENT_SANDBOX_URL = "http://203.0.113.10:8182/";
+		public const string NOTIFICATION_EVENT_PRODUCTION_URL = "https://push.example/";
+		public const string TRACKING_EVENT_ROUTE = "sdk/app/activity";
+		/// <summary>
+		/// Route text is sent verbatim and must match the server path exactly as spelled.
+		/// </summary>
+		public const string NOTIFICATION_EVENT_ROUTE = "pushnoti/push-notice/comfirm-notice-reveive";
+		/// <summary>
+		/// AccountInfo and DeviceInfo read and write these same keys as string literals, so a
+		/// change here has to be made there too.
+		/// </summary>
+		public const string CACHE_ACCOUNT_NAME_KEY = "ALLATRO.Sdk.Tracking_AccountName";
+		public const string CACHE_ACCOUNT_ID_KEY = "ALLATRO.Sdk.Tracking_AccountId";
+        public const string CACHE_INSTALL_REFERRER_KEY = "ALLATRO.Sdk.Tracking_Utm";
+        public const string CACHE_DEVICE_TOKEN_KEY = "ALLATRO.Sdk.Tracking_DeviceToken";
+        public const string CACHE_ADS_ID_KEY = "ALLATRO.Sdk.Tracking_AdsId";
+        public const string NUMBER_OPEN_KEY = "ALLATRO.Sdk.Tracking_NumberOpen";
+        public const string CLIENT_ID_HEADER = "client_id";
+		public const string CONTENT_TYPE_HEADER = "Content-Type";
+		public const string CONTENT_LENGTH_HEADER = "Content-Length";
+		public const string PAYMENT_TYPE_EXTEND = "GAME_PAYMENT_UPDATE";
+		public const string NOTIFICATION_CLICKED = "CLICKED";
+	}
+}

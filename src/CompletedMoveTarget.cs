@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+
+/// <summary>
+/// Carries a byte type value.
+/// </summary>
+public class CompletedMoveTarget : GameEvent
+{
+    public byte Type {
+        get;set;
+    }
+}

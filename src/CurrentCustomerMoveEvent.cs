@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Raised without data.
+/// </summary>
+public class CurrentCustomerMoveEvent: GameEvent
+{
+  
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using MasterChief;
+
+/// <summary>
+/// Behaves exactly like EnemyType1.
+/// </summary>
+public class EnemyType4 : EnemyType1{
+
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// EnemyType2 listens for it to place its jelly block.
+/// </summary>
+public class FinishEffJellyAppearEvent : GameEvent
+{
+}

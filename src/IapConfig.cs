@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using CodeStage.AntiCheat.ObscuredTypes;
+using MasterChief;
+using UnityEngine;
+using Sirenix.OdinInspector;
+using ALLATRO.Sdk.Services.Payment;
+
+[CreateAssetMenu(fileName = "IapConfig", menuName = "Master Chief/IapConfig")]
+public class IapConfig : SerializedScriptableObject
+{
+    /// <summary>
+    /// Maps each product id to the items granted when it is bought.
+    /// </summary>
+    public Dictionary<ProductIdType, List<ItemCollect>> dictItemCollect;
+}
+
+public class ItemCollect
+{
+    public ItemIap type;
+    public int amount;
+}

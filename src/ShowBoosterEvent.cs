@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Raised without data.
+/// </summary>
+public class ShowBoosterEvent : GameEvent {
+    
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// All of the show and hide behaviour comes from UICanvas.
+/// </summary>
+public class SucggestUseBoosterPanel : UICanvas {
+}

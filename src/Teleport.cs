@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour beyond SpecialSlot.
+/// </summary>
+public class Teleport : SpecialSlot
+{
+    
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries a cake percentage value.
+/// </summary>
+public class UpdateAnimationTargetEvent:GameEvent
+{
+    public float PercentCake
+    {
+        get;set;
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Carries the move count.
+/// </summary>
+public class UpdateMovesEvent : GameEvent
+{
+    
+
+    public int moves {
+        get;set;
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+/// <summary>
+/// Carries the score value.
+/// </summary>
+public class UpdateScoreEvent : GameEvent
+{
+    public int Score
+    {
+        get;set;
+    }
+}
