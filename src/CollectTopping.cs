@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using static MasterChief;
+using MasterChief;
 
 /// <summary>
 /// Adds nothing to SpecialSlot yet; Execute just forwards to the base.

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Common.FSM;
+using MasterChief;
 using UnityEngine;
 using ALLATRO.Sdk.Services.Manager;
 

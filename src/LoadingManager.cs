@@ -20,6 +20,8 @@ public class LoadingManager:Singleton<LoadingManager>
     private string from = "from";
     private string to = "to";
 
+    public enum SceneIndex { GamePlay = 5 }
+    public void LoadLevelAsync(MasterChief.ScenesID scene) { LoadLevelAsync((int)scene); }
     public void LoadLevelAsync(int level)
     {
         bool flag = false;

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using static MasterChief;
+using MasterChief;
 
 /// <summary>
 /// Tracks slot highlights and queued special chips for a clear-path preview; CancelPreview undoes

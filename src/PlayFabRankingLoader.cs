@@ -1,3 +1,4 @@
+using Cat;
 using System;
 using System.Collections.Generic;
 using ALLATRO.Sdk.Helper.FacebookHelper;

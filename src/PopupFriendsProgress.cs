@@ -1,3 +1,4 @@
+using Cat;
 using System.Collections.Generic;
 using ALLATRO.Sdk.Helper.FacebookHelper;
 using ALLATRO.Sdk.Services.Manager;

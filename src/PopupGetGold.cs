@@ -93,7 +93,7 @@ public class PopupGetGold : UICanvas
     /// <summary>
     /// Hiding the popup also hides the banner ad. Showing it changes nothing extra.
     /// </summary>
-    public override void Show(bool isShown)
+    public override void Show(bool isShown = true)
     {
         base.Show(isShown);
 

@@ -1,3 +1,4 @@
+using Cat;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

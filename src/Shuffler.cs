@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using static MasterChief;
+using MasterChief;
 
 public class Shuffler
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using static MasterChief;
+using MasterChief;
 
 /// <summary>
 /// UI entry for one level goal: its icon and a counter that counts down as collected pieces arrive.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using static MasterChief;
+using MasterChief;
 
 public class SpecialChipEffect : MonoBehaviour
 {

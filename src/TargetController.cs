@@ -109,7 +109,7 @@ public class TargetController : MonoBehaviour
         Singleton<GameController>.Instance.TotalItemCollectOneMove = 0;
     }
 
-    public void UpdateTarget(byte targetType, byte itemType, int count)
+    public void UpdateTarget(byte targetType, byte itemType, int count = 1)
     {
         targetExecutor.UpdateTarget(targetType, itemType, count);
     }

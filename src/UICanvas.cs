@@ -33,7 +33,7 @@ public abstract class UICanvas : MonoBehaviour {
         canvasGroup = GetComponent<CanvasGroup>();
     }
 
-    public virtual void Show(bool isShown)
+    public virtual void Show(bool isShown = true)
     {       
         if (isShown)
         {

@@ -10,6 +10,7 @@ public class TutorialEvent : GameEvent
 {
     public int Level { get; set; }
     public bool IsShowDialog{ get; set; }
+    public const byte ToWaitingForUser = 1, BackPrepare = 2;
 }
 
 /// <summary>

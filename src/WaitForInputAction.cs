@@ -100,7 +100,7 @@ public class WaitForInputAction : FSMAction
                             return;
                     }
                 }
-                if (Singleton<GameController>.Instance.BoosterController.CurrentBooster != BoosterType.NoneBooster)
+                if (Singleton<GameController>.Instance.BoosterController.CurrentBooster != BoosterType.None)
                 {
                     if (tempItem != null)
                     {
@@ -136,7 +136,7 @@ public class WaitForInputAction : FSMAction
         else if (Input.GetMouseButton(0))
         {
             // Non-HandSwap boosters already handled the tap on press, so dragging is ignored.
-            if (Singleton<GameController>.Instance.BoosterController.CurrentBooster != BoosterType.NoneBooster)
+            if (Singleton<GameController>.Instance.BoosterController.CurrentBooster != BoosterType.None)
             {
                 if (Singleton<GameController>.Instance.BoosterController.CurrentBooster != BoosterType.HandSwap)
                 {
@@ -172,7 +172,7 @@ public class WaitForInputAction : FSMAction
         }
         else if (Input.GetMouseButtonUp(0))
         {
-            if (Singleton<GameController>.Instance.BoosterController.CurrentBooster != BoosterType.NoneBooster)
+            if (Singleton<GameController>.Instance.BoosterController.CurrentBooster != BoosterType.None)
             {
                 if (Singleton<GameController>.Instance.BoosterController.CurrentBooster != BoosterType.HandSwap)
                 {

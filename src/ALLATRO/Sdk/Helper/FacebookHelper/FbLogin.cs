@@ -1,3 +1,4 @@
+using Cat;
 using Facebook.Unity;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using MasterChief;
+using UnityEngine;
+using UnityEngine.Headless;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>
+    /// The running game and the commands that drive it: starts the engine with the scenes and
+    /// prefabs, then feeds input and prints what the screen would show. Tests drive it directly.
+    /// </summary>
+    public class GameHost
+    {
+        readonly TextWriter output;
+        int deviceCallsShown;
+
+        /// <summary>Resets the engine on dataDir with the seed, registers scenes and prefabs and loads scene 0.</summary>
+        public GameHost(string dataDir, int seed, TextWriter output)
+        {
+            this.output = output;
+            Directory.CreateDirectory(dataDir);
+            Engine.Reset(dataDir, seed);
+            Engine.LogHandler = line => output.WriteLine(line);
+            Prefabs.Build();
+            Scenes.Register();
+            Engine.Start();
+        }
+
+        /// <summary>Runs one command line; false when the game was told to quit.</summary>
+        public bool Run(string line)
+        {
+            string[] a = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (a.Length == 0) return true;
+            try
+            {
+                switch (a[0].ToLowerInvariant())
+                {
+                    case "wait": Engine.RunSeconds(float.Parse(a[1], CultureInfo.InvariantCulture)); break;
+                    case "click": Click(a[1]); break;
+                    case "swap": Drag(int.Parse(a[1]), int.Parse(a[2]), a[3], 0f); break;
+                    case "hold": Drag(int.Parse(a[1]), int.Parse(a[2]), a[3], Singleton<GameManager>.Instance.gameConfig.timeToSwipe + 0.1f); break;
+                    case "tap": Tap(int.Parse(a[1]), int.Parse(a[2])); break;
+                    case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true)); break;
+                    case "board": Board(); break;
+                    case "ui": Ui(); break;
+                    case "pause": Engine.SendApplicationPause(true); break;
+                    case "resume": Engine.SendApplicationPause(false); break;
+                    case "quit":
+                        Engine.SendApplicationQuit();
+                        ShowDeviceCalls();
+                        return false;
+                    default: output.WriteLine("error: unknown command '" + a[0] + "' (wait, click, swap, tap, hold, key, board, ui, pause, resume, quit)"); break;
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+            {
+                output.WriteLine("error: " + line.Trim() + ": " + e.Message);
+            }
+            ShowDeviceCalls();
+            return true;
+        }
+
+        void ShowDeviceCalls()
+        {
+            for (; deviceCallsShown < Engine.DeviceCalls.Count; deviceCallsShown++)
+                output.WriteLine("device: " + Engine.DeviceCalls[deviceCallsShown]);
+        }
+
+        /// <summary>Clicks the first active, interactable Button or Toggle of that object name.</summary>
+        void Click(string name)
+        {
+            foreach (Selectable s in UnityEngine.Object.FindObjectsOfType<Selectable>())
+                if (s.name == name && (s is Button || s is Toggle) && s.IsInteractable())
+                {
+                    UnityEngine.UI.UIClick.Click(s.gameObject);
+                    output.WriteLine("clicked " + name);
+                    return;
+                }
+            output.WriteLine("error: no active button or toggle named '" + name + "'");
+        }
+
+        Slot SlotAt(int col, int row)
+        {
+            GameController gc = GameController.Instance;
+            Slot slot = gc != null && gc.Setting != null ? gc.GetSlot(col, row) : null;
+            if (slot == null) throw new ArgumentException("no board slot at " + col + " " + row);
+            return slot;
+        }
+
+        static Vector3 Screen(Slot slot)
+        {
+            return UnityEngine.Camera.main.WorldToScreenPoint(slot.transform.position);
+        }
+
+        /// <summary>Presses on a slot, optionally holds, drags one slot over in a few frames, releases.</summary>
+        void Drag(int col, int row, string dir, float hold)
+        {
+            int[] d = Direction(dir);
+            Vector3 start = Screen(SlotAt(col, row));
+            Vector3 end = Screen(SlotAt(col + d[0], row + d[1]));
+            Input.SetMousePosition(start);
+            Input.SetMouseButton(0, true);
+            Engine.Step();
+            if (hold > 0f) Engine.RunSeconds(hold);
+            for (int i = 1; i <= 3; i++)
+            {
+                Input.SetMousePosition(Vector3.Lerp(start, end, i / 3f));
+                Engine.Step();
+            }
+            Input.SetMouseButton(0, false);
+            Engine.RunSeconds(0.1f);
+        }
+
+        void Tap(int col, int row)
+        {
+            Input.SetMousePosition(Screen(SlotAt(col, row)));
+            Input.SetMouseButton(0, true);
+            Engine.Step();
+            Input.SetMouseButton(0, false);
+            Engine.RunSeconds(0.1f);
+        }
+
+        static int[] Direction(string dir)
+        {
+            switch (dir.ToLowerInvariant())
+            {
+                case "left": return new[] { -1, 0 };
+                case "right": return new[] { 1, 0 };
+                case "up": return new[] { 0, 1 };
+                case "down": return new[] { 0, -1 };
+            }
+            throw new ArgumentException("direction must be left, right, up or down");
+        }
+
+        void Key(KeyCode key)
+        {
+            Input.SetKey(key, true);
+            Engine.Step();
+            Input.SetKey(key, false);
+            Engine.Step();
+        }
+
+        /// <summary>Short names of the chip types for the board print.</summary>
+        static string ChipCode(Chip chip)
+        {
+            if (chip == null) return "..";
+            int t = chip.Info != null ? chip.Info.itemType : 0;
+            const string colours = "YBOLWR";
+            if (t >= 1 && t <= 24) return colours[(t - 1) % 6] + (t <= 6 ? " " : t <= 12 ? "|" : t <= 18 ? "-" : "*");
+            if (t == (int)ChipType.SevenColor) return "@@";
+            if (t == (int)ChipType.Topping8) return "T8";
+            if (t >= (int)ChipType.Enemy1) return "E" + (t - 26);
+            return "??";
+        }
+
+        static char BlockCode(Block block)
+        {
+            return block == null || block.Info == null ? ' ' : " IJCbBL"[Math.Min((int)block.Info.itemType, 6)];
+        }
+
+        /// <summary>Prints the board top row first: chip, then the slot's block and the block over the chip.</summary>
+        void Board()
+        {
+            GameController gc = GameController.Instance;
+            if (gc == null || gc.Slots == null) { output.WriteLine("error: no board in this scene"); return; }
+            StringBuilder sb = new StringBuilder();
+            sb.Append("level ").Append(GameManager.Instance.currentPlayLevel + 1).Append("  score ").Append((int)gc.Score)
+              .Append("  moves ").Append((int)gc.Moves).Append("  state ").Append((GameState)gc.GameFsm.GetCurrentState().Id).AppendLine();
+            sb.Append("    ");
+            for (int c = 0; c < gc.Setting.totalColumns; c++) sb.Append(c.ToString().PadRight(4));
+            sb.AppendLine();
+            for (int r = gc.Setting.totalRows - 1; r >= 0; r--)
+            {
+                sb.Append(r.ToString().PadLeft(2)).Append("  ");
+                for (int c = 0; c < gc.Setting.totalColumns; c++)
+                {
+                    Slot s = gc.Slots[c, r];
+                    if (s == null || s.obstacle != null) { sb.Append("##  "); continue; }
+                    sb.Append(ChipCode(s.chip)).Append(BlockCode(s.block)).Append(s.chip != null ? BlockCode(s.chip.Block) : ' ');
+                }
+                sb.AppendLine();
+            }
+            sb.Append("(Y yellow B brown O orange L blue W white R red; | - * striped/wrapped, @@ rainbow; blocks I ice J jelly C cream b/B brick L lock)");
+            output.WriteLine(sb.ToString());
+        }
+
+        /// <summary>Prints the scene, then each shown panel with its texts and buttons.</summary>
+        void Ui()
+        {
+            output.WriteLine("scene " + SceneManager.GetActiveScene().name);
+            Dictionary<string, List<string>> groups = new Dictionary<string, List<string>>();
+            List<string> order = new List<string>();
+            foreach (Graphic g in UnityEngine.Object.FindObjectsOfType<Graphic>())
+            {
+                Text text = g as Text;
+                Selectable control = g.GetComponent<Selectable>();
+                if (text == null && (control == null || !(control is Button || control is Toggle))) continue;
+                UICanvas panel = g.GetComponentInParent<UICanvas>();
+                if (panel != null && !panel.GetComponent<Canvas>().enabled) continue;
+                string group = panel != null ? panel.name : g.transform.root.name;
+                if (!groups.ContainsKey(group)) { groups[group] = new List<string>(); order.Add(group); }
+                if (text != null && text.text.Length > 0) groups[group].Add("\"" + text.text.Replace("\n", " ") + "\"");
+                else if (control != null) groups[group].Add("[" + g.name + (control.IsInteractable() ? "" : " (off)") + (control is Toggle && ((Toggle)control).isOn ? " on" : "") + "]");
+            }
+            foreach (string group in order)
+                if (groups[group].Count > 0) output.WriteLine("  " + group + ": " + string.Join(" ", groups[group]));
+        }
+    }
+}

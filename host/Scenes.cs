@@ -1,0 +1,428 @@
+using System;
+using System.Collections.Generic;
+using ALLATRO.Sdk.Services.Payment;
+using MasterChief;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Headless;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using static Host.Build;
+
+namespace Host
+{
+    /// <summary>
+    /// The scene builders, by the build indices and names the game's code loads: each creates the
+    /// root objects the scene's code looks for and wires what a job needs beyond a blank placeholder.
+    /// </summary>
+    public static class Scenes
+    {
+        /// <summary>Registers every scene with the engine.</summary>
+        public static void Register()
+        {
+            Engine.RegisterScene(0, "Splash", Splash);
+            Engine.RegisterScene(1, "Loading", Loading);
+            Engine.RegisterScene(2, "MainMenu", MainMenu);
+            Engine.RegisterScene(4, "LevelMap", LevelMap);
+            Engine.RegisterScene(5, "GamePlay", GamePlay);
+            Engine.RegisterScene(6, "LoadLevelSetting", LoadLevelSetting);
+        }
+
+        static void Camera(float size = 6.4f)
+        {
+            GameObject go = Obj("Main Camera");
+            go.tag = "MainCamera";
+            go.transform.position = new Vector3(0f, 0f, -10f);
+            UnityEngine.Camera cam = go.AddComponent<UnityEngine.Camera>();
+            cam.orthographic = true;
+            cam.orthographicSize = size;
+        }
+
+        static GameObject Canvas(string name = "Canvas")
+        {
+            GameObject go = UiObj(name);
+            go.AddComponent<UnityEngine.Canvas>();
+            return go;
+        }
+
+        static void LoadingManager()
+        {
+            global::LoadingManager m = Obj("LoadingManager").AddComponent<global::LoadingManager>();
+            m.panel = UiObj("panel", m.transform, false);
+        }
+
+        /// <summary>
+        /// 0: the splash and the objects that live for the whole run and that nothing creates on its
+        /// own: GameManager with its data assets, the payment managers, offline notifications and
+        /// PurchaseManager with its unlimited-lives item.
+        /// </summary>
+        static void Splash()
+        {
+            Camera();
+            LoadingManager();
+            GameObject splash = Obj("Splash");
+            splash.AddComponent<MiralioStudioSplashScript>();
+
+            GameManager gm = Obj("GameManager").AddComponent<GameManager>();
+            gm.gameConfig = Resources.Load<GameConfig>("GameConfig");
+            gm.iapConfig = Resources.Load<IapConfig>("IapConfig");
+            gm.enemyData = Resources.Load<EnemyDataCollection>("EnemyDataCollection");
+            gm.textTutorial = Resources.Load<TextCollection>("TextCollection");
+            gm.SpriteCollection = Art(Resources.Load<SpriteColectiion>("SpriteColectiion"));
+            gm.tippingSprites = Blanks("tipping", 3).ToArray();
+
+            PaymentManager payment = Obj("PaymentManager").AddComponent<PaymentManager>();
+            payment.productList = new List<InAppProduct>();
+            foreach (ProductIdType id in Enum.GetValues(typeof(ProductIdType)))
+                payment.productList.Add(new InAppProduct { productId = id.ToString().ToLowerInvariant(), iosAppStoreId = id.ToString().ToLowerInvariant(), productType = ProductType.Consumable });
+            Child<MCPaymentManager>("MCPaymentManager", payment.transform);
+
+            Obj("NotificationOffline").AddComponent<NotificationOffline>();
+            Obj("PurchaseManager").AddComponent<PurchaseManager>().itemInfinityLive = Prefabs.InfinityLive;
+            Finish();
+        }
+
+        /// <summary>The sprites the asset holds (blank art): previews per chip and block type, buttons, boosters.</summary>
+        static SpriteColectiion Art(SpriteColectiion s)
+        {
+            s.previewChipSprites = new Dictionary<ChipType, Sprite>();
+            foreach (ChipType t in Enum.GetValues(typeof(ChipType))) s.previewChipSprites[t] = Blank("preview" + t);
+            s.blockSprites = new Dictionary<BlockType, Sprite>();
+            foreach (BlockType t in Enum.GetValues(typeof(BlockType))) s.blockSprites[t] = Blank("preview" + t);
+            s.listSpriteBooster = Blanks("booster", 6);
+            s.sprEnableBtnSelect = Blank("sprEnableBtnSelect");
+            s.sprDisableBtnSelect = Blank("sprDisableBtnSelect");
+            s.listSprFish = Blanks("fish", 3);
+            return s;
+        }
+
+        /// <summary>1: the loading bar that activates the next scene.</summary>
+        static void Loading()
+        {
+            Camera();
+            GameObject canvas = Canvas();
+            Ui<LoadingScene>("LoadingScene", canvas.transform).LoadingBar = Ui<Image>("LoadingBar", canvas.transform);
+            Finish();
+        }
+
+        /// <summary>2: the main menu with Play, Facebook, the slide-out settings menu and its popups.</summary>
+        static void MainMenu()
+        {
+            Camera();
+            LoadingManager();
+            GameObject canvas = Canvas();
+            MainMenuManager menu = Ui<MainMenuManager>("MainMenuManager", canvas.transform);
+            Button("Play", canvas.transform, menu, "PlayGame");
+            Button fb = Button("objFB", canvas.transform, menu, "LoginOrLogoutFacebook", ((int)ScenesID.MainMenu).ToString());
+            menu.facebookStage = Text("facebookStage", fb.transform, "Connect");
+            Set(menu, "objFB", fb.gameObject);
+            PopupInfo logout = Panel<PopupInfo>("PopupLogout", canvas.transform);
+            logout.isAtScene = true;
+            Text("message", logout.transform, "Log out of Facebook?");
+            Button("btnLogout", logout.transform, logout, "LogoutFacebook");
+            Button("btnClose", logout.transform, logout, "Show", "false");
+            menu.pm = logout;
+            SlideMenu(canvas.transform, false);
+            Quit(canvas.transform);
+            Finish();
+        }
+
+        /// <summary>The slide-out menu (settings, Facebook) with the settings popup.</summary>
+        static void SlideMenu(Transform canvas, bool inGame)
+        {
+            PopupGetSetting settings = Panel<PopupGetSetting>("PopupGetSetting", canvas);
+            settings.musicOn = Button("musicOn", settings.transform, settings, "TurnOffMusic").gameObject;
+            settings.musicOff = Button("musicOff", settings.transform, settings, "TurnOnMusic").gameObject;
+            settings.seOn = Button("seOn", settings.transform, settings, "TurnOffSFX").gameObject;
+            settings.seOff = Button("seOff", settings.transform, settings, "TurnOnSFX").gameObject;
+            settings.facebookStage = Text("facebookStage", Button("btnSettingFacebook", settings.transform, settings, "LoginOrLogoutFacebook", ((int)ScenesID.MainMenu).ToString()).transform, "Connect");
+            Button("btnEULA", settings.transform, settings, "OpenEULAPage");
+            Button("btnPolicy", settings.transform, settings, "OpenPolicyPage");
+            Button("btnRestore", settings.transform, settings, "RestoreProduct");
+            Button("btnCloseSetting", settings.transform, settings, "Show", "false");
+
+            GameObject root = UiObj("SlideMenu", canvas);
+            GameObject items = UiObj("SlideMenuItems", root.transform);
+            SlideMenuPanel slide = items.AddComponent<SlideMenuPanel>();
+            slide.isInGame = inGame;
+            slide.btnSetting = Button("btnSetting", root.transform, slide, "StartMoving").gameObject;
+            Set(slide, "background", Button("slideBackground", root.transform, slide, "StartMoving").gameObject);
+            Get<GameObject>(slide, "background").SetActive(false);
+            slide.moreGamePanel = UiObj("moreGamePanel", root.transform, false);
+            Button("btnSettings", items.transform, settings, "Show", "true");
+            if (inGame)
+            {
+                Button("btnRetry", items.transform, slide, "Reset");
+                Button("btnQuitLevel", items.transform, slide, "QuitLevel");
+            }
+            else Button("btnSlideFacebook", items.transform, slide, "Login", ((int)ScenesID.MainMenu).ToString());
+            slide.musicOn = UiObj("musicOn", root.transform);
+            slide.musicOff = UiObj("musicOff", root.transform);
+            slide.sfxOn = UiObj("sfxOn", root.transform);
+            slide.sfxOff = UiObj("sfxOff", root.transform);
+        }
+
+        static void Quit(Transform canvas)
+        {
+            PopupQuit quit = Panel<PopupQuit>("PopupQuit", canvas);
+            Text("message", quit.transform, "Do you want to quit?");
+            Button("btnQuit", quit.transform, quit, "QuitGame");
+            Button("btnNo", quit.transform, quit, "Show", "false");
+        }
+
+        /// <summary>
+        /// 4: the level map: one LevelElement per level file (its button "LevelN" opens level N),
+        /// the lives and gold widgets, the top offers bar and the get-lives / gold-shop popups.
+        /// </summary>
+        static void LevelMap()
+        {
+            Camera();
+            LoadingManager();
+            GameObject canvas = Canvas();
+            MapLoader loader = Ui<MapLoader>("MapLoader", canvas.transform);
+            ScrollRect scroll = Ui<ScrollRect>("scrollRect", loader.transform);
+            RectTransform content = (RectTransform)UiObj("content", scroll.transform).transform;
+            scroll.content = content;
+            loader.scrollRect = scroll;
+            loader.content = content;
+            int levels = Resources.LoadAll<LevelSetting>("Map").Length;
+            loader.levelElements = new LevelElement[levels];
+            for (int i = 0; i < levels; i++)
+            {
+                LevelElement el = Ui<LevelElement>("LevelElement" + (i + 1), content);
+                el.buttonSelectLevel = Button("Level" + (i + 1), el.transform, el, "onItemLevelClicked");
+                el.buttonSelectLevel.interactable = false;
+                el.levelText = Text("levelText", el.buttonSelectLevel.transform, (i + 1).ToString());
+                el.stars = new List<Image>();
+                for (int s = 0; s < 3; s++) el.stars.Add(Ui<Image>("star" + s, el.transform));
+                el.activedStar = Blank("activedStar");
+                el.Effect = UiObj("Effect", el.transform, false);
+                loader.levelElements[i] = el;
+            }
+            loader.target = Ui<Image>("avatarTarget", content).transform;
+            loader.coating = UiObj("coating", loader.transform, false);
+            loader.effect = UiObj("effect", loader.transform, false);
+
+            PopupGetLive getLive = Panel<PopupGetLive>("PopupGetLive", canvas.transform);
+            Set(getLive, "facebookStage", Text("facebookStage", Button("btnFacebookLives", getLive.transform, getLive, "InviteOrLoginFacebook").transform, "Connect"));
+            getLive.buttonASk = Button("buttonASk", getLive.transform, getLive, "InviteOrLoginFacebook").gameObject;
+            Button("btnBuyInfinity", getLive.transform, getLive, "purchaseInfinityLive");
+            Button("btnCloseLives", getLive.transform, getLive, "Show", "false");
+            getLive.goldPanel = GoldShop(canvas.transform);
+            loader.GiveLivePopup = getLive.gameObject;
+            Set(Ui<LevelMapManager>("LevelMapManager", canvas.transform), "popupGetLive", getLive);
+
+            GameObject top = UiObj("TopPanel", canvas.transform);
+            UiTopPanel offers = top.AddComponent<UiTopPanel>();
+            Set(offers, "btnFirstPurchase", Button("btnFirstPurchase", top.transform));
+            Set(offers, "btnStarterPack", Button("btnStarterPack", top.transform));
+            TimerInstance lives = Ui<TimerInstance>("Lives", top.transform);
+            lives.liveRemainingUI = Text("liveRemainingUI", lives.transform);
+            lives.timerTextUI = Text("timerTextUI", lives.transform);
+            GoldInstance gold = Ui<GoldInstance>("Gold", top.transform);
+            gold.goldLabel = Text("goldLabel", gold.transform);
+            Button("btnAddLives", top.transform, getLive, "Show", "true");
+            Button("btnAddGold", top.transform, getLive.goldPanel, "Show", "true");
+            Finish();
+        }
+
+        /// <summary>The gold shop: one button per package (store purchases answer unpaid).</summary>
+        static PopupGetGold GoldShop(Transform canvas)
+        {
+            PopupGetGold shop = Panel<PopupGetGold>("PopupGetGold", canvas);
+            for (int i = 1; i <= 6; i++) Button("btnPackage" + i, shop.transform, shop, "PurchasePackage" + i);
+            Button("btnCloseGold", shop.transform, shop, "Show", "false");
+            return shop;
+        }
+
+        /// <summary>
+        /// 5: a level: GameController (pooler, grid, targets), UIController with every panel it
+        /// shows, the HUD, the booster bar (one toggle per booster type), the camera over the board.
+        /// </summary>
+        static void GamePlay()
+        {
+            Camera();
+            LoadingManager();
+            Obj("ParabolaMovement").AddComponent<ParabolaMovement>();
+            GameObject canvas = Canvas();
+
+            TopUIPanel top = Panel<TopUIPanel>("TopUIPanel", canvas.transform, true);
+            Text score = Text("score", top.transform, "0");
+            Set(top, "score", score);
+            top.moves = Text("moves", top.transform);
+            Set(top, "level", Text("level", top.transform));
+            TextManager counter = Ui<TextManager>("textManager", top.transform);
+            counter.text = score;
+            counter.duration = 0.5f;
+            counter.type = LeanTweenType.linear;
+            Set(top, "textManager", counter);
+            Set(top, "scoreBar", Ui<EnergyBar>("scoreBar", top.transform));
+            List<RectTransform> stars = new List<RectTransform>();
+            for (int i = 0; i < 3; i++) stars.Add((RectTransform)UiObj("star" + i, top.transform).transform);
+            Set(top, "stars", stars);
+            GameObject[] effStar = new GameObject[3];
+            for (int i = 0; i < 3; i++) effStar[i] = UiObj("effStar" + i, top.transform, false);
+            Set(top, "effStar", effStar);
+            Set(top, "warningMove", UiObj("warningMove", top.transform, false));
+            MenuPanel menu = Panel<MenuPanel>("MenuPanel", canvas.transform);
+            Button("btnQuitLevel", menu.transform, menu, "QuitLevel");
+            Button("btnContinue", menu.transform, menu, "Show", "false");
+            Set(top, "menuPanel", menu);
+            Button("btnMenu", top.transform, top, "OpenMenu");
+
+            TargetController targets = Ui<TargetController>("TargetController", top.transform);
+            OrderView normal = Ui<OrderView>("targetNomarl", targets.transform);
+            normal.targetList = new List<SimpleTarget>();
+            for (int i = 0; i < 3; i++) normal.targetList.Add(Prefabs.Target("target" + i, normal.transform));
+            targets.targetNomarl = normal;
+            Set(targets, "orderViewList", new List<OrderView>());
+            GameObject orderViews = UiObj("orderViewListGo", targets.transform);
+            orderViews.AddComponent<HorizontalLayoutGroup>();
+            Set(targets, "orderViewListGo", orderViews);
+            Set(targets, "targetScore", UiObj("targetScore", targets.transform, false));
+            Set(targets, "txtScoreTarget", Text("txtScoreTarget", targets.transform));
+
+            GameController gc = Obj("GameController").AddComponent<GameController>();
+            Set(gc, "chipHighlight", Obj("chipHighlight", null, false).transform);
+            gc.Pooler = Prefabs.Pooler;
+            gc.boosterData = Resources.Load<BoosterCollection>("BoosterCollection");
+            foreach (BoosterData d in gc.boosterData.boosterDict.Values) d.iconBooster = Blank("icon" + d.nameBooster);
+            GameObject grid = Obj("Grid");
+            grid.transform.position = new Vector3(0f, -0.6f, 0f);
+            Set(gc, "grid", grid);
+            Set(gc, "targetController", targets);
+            Set(gc, "panelBooster", Obj("panelBooster", null, false));
+            gc.topUIPanel = top;
+            gc.objHandBooster = Obj("objHandBooster", null, false);
+            gc.handTutorial = Obj("handTutorial", null, false);
+            gc.objNoMatches = UiObj("objNoMatches", canvas.transform, false);
+            gc.popupGetGold = GoldShop(canvas.transform);
+
+            UIController ui = Obj("UIController").AddComponent<UIController>();
+            ui.topUIPanel = top;
+            ui.preStartPanel = PreStart(canvas.transform);
+            ui.preEndPanel = PreEnd(canvas.transform);
+            ui.gameOverPanel = GameOver(canvas.transform);
+            ui.boosterPanel = Boosters(canvas.transform);
+            ui.objBackingDash = UiObj("objBackingDash", canvas.transform, false);
+            ui.popupRate = Panel<PopupRateGame>("PopupRateGame", canvas.transform);
+            Button("btnRate", ui.popupRate.transform, ui.popupRate, "BtnRateGame");
+            Button("btnNeverRate", ui.popupRate.transform, ui.popupRate, "ButtonNeverRate");
+            Button("btnCloseRate", ui.popupRate.transform, ui.popupRate, "BtnCloseRate");
+            ui.sucggestUseBoosterPanel = Panel<SucggestUseBoosterPanel>("SucggestUseBoosterPanel", canvas.transform);
+            ui.buyPrestartBooster = Panel<BuyPrestartBooster>("BuyPrestartBooster", canvas.transform);
+            ui.buyPrestartBooster.listImgBooter = Blanks("prestartBooster", 4);
+            Quit(canvas.transform);
+            SlideMenu(canvas.transform, true);
+            Finish();
+        }
+
+        static List<TargetItem> TargetItems(Transform parent)
+        {
+            List<TargetItem> list = new List<TargetItem>();
+            for (int i = 0; i < 3; i++) list.Add(Ui<TargetItem>("targetItem" + i, parent));
+            return list;
+        }
+
+        static List<GameObject> Hidden(string name, Transform parent, int n)
+        {
+            List<GameObject> list = new List<GameObject>();
+            for (int i = 0; i < n; i++) list.Add(UiObj(name + i, parent, false));
+            return list;
+        }
+
+        /// <summary>The level's opening panel: goals, stars, pre-start boosters and the play button.</summary>
+        static PreStartPanel PreStart(Transform canvas)
+        {
+            PreStartPanel p = Panel<PreStartPanel>("PreStartPanel", canvas);
+            Set(p, "title", Text("title", p.transform));
+            Set(p, "targetList", TargetItems(p.transform));
+            Set(p, "starList", Hidden("star", p.transform, 3));
+            Set(p, "spriteBoosters", Blanks("preStartBooster", 4).ToArray());
+            Set(p, "btnPlay", Button("btnPlay", p.transform, p, "Play").gameObject);
+            Button("btnClosePreStart", p.transform, p, "GotoLevelMap");
+            List<ElementPrestartBooster> boosters = new List<ElementPrestartBooster>();
+            for (int i = 1; i <= 3; i++)
+            {
+                ElementPrestartBooster e = Ui<ElementPrestartBooster>("prestartBooster" + (PreStartBoosterType)i, p.transform);
+                Set(e, "type", (PreStartBoosterType)i);
+                Set(e, "btnSelectBooster", Button("btnPrestart" + (PreStartBoosterType)i, e.transform));
+                Set(e, "objTick", UiObj("objTick", e.transform, false));
+                boosters.Add(e);
+            }
+            Set(p, "listPrestartBooster", boosters);
+            return p;
+        }
+
+        /// <summary>Out of moves: buy five more or give up.</summary>
+        static PreEndPanel PreEnd(Transform canvas)
+        {
+            PreEndPanel p = Panel<PreEndPanel>("PreEndPanel", canvas);
+            Set(p, "targetList", TargetItems(p.transform));
+            Button("btnAddMoves", p.transform, p, "AddMoreMove");
+            Button giveUp = Button("btnGiveUp", p.transform, p, "GoToGameOver");
+            Also(giveUp, p, "Show", "false");
+            return p;
+        }
+
+        /// <summary>The result panel: next / replay / retry / map.</summary>
+        static GameOverPanel GameOver(Transform canvas)
+        {
+            GameOverPanel p = Panel<GameOverPanel>("GameOverPanel", canvas);
+            Set(p, "starList", Hidden("star", p.transform, 3));
+            Set(p, "targetList", TargetItems(p.transform));
+            Set(p, "victoryEffect", UiObj("victoryEffect", p.transform, false));
+            Set(p, "objTargetScore", UiObj("objTargetScore", p.transform, false));
+            Transform buttons = UiObj("GroupBtn", p.transform).transform;
+            Set(p, "GroupBtn", buttons.gameObject);
+            Set(p, "nextButton", Button("nextButton", buttons, p, "NextLevel").gameObject);
+            Set(p, "replayButton", Button("replayButton", buttons, p, "Replay").gameObject);
+            Set(p, "retryButton", Button("retryButton", buttons, p, "Replay").gameObject);
+            Set(p, "btnClose", Button("btnClose", p.transform, p, "GotoLevelMap").gameObject);
+            return p;
+        }
+
+        /// <summary>The in-level booster bar: one toggle per booster type, sharing one buy popup.</summary>
+        static BoosterPanel Boosters(Transform canvas)
+        {
+            BoosterPanel panel = Ui<BoosterPanel>("BoosterPanel", canvas);
+            ToggleGroup group = panel.gameObject.AddComponent<ToggleGroup>();
+            group.allowSwitchOff = true;
+            Set(panel, "toggleGroup", group);
+            Set(panel, "imgPanel", panel.gameObject.AddComponent<Image>());
+            BuyBooster buy = Panel<BuyBooster>("BuyBooster", canvas);
+            buy.boosterConfig = Resources.Load<BoosterConfig>("BoosterConfig");
+            Set(buy, "toggleGroup", group);
+            Button("btnBuyBooster", buy.transform, buy, "ClickBuyBooster");
+            Button("btnCloseBuyBooster", buy.transform, buy, "Show", "false");
+            List<Booster> boosters = new List<Booster>();
+            for (int t = (int)BoosterType.ClearOneBlock; t <= (int)BoosterType.Monster; t++)
+            {
+                GameObject go = UiObj("booster" + (BoosterType)t, panel.transform);
+                go.AddComponent<Image>();
+                Toggle toggle = go.AddComponent<Toggle>();
+                toggle.group = group;
+                Booster b = go.AddComponent<Booster>();
+                Set(b, "type", (BoosterType)t);
+                Set(b, "countText", Ui<TMP_Text>("countText", go.transform));
+                Set(b, "popUpBuyBooster", buy);
+                Set(b, "canvasGroup", go.AddComponent<CanvasGroup>());
+                Set(b, "animator", go.AddComponent<Animator>());
+                toggle.onValueChanged.AddListener(b.Select);
+                boosters.Add(b);
+            }
+            Set(panel, "boosterList", boosters);
+            Set(buy, "boosterList", boosters);
+            return panel;
+        }
+
+        /// <summary>Dev scene: pick a level asset bundle file.</summary>
+        static void LoadLevelSetting()
+        {
+            Camera();
+            GameObject canvas = Canvas();
+            Ui<SettingLoader>("SettingLoader", canvas.transform).logger = Text("logger", canvas.transform);
+            Finish();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a board block.
+/// </summary>
+public interface IBlock
+{
+}

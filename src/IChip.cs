@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a board chip.
+/// </summary>
+public interface IChip
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a special slot (conveyor, topping collector, teleport).
+/// </summary>
+public interface ISpecialSlot
+{
+}

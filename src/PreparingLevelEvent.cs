@@ -1,0 +1,8 @@
+/// <summary>
+/// Transition ids out of the PreparingLevel state.
+/// </summary>
+public enum PreparingLevelEvent
+{
+    ToWaitingUser = 1,
+    ToExecutionPreStartBooster = 2
+}

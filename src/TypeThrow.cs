@@ -1,0 +1,7 @@
+/// <summary>
+/// How TestMoveParabol throws its body.
+/// </summary>
+public enum TypeThrow
+{
+    THROW_HORIZONTAL
+}

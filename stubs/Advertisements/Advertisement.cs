@@ -1,0 +1,71 @@
+// Stand-in for Unity Ads' legacy UnityEngine.Advertisements.Advertisement: initialises on a later engine frame; an ad is then ready,
+// plays for PlaySeconds of unscaled engine time and reports ShowResult.Finished.
+using System;
+using StandIns;
+using UnityEngine.Headless;
+
+namespace UnityEngine.Advertisements
+{
+    public static class Advertisement
+    {
+        [Flags]
+        public enum DebugLevel
+        {
+            None = 0,
+            Error = 1,
+            Warning = 2,
+            Info = 4,
+            Debug = 8,
+        }
+
+        /// <summary>How long an ad plays on the engine clock.</summary>
+        public const float PlaySeconds = 1f;
+
+        private static bool initializing;
+
+        static Advertisement()
+        {
+            Engine.OnReset += () => initializing = isInitialized = isShowing = false;
+        }
+
+        public static DebugLevel debugLevel { get; set; }
+
+        public static bool isSupported { get { return true; } }
+
+        public static bool isInitialized { get; private set; }
+
+        public static bool isShowing { get; private set; }
+
+        public static void Initialize(string gameId, bool testMode = false)
+        {
+            if (initializing || isInitialized) return;
+            initializing = true;
+            ServiceCallbacks.Later(() =>
+            {
+                initializing = false;
+                isInitialized = true;
+            });
+        }
+
+        public static bool IsReady(string placementId = null)
+        {
+            return isInitialized && !isShowing;
+        }
+
+        public static void Show(string placementId = null, ShowOptions showOptions = null)
+        {
+            Action<ShowResult> callback = showOptions != null ? showOptions.resultCallback : null;
+            if (!IsReady(placementId))
+            {
+                if (callback != null) ServiceCallbacks.Later(() => callback(ShowResult.Failed));
+                return;
+            }
+            isShowing = true;
+            ServiceCallbacks.Later(() =>
+            {
+                isShowing = false;
+                if (callback != null) callback(ShowResult.Finished);
+            }, PlaySeconds);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for Best HTTP's BestHTTP.HTTPMethods.
+namespace BestHTTP
+{
+    public enum HTTPMethods : byte
+    {
+        Get,
+        Head,
+        Post,
+        Put,
+        Delete,
+        Patch,
+        Merge,
+        Options,
+    }
+}

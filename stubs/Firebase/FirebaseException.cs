@@ -1,0 +1,15 @@
+// Stand-in for the Firebase Unity SDK's Firebase.FirebaseException: the error a failed Firebase task carries.
+using System;
+
+namespace Firebase
+{
+    public class FirebaseException : Exception
+    {
+        public int ErrorCode { get; private set; }
+
+        public FirebaseException(int errorCode, string message) : base(message)
+        {
+            ErrorCode = errorCode;
+        }
+    }
+}

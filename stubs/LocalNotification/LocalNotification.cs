@@ -1,0 +1,39 @@
+// Stand-in for the Android local notification plugin's LocalNotification: nothing is shown, the scheduled notifications are kept in a list.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Headless;
+
+public static class LocalNotification
+{
+    /// <summary>One scheduled notification, as the caller passed it.</summary>
+    public class Notification
+    {
+        public int id;
+        public long delay;
+        public string title, message, bigIcon;
+        public Color32 bgColor;
+        public bool sound, vibrate, lights;
+    }
+
+    /// <summary>Host/test helper: the notifications now scheduled (cleared on Engine.Reset).</summary>
+    public static readonly List<Notification> Scheduled = new List<Notification>();
+
+    static LocalNotification()
+    {
+        Engine.OnReset += ClearNotifications;
+    }
+
+    /// <summary>Schedules a notification; one with the same id replaces the earlier one.</summary>
+    public static void SendNotification(int id, long delay, string title, string message, Color32 bgColor,
+        bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "")
+    {
+        Scheduled.RemoveAll(n => n.id == id);
+        Scheduled.Add(new Notification { id = id, delay = delay, title = title, message = message, bgColor = bgColor,
+            sound = sound, vibrate = vibrate, lights = lights, bigIcon = bigIcon });
+    }
+
+    public static void ClearNotifications()
+    {
+        Scheduled.Clear();
+    }
+}

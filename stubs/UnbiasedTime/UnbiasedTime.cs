@@ -1,0 +1,21 @@
+// Stand-in for the "Unbiased Time" asset's UnbiasedTime (cheat-proof clock): machine time plus an offset a test may move.
+using System;
+
+public class UnbiasedTime
+{
+    private static UnbiasedTime instance;
+
+    /// <summary>Created on first use, like the asset's singleton.</summary>
+    public static UnbiasedTime Instance
+    {
+        get { return instance ?? (instance = new UnbiasedTime()); }
+    }
+
+    /// <summary>Host/test helper: added to the machine clock (move it to let time pass). Kept across Engine.Reset, like a real clock.</summary>
+    public TimeSpan offset;
+
+    public DateTime Now()
+    {
+        return DateTime.Now + offset;
+    }
+}

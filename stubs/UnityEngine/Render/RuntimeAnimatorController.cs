@@ -1,0 +1,5 @@
+// Stand-in for Unity's UnityEngine.RuntimeAnimatorController (headless engine): a named controller asset.
+namespace UnityEngine
+{
+    public class RuntimeAnimatorController : Object { }
+}

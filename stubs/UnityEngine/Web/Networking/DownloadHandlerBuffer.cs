@@ -1,0 +1,5 @@
+// Stand-in for Unity's UnityEngine.Networking.DownloadHandlerBuffer (headless engine): keeps the body in memory.
+namespace UnityEngine.Networking
+{
+    public sealed class DownloadHandlerBuffer : DownloadHandler { }
+}
