@@ -192,7 +192,7 @@ namespace Host
             for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(All | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsStatic || f.IsNotSerialized || f.GetValue(target) != null) continue;
+                    if (f.IsStatic || f.IsNotSerialized || f.IsInitOnly || f.GetValue(target) != null) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     Type item = f.FieldType.IsArray ? f.FieldType.GetElementType()
                         : f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) ? f.FieldType.GetGenericArguments()[0] : null;

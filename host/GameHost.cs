@@ -19,6 +19,9 @@ namespace Host
     {
         readonly TextWriter output;
         int deviceCallsShown;
+        string scene = "";
+        readonly HashSet<UICanvas> shown = new HashSet<UICanvas>();
+        static Action watcher;
 
         /// <summary>Resets the engine on dataDir with the seed, registers scenes and prefabs and loads scene 0.</summary>
         public GameHost(string dataDir, int seed, TextWriter output)
@@ -29,7 +32,23 @@ namespace Host
             Engine.LogHandler = line => output.WriteLine(line);
             Prefabs.Build();
             Scenes.Register();
+            Engine.FrameUpdate -= watcher;
+            watcher = Watch;
+            Engine.FrameUpdate += watcher;
             Engine.Start();
+        }
+
+        /// <summary>Each frame: prints the scene when it changes and each panel when it comes up.</summary>
+        void Watch()
+        {
+            string now = SceneManager.GetActiveScene().name;
+            if (now != scene) { scene = now; shown.Clear(); output.WriteLine("[scene " + now + "]"); }
+            foreach (UICanvas panel in UnityEngine.Object.FindObjectsOfType<UICanvas>())
+            {
+                if (!panel.GetComponent<Canvas>().enabled) shown.Remove(panel);
+                else if (shown.Add(panel)) output.WriteLine("[panel " + panel.name + "]");
+            }
+            ShowDeviceCalls();
         }
 
         /// <summary>Runs one command line; false when the game was told to quit.</summary>
@@ -72,13 +91,13 @@ namespace Host
                 output.WriteLine("device: " + Engine.DeviceCalls[deviceCallsShown]);
         }
 
-        /// <summary>Clicks the first active, interactable Button or Toggle of that object name.</summary>
+        /// <summary>Clicks the first Button or Toggle of that object name that a tap can reach.</summary>
         void Click(string name)
         {
             foreach (Selectable s in UnityEngine.Object.FindObjectsOfType<Selectable>())
-                if (s.name == name && (s is Button || s is Toggle) && s.IsInteractable())
+                if (s.name == name && UIClick.CanClick(s.gameObject))
                 {
-                    UnityEngine.UI.UIClick.Click(s.gameObject);
+                    UIClick.Click(s.gameObject);
                     output.WriteLine("clicked " + name);
                     return;
                 }
@@ -161,7 +180,7 @@ namespace Host
 
         static char BlockCode(Block block)
         {
-            return block == null || block.Info == null ? ' ' : " IJCbBL"[Math.Min((int)block.Info.itemType, 6)];
+            return block == null || block.Info == null ? ' ' : " JICbBL"[Math.Min((int)block.Info.itemType, 6)];
         }
 
         /// <summary>Prints the board top row first: chip, then the slot's block and the block over the chip.</summary>
@@ -186,7 +205,7 @@ namespace Host
                 }
                 sb.AppendLine();
             }
-            sb.Append("(Y yellow B brown O orange L blue W white R red; | - * striped/wrapped, @@ rainbow; blocks I ice J jelly C cream b/B brick L lock)");
+            sb.Append("(Y yellow B brown O orange L blue W white R red; | - * striped/wrapped, @@ rainbow; blocks J jelly I ice C cream b/B brick L lock)");
             output.WriteLine(sb.ToString());
         }
 
@@ -206,7 +225,7 @@ namespace Host
                 string group = panel != null ? panel.name : g.transform.root.name;
                 if (!groups.ContainsKey(group)) { groups[group] = new List<string>(); order.Add(group); }
                 if (text != null && text.text.Length > 0) groups[group].Add("\"" + text.text.Replace("\n", " ") + "\"");
-                else if (control != null) groups[group].Add("[" + g.name + (control.IsInteractable() ? "" : " (off)") + (control is Toggle && ((Toggle)control).isOn ? " on" : "") + "]");
+                else if (control != null) groups[group].Add("[" + g.name + (UIClick.CanClick(g.gameObject) ? "" : " (off)") + (control is Toggle && ((Toggle)control).isOn ? " on" : "") + "]");
             }
             foreach (string group in order)
                 if (groups[group].Count > 0) output.WriteLine("  " + group + ": " + string.Join(" ", groups[group]));

@@ -14,7 +14,8 @@ namespace Host
     /// <summary>
     /// The prefabs the game instantiates, built in code as engine templates: the board pieces and
     /// effects behind ObjectPooler (arrays in enum order), the Resources popups and the
-    /// unlimited-lives item.
+    /// unlimited-lives item. Board pieces get no placeholders: their public Slot/Chip/Block fields
+    /// are runtime links the prefab leaves empty.
     /// </summary>
     public static class Prefabs
     {
@@ -101,7 +102,6 @@ namespace Host
             Set(slot, "oddBG", Blank("oddBG"));
             Set(slot, "evenBG", Blank("evenBG"));
             slot.highlight = Child<SpriteRenderer>("highlight", go.transform, false).gameObject;
-            Finish(go);
             return go;
         }
 
@@ -131,7 +131,6 @@ namespace Host
                 enemy.ANI_SMILE = "smile"; enemy.ANI_SCARE = "scare"; enemy.ANI_DEAD = "dead"; enemy.ANI_ATTACK = "attack";
                 if (enemy is EnemyType2) Set(enemy, "skillCooldownTurn", 3);
             }
-            Finish(go);
             return go;
         }
 
@@ -160,7 +159,6 @@ namespace Host
             Set(block, "brokenSpriteList", Blanks("broken", 2));
             Set(block, "normalSprite", Blank("block"));
             block.ChipCategoryList = brick ? new List<byte>() : new List<byte> { 0, 1, 2, 3, 4 };
-            Finish(go);
             return go;
         }
 
@@ -178,7 +176,6 @@ namespace Host
             SpecialSlot s = type >= 1 && type <= 4 ? go.AddComponent<Conveyor>() : type == 5 ? go.AddComponent<CollectTopping>()
                 : type >= 6 ? (SpecialSlot)go.AddComponent<Teleport>() : go.AddComponent<SpecialSlot>();
             Set(s, "_renderer", go.GetComponent<SpriteRenderer>());
-            Finish(go);
             return go;
         }
 

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using ALLATRO.Sdk.Services.Payment;
+using BoosterType = MasterChief.BoosterType;
 using MasterChief;
 using TMPro;
 using UnityEngine;
+using I2.MiniGames;
 using UnityEngine.Headless;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -28,14 +30,14 @@ namespace Host
             Engine.RegisterScene(6, "LoadLevelSetting", LoadLevelSetting);
         }
 
-        static void Camera(float size = 6.4f)
+        static void Camera()
         {
             GameObject go = Obj("Main Camera");
             go.tag = "MainCamera";
             go.transform.position = new Vector3(0f, 0f, -10f);
             UnityEngine.Camera cam = go.AddComponent<UnityEngine.Camera>();
             cam.orthographic = true;
-            cam.orthographicSize = size;
+            cam.orthographicSize = 6.4f;
         }
 
         static GameObject Canvas(string name = "Canvas")
@@ -45,10 +47,12 @@ namespace Host
             return go;
         }
 
-        static void LoadingManager()
+        /// <summary>The per-scene managers the code reaches as singletons that are not created on demand.</summary>
+        static void Managers()
         {
-            global::LoadingManager m = Obj("LoadingManager").AddComponent<global::LoadingManager>();
+            LoadingManager m = Obj("LoadingManager").AddComponent<LoadingManager>();
             m.panel = UiObj("panel", m.transform, false);
+            Obj("MCNetworkManager").AddComponent<MCNetworkManager>();
         }
 
         /// <summary>
@@ -59,7 +63,7 @@ namespace Host
         static void Splash()
         {
             Camera();
-            LoadingManager();
+            Managers();
             GameObject splash = Obj("Splash");
             splash.AddComponent<MiralioStudioSplashScript>();
 
@@ -109,7 +113,7 @@ namespace Host
         static void MainMenu()
         {
             Camera();
-            LoadingManager();
+            Managers();
             GameObject canvas = Canvas();
             MainMenuManager menu = Ui<MainMenuManager>("MainMenuManager", canvas.transform);
             Button("Play", canvas.transform, menu, "PlayGame");
@@ -152,8 +156,8 @@ namespace Host
             Button("btnSettings", items.transform, settings, "Show", "true");
             if (inGame)
             {
-                Button("btnRetry", items.transform, slide, "Reset");
-                Button("btnQuitLevel", items.transform, slide, "QuitLevel");
+                Button("btnSlideRetry", items.transform, slide, "Reset");
+                Button("btnSlideQuitLevel", items.transform, slide, "QuitLevel");
             }
             else Button("btnSlideFacebook", items.transform, slide, "Login", ((int)ScenesID.MainMenu).ToString());
             slide.musicOn = UiObj("musicOn", root.transform);
@@ -177,7 +181,7 @@ namespace Host
         static void LevelMap()
         {
             Camera();
-            LoadingManager();
+            Managers();
             GameObject canvas = Canvas();
             MapLoader loader = Ui<MapLoader>("MapLoader", canvas.transform);
             ScrollRect scroll = Ui<ScrollRect>("scrollRect", loader.transform);
@@ -223,7 +227,43 @@ namespace Host
             gold.goldLabel = Text("goldLabel", gold.transform);
             Button("btnAddLives", top.transform, getLive, "Show", "true");
             Button("btnAddGold", top.transform, getLive.goldPanel, "Show", "true");
+
+            Wheel(canvas.transform, getLive);
+            UiLevelMapController offerUi = Ui<UiLevelMapController>("UiLevelMapController", canvas.transform);
+            offerUi.uiTopPanel = offers;
+            offerUi.firstPurchasePopup = Offer("FirstPurchase", canvas.transform, offerUi);
+            offerUi.starterPackPopup = Offer("StarterPack", canvas.transform, offerUi);
             Finish();
+        }
+
+        /// <summary>The lucky wheel: reward weights per thousand, a 4-hour ad-spin cooldown, six reward views.</summary>
+        static void Wheel(Transform canvas, PopupGetLive getLive)
+        {
+            PopupWheelLuckySpin popup = Panel<PopupWheelLuckySpin>("PopupWheelLuckySpin", canvas);
+            popup._20Gold = 400; popup._1BoosterBua = 200; popup._1Life = 200;
+            popup._1boosterCanBot = 100; popup._3Move = 90; popup._InfinityLife = 10;
+            popup.timeRemaining = 4 * 3600;
+            popup.getLive = getLive;
+            popup.wheel = Ui<PrizeWheel>("wheel", popup.transform);
+            popup.wheel.slotWeights = new List<float> { 100, 90, 400, 200, 200, 10 };
+            popup.wheel.OnFinishSpinning.AddListener(popup.OnWheelSpinningFinish);
+            popup.btnSpinTitle = Text("btnSpinTitle", Button("btnSpin", popup.transform, popup, "StartSpin").transform);
+            popup.btnWatchVideo = Button("btnWatchVideo", popup.transform, popup, "TryWatchVideo");
+            Button("btnCloseWheel", popup.transform, popup, "Show", "false");
+            popup.AdsPanel = UiObj("AdsPanel", popup.transform, false);
+            popup.PanelReward = UiObj("PanelReward", popup.transform, false);
+            popup.listReward = new List<GameObject>();
+            for (int i = 0; i < 6; i++) popup.listReward.Add(UiObj("reward" + i, popup.PanelReward.transform, false));
+            Button("btnWheel", canvas, popup, "Show", "true");
+        }
+
+        /// <summary>A one-product offer popup (first purchase / starter pack) with its buy and close buttons.</summary>
+        static PopupGetGold Offer(string name, Transform canvas, UiLevelMapController ui)
+        {
+            PopupGetGold popup = Panel<PopupGetGold>("Popup" + name, canvas);
+            Button("btnBuy" + name, popup.transform, ui, "Buy" + name);
+            Button("btnClose" + name, popup.transform, popup, "Show", "false");
+            return popup;
         }
 
         /// <summary>The gold shop: one button per package (store purchases answer unpaid).</summary>
@@ -242,7 +282,7 @@ namespace Host
         static void GamePlay()
         {
             Camera();
-            LoadingManager();
+            Managers();
             Obj("ParabolaMovement").AddComponent<ParabolaMovement>();
             GameObject canvas = Canvas();
 
@@ -351,6 +391,12 @@ namespace Host
                 boosters.Add(e);
             }
             Set(p, "listPrestartBooster", boosters);
+            PreStartBoosterPanel free = Panel<PreStartBoosterPanel>("PreStartBoosterPanel", canvas);
+            free.startPanel = p;
+            free.ImageBoosters = Blanks("freeBooster", 4).ToArray();
+            free.btnWatchVideo = Button("btnWatchVideoBooster", free.transform, free, "TryWatchVideo");
+            Button("btnCloseFreeBooster", free.transform, free, "Show", "false");
+            Set(p, "btnFreeBooster", Button("btnFreeBooster", p.transform, free, "Show", "true").gameObject);
             return p;
         }
 

@@ -48,7 +48,7 @@ public class BombChip : Chip
         PlayEffect();
         // The slot is broken before the area is cleared, so the bomb's own cell is handled first
         // and the area clear does not start from an occupied centre.
-        Slot.Break();
+        Slot.Break(true);
         Singleton<GameController>.Instance.LineClearer.ClearBombArea(curSlot.col, curSlot.row, SwipeDirection.None);
         yield return waitSpecialChip;
         // Only a player-triggered activation drains the pending special chips; chained activations
@@ -72,10 +72,10 @@ public class BombChip : Chip
         Singleton<GameController>.Instance.TargetController.UpdateTarget(1, Info.itemType);
         // play effect  
         PlayEffect();
-        Slot.Break();
+        Slot.Break(true);
         // Both combo slots are broken first, then the larger combo area is cleared around this
         // chip's slot.
-        slotSpecialSecond.Break();
+        slotSpecialSecond.Break(true);
         Singleton<GameController>.Instance.LineClearer.ClearBombAreaCombo(curSlot.col, curSlot.row, SwipeDirection.None);
         yield return waitSpecialChip;
         if (isActiveByPlayer)

@@ -48,7 +48,7 @@ public class ItemGenerator
             Chip newChip = null;
             newChip = Singleton<GameController>.Instance.GenerateRandomChip();
 
-            Slot slotDrop = slot.GetDropTarget(dropDirection, newChip);
+            Slot slotDrop = slot.GetDropTarget(dropDirection, newChip, true);
 
             if (slotDrop == null)
             {

@@ -27,7 +27,10 @@ namespace Game.Tests
                 GameHost game = new GameHost(dir, 1, output);
                 foreach (string line in new[] { "wait 5", "click Play", "wait 3", "click Level1", "wait 3", "click btnPlay", "wait 2" })
                     Assert.True(game.Run(line));
-                Assert.DoesNotContain("error:", output.ToString());
+                string log = output.ToString();
+                Assert.DoesNotContain("error:", log);
+                foreach (string shown in new[] { "[scene Splash]", "[scene MainMenu]", "[scene LevelMap]", "[scene GamePlay]", "[panel PreStartPanel]" })
+                    Assert.Contains(shown, log);
 
                 GameController gc = GameController.Instance;
                 Assert.NotNull(gc);

@@ -70,7 +70,10 @@ namespace UnityEngine
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (r != null && GetComponent(r) == null) AddComponent(r);
-            Component c = (Component)Activator.CreateInstance(type, true);
+            // Like the engine, a component type without a parameterless constructor is still created (fields left default).
+            Component c = type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? (Component)Activator.CreateInstance(type, true)
+                : (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             c.owner = this;
             components.Add(c);
             Engine.RegisterComponent(c);
