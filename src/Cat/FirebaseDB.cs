@@ -16,7 +16,8 @@ namespace Cat
     /// Facebook token. Every callback runs on the engine thread; a null or false result means the
     /// call failed.
     /// </summary>
-    public class FirebaseDB : MonoBehaviour
+    [Singleton("FirebaseDB", true)]
+    public class FirebaseDB : Singleton<FirebaseDB>
     {
         /// <summary>
         /// Best result at one level.
@@ -138,44 +139,12 @@ namespace Cat
 
         private const string USERS = "users";
 
-        private static FirebaseDB instance;
-
-        /// <summary>
-        /// The live instance: the one in the scene, else a new one kept across loads.
-        /// </summary>
-        public static FirebaseDB Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = FindObjectOfType<FirebaseDB>();
-                }
-                if (instance == null)
-                {
-                    instance = new GameObject("FirebaseDB").AddComponent<FirebaseDB>();
-                }
-                return instance;
-            }
-        }
-
         /// <summary>
         /// The signed-in Firebase user, or null.
         /// </summary>
         public FirebaseUser user;
 
         private Task writes = Task.CompletedTask;
-
-        private void Awake()
-        {
-            if (instance != null && instance != this)
-            {
-                Destroy(gameObject);
-                return;
-            }
-            instance = this;
-            DontDestroyOnLoad(gameObject);
-        }
 
         /// <summary>
         /// Signs in to Firebase with a Facebook access token; callback gets true once user is set.

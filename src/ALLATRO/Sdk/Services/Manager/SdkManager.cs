@@ -13,29 +13,9 @@ namespace ALLATRO.Sdk.Services.Manager
     /// registers itself), the ad service, the tracker, and the builder of requests to the SDK
     /// server.
     /// </summary>
-    public class SdkManager : MonoBehaviour
+    [Singleton("SdkManager", true)]
+    public class SdkManager : Singleton<SdkManager>
     {
-        private static SdkManager instance;
-
-        /// <summary>
-        /// The live SDK object: the one in the scene, else a new one.
-        /// </summary>
-        public static SdkManager Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = FindObjectOfType<SdkManager>();
-                }
-                if (instance == null)
-                {
-                    instance = new GameObject("SdkManager").AddComponent<SdkManager>();
-                }
-                return instance;
-            }
-        }
-
         /// <summary>
         /// The game's id on the SDK server; sent with every request.
         /// </summary>
@@ -107,15 +87,9 @@ namespace ALLATRO.Sdk.Services.Manager
             }
         }
 
-        private void Awake()
+        public override void Awake()
         {
-            if (instance != null && instance != this)
-            {
-                Destroy(gameObject);
-                return;
-            }
-            instance = this;
-            DontDestroyOnLoad(gameObject);
+            base.Awake();
             isInitialized = true;
         }
 
