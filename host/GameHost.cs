@@ -29,6 +29,9 @@ namespace Host
             this.output = output;
             Directory.CreateDirectory(dataDir);
             Engine.Reset(dataDir, seed);
+            // A new run starts with an empty event bus, as a new process would: the last run's objects
+            // were dropped without OnDestroy, so their listeners must not hear this run's events.
+            typeof(EventManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             Engine.LogHandler = line => output.WriteLine(line);
             Prefabs.Build();
             Scenes.Register();

@@ -24,6 +24,11 @@ namespace Host
         /// <summary>The unlimited-lives item PurchaseManager instantiates.</summary>
         public static GameObject InfinityLive { get; private set; }
 
+        /// <summary>A friend row of the friends lists and the inbox (its toggle right under the row).</summary>
+        public static GameObject FriendRow { get; private set; }
+        /// <summary>A row of the pre-level friends' ranking.</summary>
+        public static GameObject FriendScoreRow { get; private set; }
+
         /// <summary>Builds every prefab; call after each Engine.Reset (which drops templates).</summary>
         public static void Build()
         {
@@ -49,6 +54,20 @@ namespace Host
             Set(Pooler, "fireExplosion", Sprite("FireExplosion"));
             Set(Pooler, "objClearOneSlot", Fire("ClearOneSlot", true, 0.5f, "FinshedAniClearOneSlot"));
             Set(Pooler, "listEffHonor", Array(6, i => Honor((TypeHonor)i)));
+
+            FriendRow = Engine.CreatePrefab("ItemFriend");
+            ItemFriend friend = FriendRow.AddComponent<ItemFriend>();
+            friend.friendName = Text("friendName", FriendRow.transform);
+            friend.friendAvatar = Ui<Image>("friendAvatar", FriendRow.transform);
+            friend.toggle = Ui<Toggle>("toggle", FriendRow.transform);
+            Add<Image>(friend.toggle.gameObject);
+            FriendScoreRow = Engine.CreatePrefab("ItemFriendScore");
+            ItemFriendScore row = FriendScoreRow.AddComponent<ItemFriendScore>();
+            row.avatar = Ui<Image>("avatar", FriendScoreRow.transform);
+            row.displayName = Text("displayName", FriendScoreRow.transform);
+            row.score = Text("score", FriendScoreRow.transform);
+            row.rank = Text("rank", FriendScoreRow.transform);
+            Finish(FriendRow, FriendScoreRow);
 
             InfinityLive = Engine.CreatePrefab("ItemInfinityLive");
             InfinityLive.AddComponent<ItemInfinityLive>();

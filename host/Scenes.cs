@@ -176,7 +176,8 @@ namespace Host
 
         /// <summary>
         /// 4: the level map: one LevelElement per level file (its button "LevelN" opens level N),
-        /// the lives and gold widgets, the top offers bar and the get-lives / gold-shop popups.
+        /// the lives and gold widgets, the top offers bar, the get-lives / gold-shop popups and the
+        /// Facebook friends popups (ask lives, invite, inbox, friends progress).
         /// </summary>
         static void LevelMap()
         {
@@ -229,6 +230,9 @@ namespace Host
             Button("btnAddGold", top.transform, getLive.goldPanel, "Show", "true");
 
             Wheel(canvas.transform, getLive);
+            Set(getLive, "invitePopup", FriendsPopup("PopupAskFriends", canvas.transform, true));
+            Inbox(canvas.transform);
+            FriendsProgress(canvas.transform, getLive, FriendsPopup("PopupInviteFriends", canvas.transform, false));
             UiLevelMapController offerUi = Ui<UiLevelMapController>("UiLevelMapController", canvas.transform);
             offerUi.uiTopPanel = offers;
             offerUi.firstPurchasePopup = Offer("FirstPurchase", canvas.transform, offerUi);
@@ -254,7 +258,81 @@ namespace Host
             popup.PanelReward = UiObj("PanelReward", popup.transform, false);
             popup.listReward = new List<GameObject>();
             for (int i = 0; i < 6; i++) popup.listReward.Add(UiObj("reward" + i, popup.PanelReward.transform, false));
+            // The share offer comes up with the reward panel (it puts itself on the back stack when shown).
+            popup.sharingPanel = Ui<SharingPanel>("sharingPanel", popup.PanelReward.transform);
             Button("btnWheel", canvas, popup, "Show", "true");
+        }
+
+        /// <summary>
+        /// A friends list: the friends who play (isAsk: ask them for or send them lives) or those to
+        /// invite, one row with a toggle each, select-all, and the send buttons (off until the list is in).
+        /// </summary>
+        static PopupSendFriendInvite FriendsPopup(string name, Transform canvas, bool isAsk)
+        {
+            PopupSendFriendInvite p = Panel<PopupSendFriendInvite>(name, canvas);
+            p.isAsk = isAsk;
+            p.ItemFriend = Prefabs.FriendRow;
+            p.ListFriendInvite = UiObj("ListFriendInvite", p.transform, false);
+            p.chooseInviteFriend = new List<Toggle>();
+            p.selectAll = Tick("selectAll" + name, p.transform, on => p.OnSelectEvenChange());
+            p.needToBeWaitObject = new List<GameObject> { p.selectAll.gameObject };
+            foreach (string send in isAsk ? new[] { "AskFriend", "SendFriend" } : new[] { "InviteFriend" })
+                p.needToBeWaitObject.Add(Button("btn" + send, p.transform, p, send).gameObject);
+            Button("btnClose" + name, p.transform, p, "Show", "false");
+            return p;
+        }
+
+        /// <summary>The inbox (opened by btnInbox): lives friends sent or asked for, a ticked row each, accepted together.</summary>
+        static void Inbox(Transform canvas)
+        {
+            PopupMessage inbox = Panel<PopupMessage>("PopupMessage", canvas);
+            inbox.ItemFriend = Prefabs.FriendRow;
+            inbox.ListFriendRequest = UiObj("ListFriendRequest", inbox.transform, false);
+            inbox.requestFriendToggleList = new List<Toggle>();
+            inbox.MessageContent = UiObj("MessageContent", inbox.transform);
+            inbox.MessageContentChild = UiObj("MessageContentChild", inbox.MessageContent.transform);
+            inbox.selectAll = Tick("selectAllRequests", inbox.MessageContentChild.transform, on => inbox.OnSelectEvenChange());
+            inbox.needToBeWaitObject = new List<GameObject> { inbox.selectAll.gameObject };
+            inbox.Send = Button("btnAcceptRequests", inbox.MessageContentChild.transform, inbox, "ReceiveRequestAndApply");
+            inbox.ButtonConnectFacebook = Button("btnInboxFacebook", inbox.MessageContent.transform, inbox, "LoginFacebook").gameObject;
+            Button("btnCloseInbox", inbox.transform, inbox, "Show", "false");
+            Button("btnInbox", canvas, inbox, "Show", "true");
+        }
+
+        /// <summary>
+        /// Friends progress (opened by btnFriends): a reward button per number of friends who joined
+        /// (built locked; the popup opens those reached), the reward panel with its share offer, invite.
+        /// </summary>
+        static void FriendsProgress(Transform canvas, PopupGetLive getLive, PopupSendFriendInvite invite)
+        {
+            PopupFriendsProgress p = Panel<PopupFriendsProgress>("PopupFriendsProgress", canvas);
+            p.range = 50;
+            p.getLive = getLive;
+            p.btnInvite = Button("btnInviteFriends", p.transform, invite, "Show", "true").gameObject;
+            p.btnConnect = Button("btnConnectFriends", p.transform, p, "LoginFacebook").gameObject;
+            p.PanelReward = UiObj("PanelFriendReward", p.transform, false);
+            p.listReward = Hidden("friendReward", p.PanelReward.transform, 6);
+            p.listBtnReward = new List<Button>();
+            for (int i = 0; i < 6; i++)
+            {
+                p.listBtnReward.Add(Button("btnFriendReward" + i, p.transform, p, "ClaimReward", i.ToString()));
+                p.listBtnReward[i].interactable = false;
+            }
+            p.sharingPanel = Ui<SharingPanel>("friendSharing", p.PanelReward.transform);
+            p.sharingPanel.shareImage = Blank("shareImage");
+            p.sharingPanel.ButtonShare = Button("btnShareFacebook", p.sharingPanel.transform, p.sharingPanel, "ShareFacebook").gameObject;
+            Button("btnCloseFriends", p.transform, p, "Show", "false");
+            Button("btnFriends", canvas, p, "Show", "true");
+        }
+
+        /// <summary>A toggle (off) whose change calls onChange.</summary>
+        static Toggle Tick(string name, Transform parent, UnityEngine.Events.UnityAction<bool> onChange)
+        {
+            GameObject go = UiObj(name, parent);
+            go.AddComponent<Image>();
+            Toggle t = go.AddComponent<Toggle>();
+            t.onValueChanged.AddListener(onChange);
+            return t;
         }
 
         /// <summary>A one-product offer popup (first purchase / starter pack) with its buy and close buttons.</summary>
@@ -397,6 +475,17 @@ namespace Host
             free.btnWatchVideo = Button("btnWatchVideoBooster", free.transform, free, "TryWatchVideo");
             Button("btnCloseFreeBooster", free.transform, free, "Show", "false");
             Set(p, "btnFreeBooster", Button("btnFreeBooster", p.transform, free, "Show", "true").gameObject);
+            // The friends' ranking at this level; its last item (a copy of the hidden AddButton) opens the invite list.
+            PlayFabRankingLoader ranking = Ui<PlayFabRankingLoader>("ranking", p.transform);
+            ranking.isPrestart = true;
+            ranking.canvasGroup = ranking.gameObject.AddComponent<CanvasGroup>();
+            ranking.rectScroll = Ui<ScrollRect>("rankingScroll", ranking.transform);
+            ranking.Content = UiObj("rankingContent", ranking.rectScroll.transform);
+            ranking.FriendItem = Prefabs.FriendScoreRow;
+            ranking.inviteFriend = FriendsPopup("PopupInviteFriends", canvas, false);
+            ranking.AddButton = Button("btnRankingInvite", ranking.transform, ranking.inviteFriend, "Show", "true").gameObject;
+            ranking.AddButton.SetActive(false);
+            p.playFabRankingLoader = ranking;
             return p;
         }
 

@@ -443,7 +443,7 @@ public class GameController : Singleton<GameController>
 		}
 
 	// On an eased level the drawn type is swapped before the chip is made: in type 1 each draw of
-	// chipA1 becomes chipB1; in type 2 each draw of chipA2 becomes chipB2.
+	// chipA1 becomes chipB1; in type 2 chipA1 becomes chipB1 and chipA2 becomes chipB2.
 	if(iSMakeEasyLevelType1 || iSMakeEasyLevelType2)
     	{
     		if(iSMakeEasyLevelType1)
@@ -468,8 +468,6 @@ public class GameController : Singleton<GameController>
 
 		    if(iSMakeEasyLevelType2)
 		    {
-		    	// In type 2 a draw of chipA1 matches neither branch, so no chip is made for it and
-		    	// tmpChip stays null at SetInfo.
 		    	if(Setting.chipList[percentIndex].Type != chipA1)
 		    	{	
 		    		if(Setting.chipList[percentIndex].Type == chipA2)
@@ -490,7 +488,11 @@ public class GameController : Singleton<GameController>
 			    	}
 					    
 		    	}
-		    	
+		    	else
+		    	{
+		    		tmpChip = slot != null ? Pooler.InstantiateChip((ChipType)chipB1, Vector3.zero, slot.transform) : Pooler.InstantiateChip((ChipType)chipB1, Vector3.zero);
+		    		type = chipB1;
+		    	}
 		    }
     	}
     	else

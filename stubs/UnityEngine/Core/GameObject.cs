@@ -74,6 +74,8 @@ namespace UnityEngine
             Component c = type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? (Component)Activator.CreateInstance(type, true)
                 : (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            // Enabled is the engine's own state, on for a new component however it was created.
+            if (c is Behaviour) ((Behaviour)c).enabledSelf = true;
             c.owner = this;
             components.Add(c);
             Engine.RegisterComponent(c);
