@@ -489,12 +489,13 @@ namespace Host
             return p;
         }
 
-        /// <summary>Out of moves: buy five more or give up.</summary>
+        /// <summary>Out of moves: buy five more, watch an ad for them (the panel adds that click itself) or give up.</summary>
         static PreEndPanel PreEnd(Transform canvas)
         {
             PreEndPanel p = Panel<PreEndPanel>("PreEndPanel", canvas);
             Set(p, "targetList", TargetItems(p.transform));
             Button("btnAddMoves", p.transform, p, "AddMoreMove");
+            Set(p, "btnWatchVideo", Button("btnWatchVideoMoves", p.transform));
             Button giveUp = Button("btnGiveUp", p.transform, p, "GoToGameOver");
             Also(giveUp, p, "Show", "false");
             return p;

@@ -1,6 +1,7 @@
 // Stand-in for Unity Ads' legacy UnityEngine.Advertisements.Advertisement: initialises on a later engine frame; an ad is then ready,
 // plays for PlaySeconds of unscaled engine time and reports ShowResult.Finished.
 using System;
+using System.Collections.Generic;
 using StandIns;
 using UnityEngine.Headless;
 
@@ -23,9 +24,12 @@ namespace UnityEngine.Advertisements
 
         private static bool initializing;
 
+        /// <summary>Host/test helper: the placement of each ad that started playing, in order (cleared on Engine.Reset).</summary>
+        public static readonly List<string> Shown = new List<string>();
+
         static Advertisement()
         {
-            Engine.OnReset += () => initializing = isInitialized = isShowing = false;
+            Engine.OnReset += () => { initializing = isInitialized = isShowing = false; Shown.Clear(); };
         }
 
         public static DebugLevel debugLevel { get; set; }
@@ -61,6 +65,7 @@ namespace UnityEngine.Advertisements
                 return;
             }
             isShowing = true;
+            Shown.Add(placementId);
             ServiceCallbacks.Later(() =>
             {
                 isShowing = false;

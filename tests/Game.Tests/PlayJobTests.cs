@@ -17,7 +17,7 @@ namespace Game.Tests
         public PlayJobTests(ITestOutputHelper log) { this.log = log; }
 
         /// <summary>One game on a temp data folder (seed 1), deleted afterwards.</summary>
-        sealed class Play : IDisposable
+        internal sealed class Play : IDisposable
         {
             public readonly string Dir = Path.Combine(Path.GetTempPath(), "play-job-" + Guid.NewGuid().ToString("N"));
             public readonly StringWriter Out = new StringWriter();
@@ -61,7 +61,7 @@ namespace Game.Tests
             }
         }
 
-        static bool Shown(UICanvas panel) { return panel.GetComponent<Canvas>().enabled; }
+        internal static bool Shown(UICanvas panel) { return panel.GetComponent<Canvas>().enabled; }
 
         /// <summary>Colour family of a chip (0..5) for simple, striped and wrapped chips; -1 otherwise.</summary>
         static int Colour(Chip chip)
@@ -91,7 +91,7 @@ namespace Game.Tests
         }
 
         /// <summary>A swap of (c, r) with its right or upper neighbour: the board after it and its runs at both cells.</summary>
-        sealed class Move
+        internal sealed class Move
         {
             public int C, R, C2, R2;
             public string Dir;
@@ -241,7 +241,7 @@ namespace Game.Tests
             }
         }
 
-        static int Specials(GameController gc, int from, int to)
+        internal static int Specials(GameController gc, int from, int to)
         {
             int n = 0;
             foreach (Slot s in gc.Slots) if (s != null && s.chip != null && s.chip.Info.itemType >= from && s.chip.Info.itemType <= to) n++;
@@ -376,7 +376,7 @@ namespace Game.Tests
         }
 
         /// <summary>Plays matching moves, best first by rank, while the game waits for a move and moves are left.</summary>
-        static void PlayOut(Play p, Func<Move, int> rank, int most = 40)
+        internal static void PlayOut(Play p, Func<Move, int> rank, int most = 40)
         {
             GameController gc = Play.Gc;
             for (int i = 0; i < most && Play.State == GameState.WaitingUser && gc.Moves > 0; i++)
@@ -392,7 +392,7 @@ namespace Game.Tests
         }
 
         /// <summary>Level 4 asks for the cream blocks in columns 2..5, rows 2..4: moves clear of them leave the level unwon.</summary>
-        static int AwayFromCream(Move m)
+        internal static int AwayFromCream(Move m)
         {
             Func<int, int, bool> near = (c, r) => c >= 1 && c <= 6 && r >= 1 && r <= 5;
             return near(m.C, m.R) || near(m.C2, m.R2) ? -1 : 0;

@@ -22,7 +22,7 @@ namespace Game.Tests
     public class SocialJobTests
     {
         /// <summary>A fresh world on a temp folder with the loopback server (on a free port) the connection checks ask; disposing removes both.</summary>
-        sealed class World : IDisposable
+        internal sealed class World : IDisposable
         {
             public readonly string Dir = Path.Combine(Path.GetTempPath(), "social-job-" + Guid.NewGuid().ToString("N"));
             public readonly StringWriter Log = new StringWriter();
