@@ -413,6 +413,7 @@ namespace Host
             gc.topUIPanel = top;
             gc.objHandBooster = Obj("objHandBooster", null, false);
             gc.handTutorial = Obj("handTutorial", null, false);
+            Set(gc.handTutorial.AddComponent<HandAnimation>(), "ani", gc.handTutorial.AddComponent<Animator>());
             gc.objNoMatches = UiObj("objNoMatches", canvas.transform, false);
             gc.popupGetGold = GoldShop(canvas.transform);
 
@@ -430,6 +431,7 @@ namespace Host
             ui.sucggestUseBoosterPanel = Panel<SucggestUseBoosterPanel>("SucggestUseBoosterPanel", canvas.transform);
             ui.buyPrestartBooster = Panel<BuyPrestartBooster>("BuyPrestartBooster", canvas.transform);
             ui.buyPrestartBooster.listImgBooter = Blanks("prestartBooster", 4);
+            Tutorial(canvas.transform);
             Quit(canvas.transform);
             SlideMenu(canvas.transform, true);
             Finish();
@@ -550,6 +552,35 @@ namespace Host
             Set(panel, "boosterList", boosters);
             Set(buy, "boosterList", boosters);
             return panel;
+        }
+
+        /// <summary>
+        /// The early levels' tutorial: a dimmed background, the guide that slides in to pos1 and its dialog (fading in,
+        /// with the step's text, the per-level images and the OK button), all hidden until a level's step shows them.
+        /// </summary>
+        static void Tutorial(Transform canvas)
+        {
+            UITutorial tut = Ui<UITutorial>("UITutorial", canvas);
+            GameObject bg = UiObj("bg", tut.transform, false);
+            bg.AddComponent<Image>();
+            bg.AddComponent<CanvasGroup>().alpha = 0f;
+            Set(tut, "bg", bg);
+            Transform pos1 = UiObj("pos1", tut.transform).transform;
+            pos1.position = new Vector3(-1.5f, -3.5f, 0f);
+            Set(tut, "pos1", pos1);
+            Set(tut, "Character", UiObj("Character", tut.transform, false));
+            GameObject dialog = UiObj("Dialog", tut.transform, false);
+            CanvasGroup fade = dialog.AddComponent<CanvasGroup>();
+            fade.alpha = 0f;
+            Set(dialog.AddComponent<AnimationDialog>(), "canvasGroup", fade);
+            Set(tut, "Dialog", dialog);
+            Set(tut, "txtContentCenter", Text("txtContentCenter", dialog.transform));
+            foreach (string img in new[] { "imgLevel31", "imgLevel48", "imgLevel49", "imgLevel70", "imgLevel80", "imgLevel81", "imgTutPhaohoa",
+                "imgTutPhaohoaX", "imgTutPhaBlockSocola", "imgTutTenLua", "imgTutTopping", "imgTutBanhquy", "imgTutBang", "imgTutJelly" })
+                Set(tut, img, UiObj(img, dialog.transform, false));
+            Button ok = Button("btnOkeTut", dialog.transform);
+            ok.gameObject.SetActive(false);
+            Set(tut, "btnOkeTut", ok);
         }
 
         /// <summary>Dev scene: pick a level asset bundle file.</summary>
