@@ -28,6 +28,8 @@ namespace Host
         public static GameObject FriendRow { get; private set; }
         /// <summary>A row of the pre-level friends' ranking.</summary>
         public static GameObject FriendScoreRow { get; private set; }
+        /// <summary>A chest of the world map (WorldMapElement instantiates one per chest): locked button, unclaimed button, claimed mark.</summary>
+        public static GameObject WorldMapChest { get; private set; }
 
         /// <summary>Builds every prefab; call after each Engine.Reset (which drops templates).</summary>
         public static void Build()
@@ -68,6 +70,13 @@ namespace Host
             row.score = Text("score", FriendScoreRow.transform);
             row.rank = Text("rank", FriendScoreRow.transform);
             Finish(FriendRow, FriendScoreRow);
+
+            WorldMapChest = Engine.CreatePrefab("ChestElement");
+            ChestElement chest = WorldMapChest.AddComponent<ChestElement>();
+            chest.NotUnlucked = Button("btnChestLocked", WorldMapChest.transform);
+            chest.UnClaimed = Button("btnChestUnclaimed", WorldMapChest.transform);
+            chest.Claimed = Ui<Image>("chestClaimed", WorldMapChest.transform);
+            Finish(WorldMapChest);
 
             InfinityLive = Engine.CreatePrefab("ItemInfinityLive");
             InfinityLive.AddComponent<ItemInfinityLive>();

@@ -177,7 +177,7 @@ namespace Host
         /// <summary>
         /// 4: the level map: one LevelElement per level file (its button "LevelN" opens level N),
         /// the lives and gold widgets, the top offers bar, the get-lives / gold-shop popups and the
-        /// Facebook friends popups (ask lives, invite, inbox, friends progress).
+        /// Facebook friends popups (ask lives, invite, inbox, friends progress) and the world map's star chests.
         /// </summary>
         static void LevelMap()
         {
@@ -237,7 +237,65 @@ namespace Host
             offerUi.uiTopPanel = offers;
             offerUi.firstPurchasePopup = Offer("FirstPurchase", canvas.transform, offerUi);
             offerUi.starterPackPopup = Offer("StarterPack", canvas.transform, offerUi);
+            WorldMap(canvas.transform, loader);
             Finish();
+        }
+
+        /// <summary>
+        /// The world map (opened by btnWorldMap; its badge counts the chests to claim): four pages of
+        /// 30 levels (0-based minLevel..maxLevel) with 1, 2, 3, 3 chests, each chest's scroll stop on
+        /// the level map (Map1..Map4), and there a road chest per chest (btnChestM_C) that claims its
+        /// booster; the last chest of each page gives the last reward.
+        /// </summary>
+        static void WorldMap(Transform canvas, MapLoader loader)
+        {
+            SlideWorldMap map = Panel<SlideWorldMap>("SlideWorldMap", canvas);
+            map.scroll = loader.scrollRect;
+            map.content = loader.content;
+            map._animator = Ui<Animator>("worldMapSlide", map.transform);
+            Button("btnCloseWorldMap", map.transform, map, "Show", "false");
+            Button open = Button("btnWorldMap", canvas, map, "Show", "true");
+            map.NotifyPanel = UiObj("NotifyPanel", open.transform, false);
+            map.NotifyText = Text("NotifyText", map.NotifyPanel.transform);
+            map.listPoint = new List<Vector3>();
+            GameObject rewardPanel = UiObj("ChestRewardPanel", canvas, false);
+            List<GameObject> rewards = Hidden("chestReward", rewardPanel.transform, 4);
+            SharingPanel sharing = Ui<SharingPanel>("chestSharing", rewardPanel.transform);
+            LevelChest[] stops = new LevelChest[4];
+            for (int m = 1; m <= 4; m++)
+            {
+                map.listPoint.Add(new Vector3(0f, (m - 1) / 3f, 0f));
+                stops[m - 1] = Ui<LevelChest>("Map" + m, loader.content);
+                WorldMapElement page = Ui<WorldMapElement>("WorldMap" + m, map._animator.transform);
+                page.slideWorldMap = map;
+                page.MapIndex = m;
+                page.MapName = "Map " + m;
+                page.minLevel = (m - 1) * 30;
+                page.maxLevel = m * 30 - 1;
+                page.mapNameText = Text("mapNameText", page.transform);
+                page.starMapInformation = Text("starMapInformation", page.transform);
+                page.Chest = Prefabs.WorldMapChest;
+                page.ChestParent = UiObj("chests", page.transform).transform;
+                page.chestElements = new List<ChestElement>();
+                int chests = m == 1 ? 1 : m == 2 ? 2 : 3;
+                for (int c = 1; c <= chests; c++)
+                {
+                    stops[m - 1].listChest.Add((m - 1) * 0.25f + c * 0.08f);
+                    RoadMapChest road = Ui<RoadMapChest>("btnChest" + m + "_" + c, stops[m - 1].transform);
+                    Clicks(road.gameObject, road, "ClaimReward");
+                    road.mapIndex = m;
+                    road.chestIndex = c;
+                    road.worldMap = page;
+                    road.RewardPanel = rewardPanel;
+                    road.listReward = rewards;
+                    road.sharingPanel = sharing;
+                    road.isLast = c == chests;
+                }
+            }
+            map.Map1 = stops[0];
+            map.Map2 = stops[1];
+            map.Map3 = stops[2];
+            map.Map4 = stops[3];
         }
 
         /// <summary>The lucky wheel: reward weights per thousand, a 4-hour ad-spin cooldown, six reward views.</summary>
