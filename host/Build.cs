@@ -21,17 +21,17 @@ namespace Host
         /// <summary>A new object under parent (world origin if none); inactive when active is false.</summary>
         public static GameObject Obj(string name, Transform parent = null, bool active = true)
         {
-            GameObject go = new GameObject(name);
-            if (parent != null) go.transform.SetParent(parent, false);
-            else roots.Add(go);
-            if (!active) go.SetActive(false);
-            return go;
+            return Place(new GameObject(name), parent, active);
         }
 
         /// <summary>A new UI object (with a RectTransform) under parent.</summary>
         public static GameObject UiObj(string name, Transform parent = null, bool active = true)
         {
-            GameObject go = new GameObject(name, typeof(RectTransform));
+            return Place(new GameObject(name, typeof(RectTransform)), parent, active);
+        }
+
+        static GameObject Place(GameObject go, Transform parent, bool active)
+        {
             if (parent != null) go.transform.SetParent(parent, false);
             else roots.Add(go);
             if (!active) go.SetActive(false);
@@ -115,17 +115,11 @@ namespace Host
             Image img = Add<Image>(go);
             Button b = Add<Button>(go);
             b.targetGraphic = img;
-            if (target != null)
-            {
-                Listener l = Add<Listener>(go);
-                l.target = target;
-                l.method = method;
-                l.arg = arg;
-            }
+            if (target != null) Also(b, target, method, arg);
             return b;
         }
 
-        /// <summary>Adds a second click entry to a button.</summary>
+        /// <summary>Adds a click entry to a button (a second one when it has one already).</summary>
         public static void Also(Button b, Component target, string method, string arg = null)
         {
             Listener l = b.gameObject.AddComponent<Listener>();

@@ -176,7 +176,7 @@ namespace Cat
         /// </summary>
         public void SaveAllUserData(UserData userData, Action<bool> callback)
         {
-            Write(userData, callback);
+            Enqueue(next => Store(userData, callback, next));
         }
 
         /// <summary>
@@ -340,11 +340,6 @@ namespace Cat
                 change(data);
                 Store(data, callback, next);
             }));
-        }
-
-        private void Write(UserData data, Action<bool> callback)
-        {
-            Enqueue(next => Store(data, callback, next));
         }
 
         private void Store(UserData data, Action<bool> callback, Action next)

@@ -1,5 +1,3 @@
-using System;
-
 namespace Xenon
 {
     /// <summary>
@@ -7,15 +5,7 @@ namespace Xenon
     /// </summary>
     public abstract class Process
     {
-        /// <summary>
-        /// True once Terminate has run (until ResetTerminateCallback).
-        /// </summary>
-        public bool IsTerminated { get; private set; }
-
-        /// <summary>
-        /// Called once when the process terminates.
-        /// </summary>
-        public Action onTerminated;
+        private bool isTerminated;
 
         /// <summary>
         /// Advances the process by dt seconds.
@@ -32,36 +22,31 @@ namespace Xenon
         }
 
         /// <summary>
-        /// Called when the process terminates, before onTerminated.
+        /// Called once when the process terminates.
         /// </summary>
         public virtual void OnTerminate()
         {
         }
 
         /// <summary>
-        /// Ends the process once: marks it terminated, runs OnTerminate, then onTerminated.
+        /// Ends the process once: marks it terminated and runs OnTerminate.
         /// </summary>
         public void Terminate()
         {
-            if (IsTerminated)
+            if (isTerminated)
             {
                 return;
             }
-            IsTerminated = true;
+            isTerminated = true;
             OnTerminate();
-            if (onTerminated != null)
-            {
-                onTerminated();
-            }
         }
 
         /// <summary>
-        /// Makes the process reusable: clears the terminated mark and the callback.
+        /// Makes the process reusable: clears the terminated mark.
         /// </summary>
         public void ResetTerminateCallback()
         {
-            IsTerminated = false;
-            onTerminated = null;
+            isTerminated = false;
         }
     }
 }

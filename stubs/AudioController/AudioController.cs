@@ -6,8 +6,8 @@ public static class AudioController
 {
     /// <summary>Host/test helper: every call in order, as "Play id" / "Stop id".</summary>
     public static readonly List<string> Calls = new List<string>();
-    /// <summary>Host/test helper: ids played and not stopped since.</summary>
-    public static readonly HashSet<string> Playing = new HashSet<string>();
+    /// <summary>Ids played and not stopped since.</summary>
+    static readonly HashSet<string> Playing = new HashSet<string>();
     public static bool MusicMuted, SfxMuted;
 
     static AudioController()

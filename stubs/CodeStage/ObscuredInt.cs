@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>
+    public struct ObscuredInt
     {
         private int value;
 
@@ -13,12 +13,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
         public static implicit operator int(ObscuredInt value) { return value.value; }
 
-        public static ObscuredInt operator ++(ObscuredInt a) { return new ObscuredInt(a.value + 1); }
         public static ObscuredInt operator --(ObscuredInt a) { return new ObscuredInt(a.value - 1); }
 
-        public bool Equals(ObscuredInt other) { return value == other.value; }
-        public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }
-        public override int GetHashCode() { return value.GetHashCode(); }
         public override string ToString() { return value.ToString(); }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Facebook SDK for Unity's Facebook.Unity.AccessToken: the local test user's session token.
-using System;
 using System.Collections.Generic;
 
 namespace Facebook.Unity
@@ -11,14 +10,12 @@ namespace Facebook.Unity
 
         public string TokenString { get; private set; }
         public string UserId { get; private set; }
-        public DateTime ExpirationTime { get; private set; }
         public IEnumerable<string> Permissions { get; private set; }
 
-        public AccessToken(string tokenString, string userId, DateTime expirationTime, IEnumerable<string> permissions)
+        public AccessToken(string tokenString, string userId, IEnumerable<string> permissions)
         {
             TokenString = tokenString;
             UserId = userId;
-            ExpirationTime = expirationTime;
             Permissions = new List<string>(permissions);
         }
     }

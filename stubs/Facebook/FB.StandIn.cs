@@ -35,17 +35,13 @@ namespace Facebook.Unity
                 public List<string> To;
                 public string Message;
                 public string Data;
-                public string Title;
                 public DateTime CreatedTime;
             }
 
+            /// <summary>What was shared: "feed", "link" or "photo".</summary>
             public class ShareRecord
             {
                 public string Kind;
-                public string Link;
-                public string Title;
-                public string Description;
-                public string Picture;
             }
 
             public static List<Friend> Friends;
@@ -56,7 +52,6 @@ namespace Facebook.Unity
             public static List<AppRequest> Inbox;
             /// <summary>Feed posts, shared links and uploaded photos.</summary>
             public static List<ShareRecord> Shares;
-            public static int AppActivations;
             private static long nextId;
 
             static StandIn()
@@ -90,7 +85,6 @@ namespace Facebook.Unity
                 SentRequests = new List<AppRequest>();
                 Inbox = new List<AppRequest>();
                 Shares = new List<ShareRecord>();
-                AppActivations = 0;
                 nextId = 500000000000001;
             }
 
@@ -101,13 +95,13 @@ namespace Facebook.Unity
                 AppRequest r = new AppRequest
                 {
                     RequestId = (nextId++).ToString(CultureInfo.InvariantCulture), FromId = fromFriendId, FromName = f != null ? f.Name : fromFriendId,
-                    To = new List<string> { UserId }, Message = message, Data = data, Title = Application.productName, CreatedTime = DateTime.UtcNow,
+                    To = new List<string> { UserId }, Message = message, Data = data, CreatedTime = DateTime.UtcNow,
                 };
                 Inbox.Add(r);
                 return r.RequestId + "_" + UserId;
             }
 
-            internal static Result SendRequest(string message, List<string> to, string data, string title)
+            internal static Result SendRequest(string message, List<string> to, string data)
             {
                 if (!IsLoggedIn) return Result.Fail("User is not logged in");
                 if (to.Count == 0) return Result.Cancel();
@@ -118,20 +112,17 @@ namespace Facebook.Unity
                 AppRequest r = new AppRequest
                 {
                     RequestId = (nextId++).ToString(CultureInfo.InvariantCulture), FromId = UserId, FromName = UserName, To = to,
-                    Message = message, Data = data, Title = title, CreatedTime = DateTime.UtcNow,
+                    Message = message, Data = data, CreatedTime = DateTime.UtcNow,
                 };
                 SentRequests.Add(r);
-                return new Result(new Dictionary<string, object> { { "request", r.RequestId }, { "to", string.Join(",", to) } }) { RequestID = r.RequestId, To = to };
+                return new Result(new Dictionary<string, object> { { "request", r.RequestId }, { "to", string.Join(",", to) } }) { RequestID = r.RequestId };
             }
 
-            internal static Result Share(string kind, Uri link, string title, string description, Uri picture)
+            internal static Result Share(string kind)
             {
-                Shares.Add(new ShareRecord
-                {
-                    Kind = kind, Link = link != null ? link.ToString() : null, Title = title, Description = description, Picture = picture != null ? picture.ToString() : null,
-                });
+                Shares.Add(new ShareRecord { Kind = kind });
                 string postId = UserId + "_" + (nextId++).ToString(CultureInfo.InvariantCulture);
-                return new Result(new Dictionary<string, object> { { "postId", postId } }) { PostId = postId };
+                return new Result(new Dictionary<string, object> { { "postId", postId } });
             }
 
             /// <summary>Answers a Graph query ("me?fields=...", "me/friends", "me/invitable_friends", "ID/picture", "me/apprequests", "me/scores", "app/scores", "me/photos", DELETE "REQUEST_ID").</summary>
@@ -177,7 +168,7 @@ namespace Facebook.Unity
                     {
                         int w = args.ContainsKey("width") ? int.Parse(args["width"], CultureInfo.InvariantCulture) : 50;
                         int h = args.ContainsKey("height") ? int.Parse(args["height"], CultureInfo.InvariantCulture) : 50;
-                        return new Result(new Dictionary<string, object> { { "data", Picture(who, w, h) } }) { Texture = new Texture2D(w, h) };
+                        return new Result(new Dictionary<string, object> { { "data", Picture(who, w, h) } });
                     }
                     if (who == UserId && edge == "apprequests")
                     {

@@ -29,7 +29,6 @@ namespace Facebook.Unity
         public static void ActivateApp()
         {
             RequireInit();
-            StandIn.AppActivations++;
         }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
@@ -65,20 +64,20 @@ namespace Facebook.Unity
         {
             RequireInit();
             List<string> recipients = to == null ? new List<string>() : new List<string>(to);
-            Deliver(callback, () => StandIn.SendRequest(message, recipients, data, title));
+            Deliver(callback, () => StandIn.SendRequest(message, recipients, data));
         }
 
         public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "",
             Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null)
         {
             RequireInit();
-            Deliver(callback, () => StandIn.Share("feed", link, linkName, linkDescription, picture));
+            Deliver(callback, () => StandIn.Share("feed"));
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
             RequireInit();
-            Deliver(callback, () => StandIn.Share("link", contentURL, contentTitle, contentDescription, photoURL));
+            Deliver(callback, () => StandIn.Share("link"));
         }
 
         /// <summary>The app was not opened from a link here, so the url is empty.</summary>
@@ -99,7 +98,7 @@ namespace Facebook.Unity
                 {
                     if (!granted.Contains(p)) granted.Add(p);
                 }
-                AccessToken token = new AccessToken("local-test-token-" + StandIn.UserId, StandIn.UserId, DateTime.UtcNow.AddDays(60), granted);
+                AccessToken token = new AccessToken("local-test-token-" + StandIn.UserId, StandIn.UserId, granted);
                 AccessToken.CurrentAccessToken = token;
                 Dictionary<string, object> d = new Dictionary<string, object>
                 {

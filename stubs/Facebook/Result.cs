@@ -1,28 +1,21 @@
 // Stand-in for the Facebook SDK for Unity's result objects: one class carrying every result interface.
 using System.Collections.Generic;
-using Newtonsoft.Json;
-using UnityEngine;
 
 namespace Facebook.Unity
 {
-    /// <summary>One answer of the local stand-in; the raw text is the JSON of the dictionary, as the SDK's parse would give it.</summary>
+    /// <summary>One answer of the local stand-in.</summary>
     internal class Result : IGraphResult, ILoginResult, IAppRequestResult, IShareResult, IAppLinkResult
     {
         public string Error { get; private set; }
         public bool Cancelled { get; private set; }
-        public string RawResult { get; private set; }
         public IDictionary<string, object> ResultDictionary { get; private set; }
-        public Texture2D Texture { get; set; }
         public AccessToken AccessToken { get; set; }
         public string RequestID { get; set; }
-        public IEnumerable<string> To { get; set; }
-        public string PostId { get; set; }
         public string Url { get; set; }
 
         public Result(Dictionary<string, object> dictionary)
         {
             ResultDictionary = dictionary;
-            RawResult = JsonConvert.SerializeObject(dictionary);
         }
 
         public static Result Fail(string error)

@@ -1,6 +1,5 @@
 // Stand-in for the Facebook SDK for Unity's result interfaces (Facebook.Unity.IResult, IGraphResult, ILoginResult, IAppRequestResult, IShareResult, IAppLinkResult).
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Facebook.Unity
 {
@@ -8,13 +7,11 @@ namespace Facebook.Unity
     {
         string Error { get; }
         bool Cancelled { get; }
-        string RawResult { get; }
         IDictionary<string, object> ResultDictionary { get; }
     }
 
     public interface IGraphResult : IResult
     {
-        Texture2D Texture { get; }
     }
 
     public interface ILoginResult : IResult
@@ -25,12 +22,10 @@ namespace Facebook.Unity
     public interface IAppRequestResult : IResult
     {
         string RequestID { get; }
-        IEnumerable<string> To { get; }
     }
 
     public interface IShareResult : IResult
     {
-        string PostId { get; }
     }
 
     public interface IAppLinkResult : IResult

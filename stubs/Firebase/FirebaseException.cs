@@ -5,11 +5,8 @@ namespace Firebase
 {
     public class FirebaseException : Exception
     {
-        public int ErrorCode { get; private set; }
-
-        public FirebaseException(int errorCode, string message) : base(message)
+        public FirebaseException(string message) : base(message)
         {
-            ErrorCode = errorCode;
         }
     }
 }

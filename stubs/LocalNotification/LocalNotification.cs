@@ -5,14 +5,12 @@ using UnityEngine.Headless;
 
 public static class LocalNotification
 {
-    /// <summary>One scheduled notification, as the caller passed it.</summary>
+    /// <summary>One scheduled notification: its id, delay and message (nothing here shows the rest).</summary>
     public class Notification
     {
         public int id;
         public long delay;
-        public string title, message, bigIcon;
-        public Color32 bgColor;
-        public bool sound, vibrate, lights;
+        public string message;
     }
 
     /// <summary>Host/test helper: the notifications now scheduled (cleared on Engine.Reset).</summary>
@@ -28,8 +26,7 @@ public static class LocalNotification
         bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "")
     {
         Scheduled.RemoveAll(n => n.id == id);
-        Scheduled.Add(new Notification { id = id, delay = delay, title = title, message = message, bgColor = bgColor,
-            sound = sound, vibrate = vibrate, lights = lights, bigIcon = bigIcon });
+        Scheduled.Add(new Notification { id = id, delay = delay, message = message });
     }
 
     public static void ClearNotifications()

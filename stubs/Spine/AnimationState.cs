@@ -15,7 +15,7 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             while (tracks.Count <= trackIndex) tracks.Add(null);
-            TrackEntry entry = new TrackEntry { animation = new Animation(animationName, Unity.SkeletonAnimation.ClipDuration(animationName)), loop = loop };
+            TrackEntry entry = new TrackEntry { animation = new Animation(animationName, Unity.SkeletonAnimation.ClipDuration), loop = loop };
             tracks[trackIndex] = entry;
             return entry;
         }

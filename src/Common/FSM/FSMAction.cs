@@ -6,16 +6,11 @@ namespace Common.FSM
     public class FSMAction
     {
         /// <summary>
-        /// The state this action belongs to.
-        /// </summary>
-        protected readonly FSMState owner;
-
-        /// <summary>
-        /// Makes an action for owner; add it with owner.AddAction.
+        /// Makes an action for owner; add it with owner.AddAction. No action needs its owner
+        /// afterwards, so it is not kept.
         /// </summary>
         public FSMAction(FSMState owner)
         {
-            this.owner = owner;
         }
 
         /// <summary>

@@ -2,7 +2,7 @@
 // API (what Cat.FirebaseDB may rely on; tasks are already completed when returned):
 //   FirebaseAuth.DefaultInstance, CurrentUser (null when signed out), SignInWithCredentialAsync(Credential) : Task<FirebaseUser>, SignOut()
 //   FacebookAuthProvider.GetCredential(string accessToken) : Credential
-//   FirebaseUser: UserId ("local-uid-<facebook id>"), DisplayName, Email, ProviderId
+//   FirebaseUser: UserId ("local-uid-<facebook id>"), DisplayName, Email
 //   A token that is not the Facebook stand-in's current session token gives a faulted task (FirebaseException).
 using System.Threading.Tasks;
 using Facebook.Unity;
@@ -31,9 +31,9 @@ namespace Firebase.Auth
             AccessToken token = AccessToken.CurrentAccessToken;
             if (credential == null || token == null || credential.Provider != FacebookAuthProvider.ProviderId || credential.Token != token.TokenString)
             {
-                return Task.FromException<FirebaseUser>(new FirebaseException(17004, "The supplied auth credential is malformed or has expired."));
+                return Task.FromException<FirebaseUser>(new FirebaseException("The supplied auth credential is malformed or has expired."));
             }
-            CurrentUser = new FirebaseUser("local-uid-" + token.UserId, FB.StandIn.UserName, FB.StandIn.UserEmail, FacebookAuthProvider.ProviderId);
+            CurrentUser = new FirebaseUser("local-uid-" + token.UserId, FB.StandIn.UserName, FB.StandIn.UserEmail);
             return Task.FromResult(CurrentUser);
         }
 

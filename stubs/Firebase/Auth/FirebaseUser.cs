@@ -6,14 +6,12 @@ namespace Firebase.Auth
         public string UserId { get; private set; }
         public string DisplayName { get; private set; }
         public string Email { get; private set; }
-        public string ProviderId { get; private set; }
 
-        internal FirebaseUser(string userId, string displayName, string email, string providerId)
+        internal FirebaseUser(string userId, string displayName, string email)
         {
             UserId = userId;
             DisplayName = displayName;
             Email = email;
-            ProviderId = providerId;
         }
     }
 }

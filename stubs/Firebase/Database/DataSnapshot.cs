@@ -10,36 +10,21 @@ namespace Firebase.Database
     {
         private readonly JToken value;
 
+        private readonly DatabaseReference reference;
+
         internal DataSnapshot(DatabaseReference reference, JToken value)
         {
-            Reference = reference;
+            this.reference = reference;
             this.value = value;
         }
 
-        public DatabaseReference Reference { get; private set; }
-
-        public string Key { get { return Reference.Key; } }
+        public string Key { get { return reference.Key; } }
 
         public bool Exists { get { return value != null; } }
 
         public object Value { get { return ToValue(value); } }
 
         public long ChildrenCount { get { return value is JObject ? ((JObject)value).Count : 0; } }
-
-        /// <summary>Children ordered as Firebase orders keys: integer keys numerically first, then the rest by string.</summary>
-        public IEnumerable<DataSnapshot> Children
-        {
-            get
-            {
-                List<string> keys = new List<string>();
-                if (value is JObject)
-                {
-                    foreach (JProperty p in ((JObject)value).Properties()) keys.Add(p.Name);
-                }
-                keys.Sort(CompareKeys);
-                foreach (string key in keys) yield return Child(key);
-            }
-        }
 
         public DataSnapshot Child(string path)
         {
@@ -49,12 +34,7 @@ namespace Firebase.Database
                 if (key.Length == 0) continue;
                 node = node is JObject ? ((JObject)node)[key] : null;
             }
-            return new DataSnapshot(Reference.Child(path), node);
-        }
-
-        public bool HasChild(string path)
-        {
-            return Child(path).Exists;
+            return new DataSnapshot(reference.Child(path), node);
         }
 
         /// <summary>The JSON text of this location (null when it does not exist); dense index-keyed objects come back as arrays.</summary>
@@ -113,16 +93,6 @@ namespace Firebase.Database
                 if (index > max) max = index;
             }
             return max >= 0 && max < 2 * o.Count ? max + 1 : -1;
-        }
-
-        private static int CompareKeys(string a, string b)
-        {
-            long x, y;
-            bool ax = long.TryParse(a, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out x);
-            bool bx = long.TryParse(b, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out y);
-            if (ax && bx) return x.CompareTo(y);
-            if (ax != bx) return ax ? -1 : 1;
-            return string.CompareOrdinal(a, b);
         }
     }
 }

@@ -32,28 +32,6 @@ namespace Firebase.Database
             return Run(() => database.Write(path, jsonValue == null ? null : JToken.Parse(jsonValue)));
         }
 
-        public Task SetValueAsync(object value)
-        {
-            return Run(() => database.Write(path, value == null ? null : JToken.FromObject(value)));
-        }
-
-        /// <summary>Sets each child path given (keys may hold '/'), leaving the other children alone.</summary>
-        public Task UpdateChildrenAsync(IDictionary<string, object> update)
-        {
-            return Run(() =>
-            {
-                foreach (KeyValuePair<string, object> kv in update)
-                {
-                    database.Write(Child(kv.Key).path, kv.Value == null ? null : JToken.FromObject(kv.Value));
-                }
-            });
-        }
-
-        public Task RemoveValueAsync()
-        {
-            return Run(() => database.Write(path, null));
-        }
-
         public Task<DataSnapshot> GetValueAsync()
         {
             JToken value = database.Read(path);
@@ -74,7 +52,7 @@ namespace Firebase.Database
             }
             catch (Exception e)
             {
-                return Task.FromException(new FirebaseException(0, e.Message));
+                return Task.FromException(new FirebaseException(e.Message));
             }
         }
     }

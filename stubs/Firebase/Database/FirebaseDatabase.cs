@@ -1,11 +1,10 @@
 // Stand-in for the Firebase Unity SDK's Firebase.Database.FirebaseDatabase: a local Realtime Database kept as one JSON document in
 // <Application.persistentDataPath>/firebase-db.json (loaded on first use, saved on every write, dropped on Engine.OnReset).
 // API (what Cat.FirebaseDB may rely on; every task is already completed when returned):
-//   FirebaseDatabase.DefaultInstance.RootReference / .GetReference(string path)
-//   DatabaseReference: Key, Child(string path), SetRawJsonValueAsync(string json) : Task, SetValueAsync(object value) : Task,
-//     UpdateChildrenAsync(IDictionary<string, object>) : Task, RemoveValueAsync() : Task, GetValueAsync() : Task<DataSnapshot>
+//   FirebaseDatabase.DefaultInstance.RootReference
+//   DatabaseReference: Key, Child(string path), SetRawJsonValueAsync(string json) : Task, GetValueAsync() : Task<DataSnapshot>
 //   DataSnapshot: Exists, Key, Value (long/double/bool/string/Dictionary<string, object>/List<object>), GetRawJsonValue(),
-//     Children (ordered by key), ChildrenCount, Child(string path), HasChild(string path), Reference
+//     ChildrenCount, Child(string path)
 //   Firebase rules kept: null or empty values delete; arrays are stored as index-keyed objects and read back as arrays when dense.
 //   Use Firebase.Extensions.TaskExtension.ContinueWithOnMainThread (or check task.IsCompleted) to stay on the engine thread.
 using System.Collections.Generic;
@@ -33,11 +32,6 @@ namespace Firebase.Database
         }
 
         public DatabaseReference RootReference { get { return new DatabaseReference(this, new string[0]); } }
-
-        public DatabaseReference GetReference(string path)
-        {
-            return RootReference.Child(path);
-        }
 
         private static string FilePath { get { return Path.Combine(Application.persistentDataPath, "firebase-db.json"); } }
 

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Application (headless engine): a Linux desktop player; device-only calls are recorded.
-using System;
 using System.IO;
 using UnityEngine.Headless;
 using UnityEngine.SceneManagement;
@@ -12,18 +11,12 @@ namespace UnityEngine
 
         /// <summary>Set by Engine.Reset (the host's --data folder).</summary>
         public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "headless-player");
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static string identifier { get { return "com.headless.player"; } }
         public static string productName { get { return "Headless Player"; } }
         public static string version { get { return "1.0"; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static bool genuineCheckAvailable { get { return false; } }
-        public static bool genuine { get { return false; } }
         public static bool isLoadingLevel { get { return SceneManager.IsLoading; } }
 
         public static void OpenURL(string url) { Engine.DeviceCalls.Add("OpenURL " + url); }

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine.Headless
 {
@@ -12,7 +11,7 @@ namespace UnityEngine.Headless
     {
         const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
@@ -20,7 +19,7 @@ namespace UnityEngine.Headless
             if (source == null)
             {
                 Object copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
-                CopyFields(original, copy, typeof(Object), map);
+                CopyFields(original, copy, map);
                 copy.name = original.name + "(Clone)";
                 if (copy is ScriptableObject) ScriptableObject.Awaken((ScriptableObject)copy);
                 return copy;
@@ -33,11 +32,10 @@ namespace UnityEngine.Headless
                 foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
                 {
                     Component from = pair.Key as Component;
-                    if (from != null && !(from is Transform)) CopyFields(from, pair.Value, typeof(Component), map);
+                    if (from != null && !(from is Transform)) CopyFields(from, pair.Value, map);
                 }
                 Transform t = root.transform, st = source.transform;
                 if (st.parentTransform != null) { t.localPos = st.position; t.localRot = st.rotation; t.localScl = st.lossyScale; }
-                if (parent != null) t.SetParent(parent, worldPositionStays);
                 if (position.HasValue) t.position = position.Value;
                 if (rotation.HasValue) t.rotation = rotation.Value;
                 return (Object)map[original];
@@ -52,7 +50,6 @@ namespace UnityEngine.Headless
             go.activeSelfFlag = src.activeSelfFlag;
             go.layer = src.layer;
             go.tag = src.tag;
-            go.sceneOf = SceneManager.GetActiveScene();
             Transform st = src.transform, t = go.transform;
             map[st] = t;
             t.localPos = st.localPos; t.localRot = st.localRot; t.localScl = st.localScl;
@@ -78,10 +75,10 @@ namespace UnityEngine.Headless
             return go;
         }
 
-        /// <summary>Copies every instance field declared below stopAt.</summary>
-        static void CopyFields(object from, object to, Type stopAt, Dictionary<object, object> map)
+        /// <summary>Copies every instance field declared below the engine's own Object/Component/Behaviour/MonoBehaviour state.</summary>
+        static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
-            for (Type t = from.GetType(); t != null && t != stopAt && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            for (Type t = from.GetType(); t != null && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Declared))
                     f.SetValue(to, Copy(f.GetValue(from), map));
         }
@@ -100,7 +97,7 @@ namespace UnityEngine.Headless
             {
                 if (IsPlainValue(type)) return value;
                 object boxed = RuntimeHelpers.GetUninitializedObject(type);
-                CopyFields(value, boxed, typeof(ValueType), map);
+                CopyFields(value, boxed, map);
                 return boxed;
             }
             if (type.IsArray)
@@ -125,7 +122,7 @@ namespace UnityEngine.Headless
             {
                 object copy = RuntimeHelpers.GetUninitializedObject(type);
                 map[value] = copy;
-                CopyFields(value, copy, typeof(object), map);
+                CopyFields(value, copy, map);
                 return copy;
             }
             return value;

@@ -10,7 +10,6 @@ namespace UnityEngine
         internal enum Wait { NextFrame, Seconds, EndOfFrame, Routine, Async }
 
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         readonly List<Coroutine> waiters = new List<Coroutine>();
         internal bool done;
@@ -22,7 +21,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
 

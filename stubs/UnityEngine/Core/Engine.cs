@@ -34,7 +34,6 @@ namespace UnityEngine.Headless
         {
             public MonoBehaviour target;
             public MethodInfo method;
-            public string name;
             public float due, rate;
         }
 
@@ -197,7 +196,7 @@ namespace UnityEngine.Headless
                 mb.enableSent = false;
                 Messages.Send(mb, "OnDisable");
             }
-            if (objectGoesInactive) StopCoroutines(mb, null, null);
+            if (objectGoesInactive) StopCoroutines(mb);
         }
 
         /// <summary>The active state of go's hierarchy flipped: OnEnable/OnDisable down the tree.</summary>
@@ -303,7 +302,7 @@ namespace UnityEngine.Headless
         {
             Deactivate(mb, true);
             if (mb.awoken && !mb.destroyed) Messages.Send(mb, "OnDestroy");
-            CancelInvokes(mb, null);
+            invokes.RemoveAll(i => i.target == mb);
             behaviours.Remove(mb);
             mb.destroyed = true;
         }
@@ -324,11 +323,10 @@ namespace UnityEngine.Headless
             return co;
         }
 
-        /// <summary>Stops owner's coroutines: the given one, the one running routine, or all.</summary>
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine which, IEnumerator routine)
+        /// <summary>Stops all of owner's coroutines.</summary>
+        static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in coroutines)
-                if (co.owner == owner && (which == null || co == which) && (routine == null || co.routine == routine)) co.Stop();
+            foreach (Coroutine co in coroutines) if (co.owner == owner) co.Stop();
         }
 
         // ---- Invoke ----
@@ -337,12 +335,7 @@ namespace UnityEngine.Headless
         {
             MethodInfo m = Messages.Find(target.GetType(), name);
             if (m == null) { Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + name + " couldn't be called."); return; }
-            invokes.Add(new Invocation { target = target, method = m, name = name, due = Time.time + time, rate = rate });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour target, string name)
-        {
-            invokes.RemoveAll(i => i.target == target && (name == null || i.name == name));
+            invokes.Add(new Invocation { target = target, method = m, due = Time.time + time, rate = rate });
         }
 
         static void RunInvokes()

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine.Headless;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -13,9 +12,7 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool isTemplate;
         internal bool keep;
-        internal Scene sceneOf;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, false) { }
         public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0, false)
         {
@@ -29,7 +26,6 @@ namespace UnityEngine
             transformComponent = rect ? new RectTransform() : new Transform();
             transformComponent.owner = this;
             components.Add(transformComponent);
-            sceneOf = SceneManager.GetActiveScene();
             Engine.RegisterObject(this);
         }
 
@@ -37,7 +33,6 @@ namespace UnityEngine
         public Transform transform { get { return transformComponent; } }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public Scene scene { get { return sceneOf; } }
         public bool activeSelf { get { return activeSelfFlag; } }
 
         public bool activeInHierarchy
@@ -68,7 +63,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return transformComponent;
             if (type == typeof(RectTransform)) return transformComponent.ToRect();
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (Type r in new[] { req.m_Type0, req.m_Type1 })
                     if (r != null && GetComponent(r) == null) AddComponent(r);
             // Like the engine, a component type without a parameterless constructor is still created (fields left default).
             Component c = type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
@@ -101,10 +96,9 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default(T);
         }
 

@@ -25,7 +25,8 @@ namespace UnityEngine.Headless
             }
         }
 
-        static bool IsSerialized(FieldInfo f)
+        /// <summary>What Unity would serialize: public or [SerializeField], not readonly, not [NonSerialized].</summary>
+        internal static bool IsSerialized(FieldInfo f)
         {
             return (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0;
         }
@@ -46,7 +47,7 @@ namespace UnityEngine.Headless
 
         internal static bool IsAsset(Type type)
         {
-            return type.Namespace == "UnityEngine" && (type.Name == "Sprite" || type.Name == "Texture" || type.Name == "Texture2D");
+            return type.Namespace == "UnityEngine" && (type.Name == "Sprite" || type.Name == "Texture2D");
         }
 
         /// <summary>A blank Sprite/Texture: parameterless constructor if any, else a 1x1 texture, else an empty object.</summary>

@@ -6,7 +6,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public enum Axis { Horizontal = 0, Vertical = 1 }
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
 
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
@@ -19,8 +18,6 @@ namespace UnityEngine
             get { return new Vector2(localPos.x, localPos.y); }
             set { localPos = new Vector3(value.x, value.y, localPos.z); }
         }
-
-        public Vector3 anchoredPosition3D { get { return localPos; } set { localPos = value; } }
 
         Vector2 ParentSize()
         {
@@ -40,18 +37,6 @@ namespace UnityEngine
                 float h = sizeDelta.y + (anchorMax.y - anchorMin.y) * ps.y;
                 return new Rect(-pivot.x * w, -pivot.y * h, w, h);
             }
-        }
-
-        public Vector2 offsetMin
-        {
-            get { return anchoredPosition - new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y); }
-            set { Vector2 d = value - offsetMin; sizeDelta -= d; anchoredPosition += new Vector2(d.x * (1f - pivot.x), d.y * (1f - pivot.y)); }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return anchoredPosition + new Vector2(sizeDelta.x * (1f - pivot.x), sizeDelta.y * (1f - pivot.y)); }
-            set { Vector2 d = value - offsetMax; sizeDelta += d; anchoredPosition += new Vector2(d.x * pivot.x, d.y * pivot.y); }
         }
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)

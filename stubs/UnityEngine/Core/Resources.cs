@@ -25,7 +25,6 @@ namespace UnityEngine
         public static void Register(string path, Object asset) { assets[Normal(path)] = asset; }
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static Object Load(string path, Type type)
         {
@@ -97,7 +96,7 @@ namespace UnityEngine
                 List<MemberInfo> members = new List<MemberInfo>();
                 for (Type t = objectType; t != null && t != typeof(object) && t != typeof(ScriptableObject) && t != typeof(Object); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && !typeof(Object).IsAssignableFrom(f.FieldType))
+                        if (Placeholders.IsSerialized(f) && !typeof(Object).IsAssignableFrom(f.FieldType))
                             members.Add(f);
                 return members;
             }

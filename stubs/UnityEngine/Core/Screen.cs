@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static bool fullScreen { get; set; } = true;
-        public static float dpi { get { return 420f; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
         /// <summary>Recorded in Engine.DeviceCalls as "SetResolution w h"; width/height follow.</summary>
@@ -17,14 +15,12 @@ namespace UnityEngine
             Engine.DeviceCalls.Add("SetResolution " + width + " " + height);
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
         }
 
         internal static void ResetState()
         {
             width = 1080;
             height = 1920;
-            fullScreen = true;
             sleepTimeout = SleepTimeout.SystemSetting;
         }
     }

@@ -7,6 +7,5 @@ namespace UnityEngine
         public static string deviceName { get { return "headless-player"; } }
         public static string deviceUniqueIdentifier { get { return "00000000000000000000000000000000"; } }
         public static string operatingSystem { get { return System.Environment.OSVersion.ToString(); } }
-        public static DeviceType deviceType { get { return DeviceType.Desktop; } }
     }
 }

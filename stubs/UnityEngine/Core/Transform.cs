@@ -15,7 +15,6 @@ namespace UnityEngine
         internal Vector3 localScl = Vector3.one;
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
         public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
@@ -31,16 +30,10 @@ namespace UnityEngine
             set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         public Vector3 lossyScale
         {
             get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
         }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -54,18 +47,14 @@ namespace UnityEngine
             return Divide(Quaternion.Inverse(localRot) * (p - localPos), localScl);
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
         static Vector3 Divide(Vector3 v, Vector3 s)
         {
             return new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z);
         }
 
         /// <summary>Moves in local space (Unity's default Space.Self).</summary>
-        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
+        public void Translate(Vector3 translation) { position += rotation * translation; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         /// <summary>Setting the parent keeps the world position (as SetParent(p, true)).</summary>
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
@@ -89,7 +78,6 @@ namespace UnityEngine
                 p.children.Add(this);
                 if (p.owner.isTemplate) owner.SetTemplate();
                 owner.SetKeep(p.owner.keep);
-                owner.sceneOf = p.owner.sceneOf;
             }
             if (worldPositionStays)
             {
@@ -101,7 +89,6 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
         {
@@ -111,7 +98,6 @@ namespace UnityEngine
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
         }
 
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public bool IsChildOf(Transform p)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.WaitForSeconds (headless engine): waits on the simulated, scaled clock.
+// Stand-in for Unity's UnityEngine.WaitForSeconds (headless engine): waits on the simulated clock.
 namespace UnityEngine
 {
     public sealed class WaitForSeconds : YieldInstruction

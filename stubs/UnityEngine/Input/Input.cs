@@ -18,11 +18,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return buttonsFrame.Contains(button) && !buttonsBefore.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return !buttonsFrame.Contains(button) && buttonsBefore.Contains(button); }
 
-        public static bool GetKey(KeyCode key) { return keysFrame.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysFrame.Contains(key) && !keysBefore.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !keysFrame.Contains(key) && keysBefore.Contains(key); }
-
-        public static bool anyKey { get { return keysFrame.Count > 0 || buttonsFrame.Count > 0; } }
 
         /// <summary>Host: moves the mouse (screen pixels).</summary>
         public static void SetMousePosition(Vector3 screen) { mousePosition = screen; }

@@ -8,28 +8,18 @@ namespace UnityEngine
     {
         Keyframe[] keyframes;
 
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        /// <summary>The keys, kept sorted by time.</summary>
-        public Keyframe[] keys
+        /// <summary>A curve through the keys, kept sorted by time.</summary>
+        public AnimationCurve(params Keyframe[] keys)
         {
-            get { return (Keyframe[])keyframes.Clone(); }
-            set { keyframes = value == null ? new Keyframe[0] : (Keyframe[])value.Clone(); Array.Sort(keyframes, (p, q) => p.time.CompareTo(q.time)); }
+            keyframes = (Keyframe[])keys.Clone();
+            Array.Sort(keyframes, (p, q) => p.time.CompareTo(q.time));
         }
-
-        public int length { get { return keyframes.Length; } }
 
         /// <summary>A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).</summary>
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float s = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, s), new Keyframe(timeEnd, valueEnd, s, 0f));
-        }
-
-        /// <summary>An ease-in-out curve (flat tangents at both ends).</summary>
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
         /// <summary>Value at time (clamped to the first and last key), cubic Hermite between keys.</summary>

@@ -5,13 +5,11 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     [Serializable]
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public override void RemoveAllListeners() { listeners.Clear(); }
 
         /// <summary>Calls the listeners in the order they were added.</summary>
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }

@@ -5,13 +5,11 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     [Serializable]
-    public abstract class UnityEvent<T0> : UnityEventBase
+    public abstract class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public override void RemoveAllListeners() { listeners.Clear(); }
 
         /// <summary>Calls the listeners in the order they were added.</summary>
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }

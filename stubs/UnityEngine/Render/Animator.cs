@@ -18,18 +18,12 @@ namespace UnityEngine
 
         Dictionary<int, Clip> clips = new Dictionary<int, Clip>();
         Dictionary<int, bool> bools = new Dictionary<int, bool>();
-        Dictionary<int, int> ints = new Dictionary<int, int>();
-        Dictionary<int, float> floats = new Dictionary<int, float>();
-        Dictionary<int, bool> triggers = new Dictionary<int, bool>();
         string state = "";
         Clip playing;
         float playedTime;
         int seenFrame = -1;
 
         static Animator() { Engine.FrameUpdate += Tick; }
-
-        public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         /// <summary>Unity hashes parameter and state names; here a stable FNV-1a hash of the name.</summary>
         public static int StringToHash(string name)
@@ -57,24 +51,13 @@ namespace UnityEngine
             bools[id] = value;
             if (value && !old) StartClip(id);
         }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public bool GetBool(int id) { bool v; bools.TryGetValue(id, out v); return v; }
+        public bool GetBool(string name) { bool v; bools.TryGetValue(StringToHash(name), out v); return v; }
 
-        public void SetInteger(string name, int value) { ints[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { ints[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public int GetInteger(int id) { int v; ints.TryGetValue(id, out v); return v; }
+        /// <summary>Starts the trigger's clip if the host gave one; nothing reads a trigger later, so none stays set.</summary>
+        public void SetTrigger(int id) { StartClip(id); }
 
-        public void SetFloat(string name, float value) { floats[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { floats[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { float v; floats.TryGetValue(id, out v); return v; }
-
-        /// <summary>A trigger with a clip is used up by starting it; one without stays set until reset.</summary>
-        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-        public void SetTrigger(int id) { triggers[id] = !StartClip(id); }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-        public void ResetTrigger(int id) { triggers.Remove(id); }
+        /// <summary>Nothing to clear: SetTrigger keeps no pending trigger.</summary>
+        public void ResetTrigger(int id) { }
 
         /// <summary>Switches to the state at once, starting its clip if the host gave one.</summary>
         public void Play(string stateName)
@@ -87,7 +70,7 @@ namespace UnityEngine
         /// <summary>Back to the defaults: parameters cleared, no state, the default clip starts again.</summary>
         public void Rebind()
         {
-            bools.Clear(); ints.Clear(); floats.Clear(); triggers.Clear();
+            bools.Clear();
             state = "";
             playing = null;
             if (isActiveAndEnabled) StartClip(StringToHash(""));
@@ -112,7 +95,7 @@ namespace UnityEngine
                 if (a.seenFrame != Time.frameCount - 1) { a.playing = null; a.StartClip(StringToHash("")); }
                 a.seenFrame = Time.frameCount;
                 if (a.playing == null) continue;
-                a.playedTime += Time.deltaTime * a.speed;
+                a.playedTime += Time.deltaTime;
                 if (a.playedTime < a.playing.length) continue;
                 Clip done = a.playing;
                 a.playing = null;

@@ -5,9 +5,6 @@ namespace UnityEngine
     {
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public Color backgroundColor { get; set; } = Color.black;
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera", else the first enabled active camera.</summary>
         public static Camera main
@@ -25,10 +22,6 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
-
         /// <summary>Screen pixels (z = distance in front of the camera) to a world point.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -43,12 +36,6 @@ namespace UnityEngine
             float pixelsPerUnit = Screen.height / (2f * orthographicSize);
             Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
             return new Vector3(local.x * pixelsPerUnit + Screen.width / 2f, local.y * pixelsPerUnit + Screen.height / 2f, local.z);
-        }
-
-        /// <summary>Viewport (0..1) to a world point.</summary>
-        public Vector3 ViewportToWorldPoint(Vector3 p)
-        {
-            return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
         }
     }
 }

@@ -17,8 +17,6 @@ namespace UnityEngine
             Engine.OnReset += fading.Clear;
         }
 
-        public float GetAlpha() { return alphaValue; }
-
         /// <summary>Sets the alpha now (stopping a running fade).</summary>
         public void SetAlpha(float alpha)
         {

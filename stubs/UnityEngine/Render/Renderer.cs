@@ -6,7 +6,5 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
-
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
     }
 }

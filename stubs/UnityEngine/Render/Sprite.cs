@@ -5,31 +5,21 @@ namespace UnityEngine
     {
         Texture2D tex;
         Rect area;
-        Vector2 pivotPixels;
-        float ppu = 100f;
 
         /// <summary>A blank 1x1 sprite (placeholders).</summary>
-        internal Sprite() : this(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f), 100f) { }
+        internal Sprite() : this(new Texture2D(1, 1), new Rect(0, 0, 1, 1)) { }
 
-        Sprite(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        Sprite(Texture2D texture, Rect rect)
         {
             tex = texture;
             area = rect;
-            pivotPixels = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            ppu = pixelsPerUnit;
         }
 
         public Texture2D texture { get { return tex; } }
         public Rect rect { get { return area; } }
-        public Rect textureRect { get { return area; } }
-        /// <summary>The pivot in pixels from the rect's bottom left.</summary>
-        public Vector2 pivot { get { return pivotPixels; } }
-        public float pixelsPerUnit { get { return ppu; } }
 
-        /// <summary>A sprite over rect of texture; pivot is normalized (0..1).</summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        /// <summary>A sprite over rect of texture; pivot (normalized 0..1) only places it when drawn, and nothing is drawn here.</summary>
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             if (texture == null) { Debug.LogError("Sprite.Create: texture is null"); return null; }
             if (rect.x < 0 || rect.y < 0 || rect.xMax > texture.width || rect.yMax > texture.height)
@@ -37,7 +27,7 @@ namespace UnityEngine
                 Debug.LogError("Sprite.Create: the rect lies outside the texture");
                 return null;
             }
-            return new Sprite(texture, rect, pivot, pixelsPerUnit) { name = texture.name };
+            return new Sprite(texture, rect) { name = texture.name };
         }
     }
 }

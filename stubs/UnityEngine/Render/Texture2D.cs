@@ -1,9 +1,10 @@
 // Stand-in for Unity's UnityEngine.Texture2D (headless engine): RGBA pixels in memory, PNG in and out.
 namespace UnityEngine
 {
-    public sealed class Texture2D : Texture
+    public sealed class Texture2D : Object
     {
         Color32[] pixels;
+        int texWidth, texHeight;
 
         /// <summary>A blank 1x1 texture (placeholders).</summary>
         internal Texture2D() : this(1, 1) { }
@@ -22,13 +23,8 @@ namespace UnityEngine
             pixels = new Color32[w * h];
         }
 
-        public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
-
-        public void SetPixels32(Color32[] colors) { if (colors.Length == pixels.Length) colors.CopyTo(pixels, 0); }
-
-        public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, texHeight - 1) * texWidth + Mathf.Clamp(x, 0, texWidth - 1)]; }
-
-        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < texWidth && y < texHeight) pixels[y * texWidth + x] = color; }
+        public int width { get { return texWidth; } }
+        public int height { get { return texHeight; } }
 
         public void Apply() { }
 

@@ -3,8 +3,5 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class CanvasScaler : UIBehaviour
-    {
-        public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
-    }
+    public class CanvasScaler : UIBehaviour { }
 }

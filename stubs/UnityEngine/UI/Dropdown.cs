@@ -5,23 +5,14 @@ namespace UnityEngine.UI
 {
     public class Dropdown : Selectable
     {
-        public class OptionData
-        {
-            public OptionData(string text) { this.text = text; }
-
-            public string text { get; set; }
-        }
-
-        List<OptionData> list = new List<OptionData>();
+        readonly List<string> list = new List<string>();
         int index;
-
-        public List<OptionData> options { get { return list; } set { list = value ?? new List<OptionData>(); this.value = index; } }
 
         /// <summary>The chosen option, clamped to the options there are.</summary>
         public int value { get { return index; } set { index = Mathf.Clamp(value, 0, Mathf.Max(0, list.Count - 1)); } }
 
         public void ClearOptions() { list.Clear(); index = 0; }
 
-        public void AddOptions(List<string> names) { foreach (string n in names) list.Add(new OptionData(n)); }
+        public void AddOptions(List<string> names) { list.AddRange(names); }
     }
 }

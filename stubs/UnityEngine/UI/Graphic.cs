@@ -6,9 +6,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform), typeof(CanvasRenderer))]
     public abstract class Graphic : UIBehaviour
     {
-        public virtual Color color { get; set; } = Color.white;
-        public virtual bool raycastTarget { get; set; } = true;
-
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
         public CanvasRenderer canvasRenderer

@@ -1,5 +1,7 @@
 // Stand-in for Unity's UnityEngine.UI.HorizontalLayoutGroup (headless engine).
+using UnityEngine.EventSystems;
+
 namespace UnityEngine.UI
 {
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class HorizontalLayoutGroup : UIBehaviour { }
 }

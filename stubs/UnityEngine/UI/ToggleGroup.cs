@@ -25,11 +25,6 @@ namespace UnityEngine.UI
             return false;
         }
 
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            foreach (Toggle t in toggles.ToArray()) if (t != null && t.isOn) yield return t;
-        }
-
         /// <summary>Turns all toggles off (firing their events), even when switching off is not allowed.</summary>
         public void SetAllTogglesOff()
         {

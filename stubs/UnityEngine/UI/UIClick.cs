@@ -5,7 +5,7 @@ namespace UnityEngine.UI
     {
         /// <summary>
         /// Clicks the Button or Toggle on go if a tap could reach it: the object is active, the control enabled and
-        /// interactable, no CanvasGroup above blocks it, and every Canvas above is enabled. Button: onClick runs;
+        /// interactable, no enabled CanvasGroup above makes it non-interactable, and every Canvas above is enabled. Button: onClick runs;
         /// Toggle: isOn flips (its group's rules apply). False if it can't be clicked.
         /// </summary>
         public static bool Click(GameObject go)
@@ -23,16 +23,13 @@ namespace UnityEngine.UI
         {
             if (go == null || !go.activeInHierarchy) return false;
             Selectable control = (Selectable)go.GetComponent<Button>() ?? go.GetComponent<Toggle>();
-            if (control == null || !control.enabled || !control.IsInteractable()) return false;
-            bool groupsApply = true;
+            if (control == null || !control.enabled || !control.interactable) return false;
             for (Transform t = go.transform; t != null; t = t.parent)
             {
                 Canvas canvas = t.GetComponent<Canvas>();
                 if (canvas != null && !canvas.enabled) return false;
-                CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (!groupsApply || group == null || !group.enabled) continue;
-                if (!group.blocksRaycasts) return false;
-                groupsApply = !group.ignoreParentGroups;
+                foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
+                    if (group.enabled && !group.interactable) return false;
             }
             return true;
         }

@@ -3,9 +3,10 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
+        readonly UnityWebRequest webRequest;
+
         internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
 
-        public UnityWebRequest webRequest { get; private set; }
         public override bool isDone { get { return webRequest.isDone; } }
         public override float progress { get { return isDone ? 1f : 0f; } }
     }

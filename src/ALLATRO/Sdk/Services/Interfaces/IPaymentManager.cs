@@ -29,11 +29,6 @@ namespace ALLATRO.Sdk.Services.Interfaces
         void RestorePurchases();
 
         /// <summary>
-        /// The store product with this id, or null.
-        /// </summary>
-        Product GetProduct(string productId);
-
-        /// <summary>
         /// All store products, or null before initialization.
         /// </summary>
         Product[] GetAllProducts();
