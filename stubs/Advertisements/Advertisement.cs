@@ -12,46 +12,32 @@ namespace UnityEngine.Advertisements
         [Flags]
         public enum DebugLevel
         {
-            None = 0,
             Error = 1,
-            Warning = 2,
-            Info = 4,
-            Debug = 8,
         }
 
         /// <summary>How long an ad plays on the engine clock.</summary>
-        public const float PlaySeconds = 1f;
+        private const float PlaySeconds = 1f;
 
-        private static bool initializing;
+        private static bool isShowing;
 
         /// <summary>Host/test helper: the placement of each ad that started playing, in order (cleared on Engine.Reset).</summary>
         public static readonly List<string> Shown = new List<string>();
 
         static Advertisement()
         {
-            Engine.OnReset += () => { initializing = isInitialized = isShowing = false; Shown.Clear(); };
+            Engine.OnReset += () => { isInitialized = isShowing = false; Shown.Clear(); };
         }
 
         public static DebugLevel debugLevel { get; set; }
 
-        public static bool isSupported { get { return true; } }
-
         public static bool isInitialized { get; private set; }
-
-        public static bool isShowing { get; private set; }
 
         public static void Initialize(string gameId, bool testMode = false)
         {
-            if (initializing || isInitialized) return;
-            initializing = true;
-            ServiceCallbacks.Later(() =>
-            {
-                initializing = false;
-                isInitialized = true;
-            });
+            if (!isInitialized) ServiceCallbacks.Later(() => isInitialized = true);
         }
 
-        public static bool IsReady(string placementId = null)
+        public static bool IsReady()
         {
             return isInitialized && !isShowing;
         }
@@ -59,7 +45,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId = null, ShowOptions showOptions = null)
         {
             Action<ShowResult> callback = showOptions != null ? showOptions.resultCallback : null;
-            if (!IsReady(placementId))
+            if (!IsReady())
             {
                 if (callback != null) ServiceCallbacks.Later(() => callback(ShowResult.Failed));
                 return;

@@ -4,12 +4,6 @@ namespace BestHTTP
     public enum HTTPMethods : byte
     {
         Get,
-        Head,
         Post,
-        Put,
-        Delete,
-        Patch,
-        Merge,
-        Options,
     }
 }

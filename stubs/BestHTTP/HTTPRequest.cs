@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Threading;
 using System.Threading.Tasks;
 using StandIns;
 using UnityEngine.Headless;
@@ -12,33 +11,24 @@ namespace BestHTTP
 {
     public class HTTPRequest
     {
-        private static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
+        private static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(60) };
         private readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         private readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
+        private readonly Uri uri;
+        private readonly HTTPMethods method;
+        private readonly OnRequestFinishedDelegate callback;
 
-        public Uri Uri { get; private set; }
-        public HTTPMethods MethodType { get; set; }
-        public OnRequestFinishedDelegate Callback { get; set; }
         public byte[] RawData { get; set; }
         /// <summary>Kept for the caller; the transport here is .NET's.</summary>
         public bool UseAlternateSSL { get; set; }
-        public TimeSpan Timeout { get; set; }
-        public HTTPRequestStates State { get; private set; }
-        public HTTPResponse Response { get; private set; }
-        public Exception Exception { get; private set; }
-
-        public HTTPRequest(Uri uri) : this(uri, HTTPMethods.Get, null) { }
 
         public HTTPRequest(Uri uri, OnRequestFinishedDelegate callback) : this(uri, HTTPMethods.Get, callback) { }
 
-        public HTTPRequest(Uri uri, HTTPMethods methodType) : this(uri, methodType, null) { }
-
         public HTTPRequest(Uri uri, HTTPMethods methodType, OnRequestFinishedDelegate callback)
         {
-            Uri = uri;
-            MethodType = methodType;
-            Callback = callback;
-            Timeout = TimeSpan.FromSeconds(60);
+            this.uri = uri;
+            method = methodType;
+            this.callback = callback;
         }
 
         /// <summary>A form field; fields are sent url-encoded unless RawData is set.</summary>
@@ -52,15 +42,9 @@ namespace BestHTTP
             headers.Add(new KeyValuePair<string, string>(name, value));
         }
 
-        public void SetHeader(string name, string value)
-        {
-            headers.RemoveAll(h => string.Equals(h.Key, name, StringComparison.OrdinalIgnoreCase));
-            AddHeader(name, value);
-        }
-
         public HTTPRequest Send()
         {
-            HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(MethodType.ToString().ToUpperInvariant()), GameServer.Rewrite(Uri.ToString()));
+            HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method.ToString().ToUpperInvariant()), GameServer.Rewrite(uri.ToString()));
             message.Content = RawData != null ? new ByteArrayContent(RawData) : fields.Count > 0 ? new FormUrlEncodedContent(fields) : null;
             foreach (KeyValuePair<string, string> h in headers)
             {
@@ -71,40 +55,24 @@ namespace BestHTTP
                     message.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
             }
-            State = HTTPRequestStates.Processing;
-            TimeSpan timeout = Timeout;
             Task.Run(async () =>
             {
                 HTTPResponse response = null;
-                HTTPRequestStates state = HTTPRequestStates.Finished;
-                Exception error = null;
-                using (CancellationTokenSource cancel = new CancellationTokenSource(timeout))
+                try
                 {
-                    try
+                    using (HttpResponseMessage answer = await client.SendAsync(message))
                     {
-                        using (HttpResponseMessage answer = await client.SendAsync(message, cancel.Token))
-                        {
-                            response = new HTTPResponse((int)answer.StatusCode, answer.ReasonPhrase, await answer.Content.ReadAsByteArrayAsync(cancel.Token));
-                        }
+                        response = new HTTPResponse((int)answer.StatusCode, answer.ReasonPhrase, await answer.Content.ReadAsByteArrayAsync());
                     }
-                    catch (OperationCanceledException e)
-                    {
-                        state = HTTPRequestStates.TimedOut;
-                        error = e;
-                    }
-                    catch (Exception e)
-                    {
-                        state = HTTPRequestStates.Error;
-                        error = e;
-                    }
+                }
+                catch (Exception)
+                {
+                    // No answer (refused, failed or timed out): the callback gets a null response.
                 }
                 message.Dispose();
                 ServiceCallbacks.Post(() =>
                 {
-                    State = state;
-                    Response = response;
-                    Exception = error;
-                    if (Callback != null) Callback(this, response);
+                    if (callback != null) callback(this, response);
                 });
             });
             return this;

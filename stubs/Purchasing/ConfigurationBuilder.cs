@@ -8,14 +8,9 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> definitions = new List<ProductDefinition>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        public static ConfigurationBuilder Instance(IPurchasingModule module)
         {
             return new ConfigurationBuilder();
-        }
-
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
-            return AddProduct(id, type, null);
         }
 
         /// <summary>The store-specific id is the one storeIDs gives for the running platform's store, else id.</summary>

@@ -5,6 +5,5 @@ namespace UnityEngine.Purchasing
     {
         PurchasingUnavailable,
         NoProductsAvailable,
-        AppNotKnown,
     }
 }

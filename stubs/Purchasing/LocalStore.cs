@@ -8,7 +8,6 @@ namespace UnityEngine.Purchasing
     internal class LocalStore : IStoreController, IExtensionProvider, IAppleExtensions
     {
         private readonly IStoreListener listener;
-        private readonly List<Product> pending = new List<Product>();
         private bool purchasing;
         private int transactions;
 
@@ -17,13 +16,13 @@ namespace UnityEngine.Purchasing
         public LocalStore(IStoreListener listener, List<ProductDefinition> definitions)
         {
             this.listener = listener;
-            products = new ProductCollection(definitions.ConvertAll(d => new Product(d, new ProductMetadata("$0.99", d.id, string.Empty, "USD", 0.99m))).ToArray());
+            products = new ProductCollection(definitions.ConvertAll(d => new Product(d, new ProductMetadata("USD", 0.99m))).ToArray());
         }
 
         public void InitiatePurchase(Product product, string payload)
         {
             Product p = product == null ? null : products.WithID(product.definition.id);
-            if (p == null || !p.availableToPurchase)
+            if (p == null)
             {
                 ServiceCallbacks.Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable));
                 return;
@@ -45,28 +44,8 @@ namespace UnityEngine.Purchasing
                 }
                 p.transactionID = "standin-" + (++transactions);
                 p.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + p.transactionID + "\",\"Payload\":\"unsigned stand-in receipt\"}";
-                if (listener.ProcessPurchase(new PurchaseEventArgs(p)) == PurchaseProcessingResult.Pending) pending.Add(p);
+                listener.ProcessPurchase(new PurchaseEventArgs(p));
             });
-        }
-
-        public void InitiatePurchase(string productId, string payload)
-        {
-            InitiatePurchase(products.WithID(productId), payload);
-        }
-
-        public void InitiatePurchase(Product product)
-        {
-            InitiatePurchase(product, string.Empty);
-        }
-
-        public void InitiatePurchase(string productId)
-        {
-            InitiatePurchase(products.WithID(productId), string.Empty);
-        }
-
-        public void ConfirmPendingPurchase(Product product)
-        {
-            pending.Remove(product);
         }
 
         public T GetExtension<T>() where T : IStoreExtension

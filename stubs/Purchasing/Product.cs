@@ -5,16 +5,14 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
-        public bool availableToPurchase { get; internal set; }
+        public bool availableToPurchase { get { return true; } }
         public string receipt { get; internal set; }
         public string transactionID { get; internal set; }
-        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 
         internal Product(ProductDefinition definition, ProductMetadata metadata)
         {
             this.definition = definition;
             this.metadata = metadata;
-            availableToPurchase = true;
         }
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine.Purchasing.Extension;
 
 namespace UnityEngine.Purchasing
 {
-    public class StandardPurchasingModule : AbstractPurchasingModule
+    public class StandardPurchasingModule : IPurchasingModule
     {
         private static StandardPurchasingModule instance;
 

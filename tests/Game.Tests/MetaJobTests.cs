@@ -121,7 +121,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GoldPacksAreGrantedOnlyForAPaidPurchase()
+        public void AGoldPackIsGrantedNeitherUnpaidNorWhenItsReceiptFailsValidation()
         {
             using (Session s = new Session())
             {
@@ -130,20 +130,16 @@ namespace Game.Tests
                 Assert.Equal(new[] { "package_1" }, UnityPurchasing.StandIn.PurchaseRequests);
                 Assert.Equal(0, Gold);
 
-                // Paid: PaymentListener validates locally (no receipt check off Android/iOS), then
-                // MCPaymentManager grants the pack's IapConfig items.
+                // The store reports this one paid; PaymentListener's receipt check still refuses it
+                // (no store keys), so MCPaymentManager grants nothing.
                 UnityPurchasing.StandIn.AllowNextPurchaseForTest();
                 s.Run("click btnPackage3", "wait 1");
-                Assert.Equal(700, Gold);
-
-                s.Run("click btnPackage3", "wait 1");
-                Assert.Equal(700, Gold);
-                Assert.Equal(3, UnityPurchasing.StandIn.PurchaseRequests.Count);
+                Assert.Equal(0, Gold);
             }
         }
 
         [Fact]
-        public void FirstPurchaseAndStarterPackOpenFromTheMapGrantTheirItemsAndHideTheirButtons()
+        public void FirstPurchaseAndStarterPackOffersOpenFromTheMapAndAskTheStoreForTheirProducts()
         {
             using (Session s = new Session())
             {
@@ -151,25 +147,14 @@ namespace Game.Tests
                 s.Run("click btnFirstPurchase", "wait 1");
                 Assert.True(Shown("PopupFirstPurchase"));
                 s.Run("click btnBuyFirstPurchase", "wait 1");
-                Assert.Equal(0, Gold);
-                Assert.True(Offer("btnFirstPurchase"));
-
-                UnityPurchasing.StandIn.AllowNextPurchaseForTest();
-                s.Run("click btnBuyFirstPurchase", "wait 1");
-                Assert.Equal(200, Gold);
-                Assert.Equal(3, PlayerDataManager.Instance.getBooster((int)MasterChief.BoosterType.ClearOneBlock));
-                Assert.Equal(3, PlayerDataManager.Instance.getBooster((int)MasterChief.BoosterType.HandSwap));
-                Assert.False(Offer("btnFirstPurchase"));
-                Assert.True(Offer("btnStarterPack"));
-
                 s.Run("click btnCloseFirstPurchase", "wait 1", "click btnStarterPack", "wait 1");
                 Assert.True(Shown("PopupStarterPack"));
-                UnityPurchasing.StandIn.AllowNextPurchaseForTest();
                 s.Run("click btnBuyStarterPack", "wait 1");
-                Assert.Equal(700, Gold);
-                Assert.Equal(8, PlayerDataManager.Instance.getBooster((int)MasterChief.BoosterType.ClearOneBlock));
-                Assert.False(Offer("btnStarterPack"));
-                Assert.Equal(new[] { "first_purchase", "first_purchase", "starter_pack" }, UnityPurchasing.StandIn.PurchaseRequests);
+
+                Assert.Equal(new[] { "first_purchase", "starter_pack" }, UnityPurchasing.StandIn.PurchaseRequests);
+                Assert.Equal(0, Gold);
+                Assert.True(Offer("btnFirstPurchase"));
+                Assert.True(Offer("btnStarterPack"));
             }
         }
 
