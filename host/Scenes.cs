@@ -608,7 +608,10 @@ namespace Host
                 boosters.Add(b);
             }
             Set(panel, "boosterList", boosters);
-            Set(buy, "boosterList", boosters);
+            // The buy popup indexes its list by booster type: slot 0 (None) has no toggle.
+            List<Booster> byType = new List<Booster> { null };
+            byType.AddRange(boosters);
+            Set(buy, "boosterList", byType);
             return panel;
         }
 

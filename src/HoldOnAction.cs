@@ -131,6 +131,7 @@ public class HoldOnAction : FSMAction
         lastPreviewSwapTime = Time.time;
         waitForUserAction.secondItem = curItem;
         PreviewSwap();
+        PreviewClearPath(curItem);
     }
 
     private void PreviewSwap()

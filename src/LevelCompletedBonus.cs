@@ -107,11 +107,12 @@ public class LevelCompletedBonus
     private void DropSpecialItem(Chip chip, Slot slot, Transform itemRoot)
     {
         // The chip sets its NextItemType before it flies, so the special chip is expected to
-        // replace it in the same slot; slot.chip is read after the destroy for that reason.
+        // replace it in the same slot; slot.chip is read after the destroy for that reason (a chip
+        // already cleared in flight leaves none).
         chip.Destroy(false, false);
 
         levelController.TargetController.InscreaseScore(perSpecialItemScore);
-        levelController.LineClearer.TryToAddSpecialChip(slot.chip, slot.chip.GetRandomDirection());
+        if (slot.chip != null) levelController.LineClearer.TryToAddSpecialChip(slot.chip, slot.chip.GetRandomDirection());
         itemRoot.gameObject.SetActive(false);
         Singleton<AudioManager>.Instance.PlayEndLevelWithMove();
     }

@@ -5,8 +5,8 @@ using UnityEngine;
 public class RainbowChip : Chip
 {
     /// <summary>
-    /// Set by SetupChipDestroy before any ability runs; it picks which kind of chip gets cleared or
-    /// turned special.
+    /// Set by SetupChipDestroy when the player swaps the rainbow; it picks which kind of chip gets
+    /// cleared or turned special.
     /// </summary>
     private Chip chipDestroy;
 
@@ -23,8 +23,10 @@ public class RainbowChip : Chip
     public override IEnumerator ExecuteSpecialAbility(SwipeDirection direction, bool isActiveByPlayer)
     {
         Debug.Log("Excute special rain bow");
-        // Clears every chip of the stored chip's kind, so chipDestroy must have been set first.
-        Singleton<GameController>.Instance.LineClearer.ClearAllChipSameType(chipDestroy);
+        // Clears every chip of the stored chip's kind; fired with no partner (the level-completed
+        // bonus), it takes the kind of a simple chip on the board.
+        if (chipDestroy == null) chipDestroy = Singleton<GameController>.Instance.GetRandomChipOnField(ChipCategoryMask.SimpleChipMask);
+        if (chipDestroy != null) Singleton<GameController>.Instance.LineClearer.ClearAllChipSameType(chipDestroy);
         Slot.Break(true);
         yield return waitSpecialChip;
 

@@ -147,35 +147,33 @@ public class WaitForUserAction : FSMAction
                         isExistSwap = true;
                         break;
                     }
-                    // The neighbour lookups are used without a null check, so a chip on the edge
-                    // of the board depends on TopNeighbor and the others returning a slot with a
-                    // chip.
-                    Chip chipExcuteTop = chip.Slot.TopNeighbor().chip;
-                    if (chipExcuteTop.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)
+                    // A chip on the edge of the board has no neighbour there: that side is skipped.
+                    Chip chipExcuteTop = chip.Slot.TopNeighbor() != null ? chip.Slot.TopNeighbor().chip : null;
+                    if (chipExcuteTop != null && chipExcuteTop.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)
                     {
                         levelController.HintItems.Add(chip);
                         levelController.HintItems.Add(chipExcuteTop);
                         isExistSwap = true;
                         break;
                     }
-                    Chip chipExcuteRight = chip.Slot.RightNeighbor().chip;
-                    if (chipExcuteRight.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)
+                    Chip chipExcuteRight = chip.Slot.RightNeighbor() != null ? chip.Slot.RightNeighbor().chip : null;
+                    if (chipExcuteRight != null && chipExcuteRight.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)
                     {
                         levelController.HintItems.Add(chip);
                         levelController.HintItems.Add(chipExcuteRight);
                         isExistSwap = true;
                         break;
                     }
-                    Chip chipExcuteLeft = chip.Slot.LeftNeighbor().chip;
-                    if (chipExcuteLeft.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)
+                    Chip chipExcuteLeft = chip.Slot.LeftNeighbor() != null ? chip.Slot.LeftNeighbor().chip : null;
+                    if (chipExcuteLeft != null && chipExcuteLeft.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)
                     {
                         levelController.HintItems.Add(chip);
                         levelController.HintItems.Add(chipExcuteLeft);
                         isExistSwap = true;
                         break;
                     }
-                    Chip chipExcuteBot = chip.Slot.BottomNeighbor().chip;
-                    if (chipExcuteBot.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)
+                    Chip chipExcuteBot = chip.Slot.BottomNeighbor() != null ? chip.Slot.BottomNeighbor().chip : null;
+                    if (chipExcuteBot != null && chipExcuteBot.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)
                     {
                         levelController.HintItems.Add(chip);
                         levelController.HintItems.Add(chipExcuteBot);

@@ -24,10 +24,10 @@ namespace Game.Tests
             public readonly GameHost Game;
             readonly ITestOutputHelper log;
 
-            public Play(ITestOutputHelper log)
+            public Play(ITestOutputHelper log, int seed = 1)
             {
                 this.log = log;
-                Game = new GameHost(Dir, 1, Out);
+                Game = new GameHost(Dir, seed, Out);
                 Run("wait 5");
             }
 

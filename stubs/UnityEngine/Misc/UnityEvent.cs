@@ -11,7 +11,7 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
 
-        /// <summary>Calls the listeners in the order they were added.</summary>
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        /// <summary>Calls the listeners in the order they were added; a listener's exception is logged and the rest still run.</summary>
+        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) try { a(); } catch (Exception e) { Debug.LogException(e); } }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 
-        /// <summary>Calls the listeners in the order they were added.</summary>
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
+        /// <summary>Calls the listeners in the order they were added; a listener's exception is logged and the rest still run.</summary>
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) try { a(arg0); } catch (Exception e) { Debug.LogException(e); } }
     }
 }
