@@ -135,8 +135,20 @@ namespace Host
                 Input.SetMousePosition(Vector3.Lerp(start, end, i / 3f));
                 Engine.Step();
             }
+            if (hold > 0f) output.WriteLine("path preview:" + Previewed());
             Input.SetMouseButton(0, false);
             Engine.RunSeconds(0.1f);
+        }
+
+        /// <summary>The slots the held special's path preview marks, as " C R" pairs (" none" if none).</summary>
+        static string Previewed()
+        {
+            GameController gc = GameController.Instance;
+            StringBuilder sb = new StringBuilder();
+            for (int r = 0; r < gc.Setting.totalRows; r++)
+                for (int c = 0; c < gc.Setting.totalColumns; c++)
+                    if (gc.Slots[c, r] != null && gc.Slots[c, r].isPreviewingPathClear) sb.Append(' ').Append(c).Append(' ').Append(r).Append(',');
+            return sb.Length == 0 ? " none" : sb.ToString().TrimEnd(',');
         }
 
         void Tap(int col, int row)

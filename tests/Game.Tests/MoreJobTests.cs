@@ -273,7 +273,7 @@ namespace Game.Tests
                 p.Run("wait 1");
                 Assert.Equal("NO level setting in this Asset Bundle!\n Choose other Asset Bundle!!!", logger.text);
                 Assert.Equal("LoadLevelSetting", SceneManager.GetActiveScene().name);
-                Assert.Equal(5, GameManager.Instance.levelInfoList.Length);
+                Assert.Equal(50, GameManager.Instance.levelInfoList.Length);
 
                 browser.OpenFile(good);
                 p.Run("wait 3");

@@ -207,6 +207,8 @@ namespace Game.Tests
 
                 Assert.Equal(column.Count, cleared.Count);
                 Assert.Equal(moves - 1, (int)gc.Moves);
+                // Before the release, the held chip's path preview marks the column it clears.
+                Assert.Contains("path preview: " + col + " 0, " + col + " 1, " + col + " 2,", p.Out.ToString());
             }
         }
 
@@ -481,8 +483,7 @@ namespace Game.Tests
                 GameController gc = Play.Gc;
                 UIController ui = UIController.Instance;
                 // Level 1 collects yellow (colour 0). Moves that take the least of it themselves: the
-                // cascades still win it, with moves left for the end bonus, and (seed 1) no rainbow
-                // chip is left for that bonus to fire (one stops it: RainbowChip has no colour to clear).
+                // cascades still win it, with moves left for the end bonus.
                 PlayOut(p, m => Matched(m).Contains(0) ? -1 : 0);
                 Assert.Equal(GameState.GameOver, Play.State);
                 for (int i = 0; i < 40 && !Shown(ui.gameOverPanel); i++) p.Run("wait 0.5");
@@ -505,6 +506,49 @@ namespace Game.Tests
                 Assert.Equal(1, GameManager.Instance.currentPlayLevel);
                 Assert.Equal("GamePlay", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
                 Assert.Equal(22, (int)Play.Gc.Moves);
+            }
+        }
+
+        [Fact]
+        public void ARainbowChipLeftAtAWinIsFiredByTheBonusAndTheLevelEnds()
+        {
+            using (Play p = new Play(log, 8))
+            {
+                p.OpenLevel(1);
+                PlayOut(p, m => 0);
+                Assert.Equal(GameState.GameOver, Play.State);
+                Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<RainbowChip>());
+                for (int i = 0; i < 80 && !Shown(UIController.Instance.gameOverPanel); i++) p.Run("wait 0.5");
+                Assert.True(Shown(UIController.Instance.gameOverPanel));
+                Assert.InRange(PlayerDataManager.Instance.getStar(0), 1, 3);
+                Assert.DoesNotContain("Exception", p.Out.ToString());
+            }
+        }
+
+        [Fact]
+        public void TheMonsterBoosterIsBoughtWithGoldShownOnItsOwnToggleAndUsed()
+        {
+            using (Play p = new Play(log))
+            {
+                PlayerDataManager data = PlayerDataManager.Instance;
+                const int monster = (int)BoosterType.Monster;
+                data.saveLevelReached(0);
+                p.OpenLevel(2);
+                BuyBooster shop = UnityEngine.Object.FindObjectOfType<BuyBooster>();
+                int price = shop.boosterConfig.priceBooster[monster], pack = shop.boosterConfig.countBooster[monster];
+                data.addGold(price);
+                int gold = data.getGold();
+
+                p.Run("click boosterMonster", "wait 0.5", "click btnBuyBooster", "wait 0.5");
+                Assert.Equal(gold - price, data.getGold());
+                Assert.Equal(pack, data.getBooster(monster));
+                Booster toggle = Array.Find(UnityEngine.Object.FindObjectsOfType<Booster>(), b => b.name == "boosterMonster");
+                Assert.Equal(pack.ToString(), toggle.GetComponentInChildren<TMPro.TMP_Text>().text);
+
+                p.Run("click boosterMonster", "tap 3 3");
+                p.Settle();
+                Assert.Equal(pack - 1, data.getBooster(monster));
+                Assert.Equal(GameState.WaitingUser, Play.State);
             }
         }
 
