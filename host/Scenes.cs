@@ -261,6 +261,7 @@ namespace Host
             GameObject rewardPanel = UiObj("ChestRewardPanel", canvas, false);
             List<GameObject> rewards = Hidden("chestReward", rewardPanel.transform, 4);
             SharingPanel sharing = Ui<SharingPanel>("chestSharing", rewardPanel.transform);
+            sharing.ButtonShare = Button("btnShareChest", sharing.transform, sharing, "ShareFacebook").gameObject;
             LevelChest[] stops = new LevelChest[4];
             for (int m = 1; m <= 4; m++)
             {
@@ -318,6 +319,7 @@ namespace Host
             for (int i = 0; i < 6; i++) popup.listReward.Add(UiObj("reward" + i, popup.PanelReward.transform, false));
             // The share offer comes up with the reward panel (it puts itself on the back stack when shown).
             popup.sharingPanel = Ui<SharingPanel>("sharingPanel", popup.PanelReward.transform);
+            popup.sharingPanel.ButtonShare = Button("btnShareWheel", popup.sharingPanel.transform, popup.sharingPanel, "ShareFacebook").gameObject;
             Button("btnWheel", canvas, popup, "Show", "true");
         }
 
@@ -479,7 +481,7 @@ namespace Host
             ui.topUIPanel = top;
             ui.preStartPanel = PreStart(canvas.transform);
             ui.preEndPanel = PreEnd(canvas.transform);
-            ui.gameOverPanel = GameOver(canvas.transform);
+            ui.gameOverPanel = GameOver(canvas.transform, ui.preStartPanel.playFabRankingLoader.inviteFriend);
             ui.boosterPanel = Boosters(canvas.transform);
             ui.objBackingDash = UiObj("objBackingDash", canvas.transform, false);
             ui.popupRate = Panel<PopupRateGame>("PopupRateGame", canvas.transform);
@@ -535,18 +537,23 @@ namespace Host
             free.btnWatchVideo = Button("btnWatchVideoBooster", free.transform, free, "TryWatchVideo");
             Button("btnCloseFreeBooster", free.transform, free, "Show", "false");
             Set(p, "btnFreeBooster", Button("btnFreeBooster", p.transform, free, "Show", "true").gameObject);
-            // The friends' ranking at this level; its last item (a copy of the hidden AddButton) opens the invite list.
-            PlayFabRankingLoader ranking = Ui<PlayFabRankingLoader>("ranking", p.transform);
-            ranking.isPrestart = true;
-            ranking.canvasGroup = ranking.gameObject.AddComponent<CanvasGroup>();
-            ranking.rectScroll = Ui<ScrollRect>("rankingScroll", ranking.transform);
-            ranking.Content = UiObj("rankingContent", ranking.rectScroll.transform);
-            ranking.FriendItem = Prefabs.FriendScoreRow;
-            ranking.inviteFriend = FriendsPopup("PopupInviteFriends", canvas, false);
-            ranking.AddButton = Button("btnRankingInvite", ranking.transform, ranking.inviteFriend, "Show", "true").gameObject;
-            ranking.AddButton.SetActive(false);
-            p.playFabRankingLoader = ranking;
+            p.playFabRankingLoader = Ranking("ranking", p.transform, true, FriendsPopup("PopupInviteFriends", canvas, false), "btnRankingInvite");
             return p;
+        }
+
+        /// <summary>The friends' ranking at this level; its last item (a copy of the hidden AddButton addName) opens the invite list.</summary>
+        static PlayFabRankingLoader Ranking(string name, Transform parent, bool isPrestart, PopupSendFriendInvite invite, string addName)
+        {
+            PlayFabRankingLoader ranking = Ui<PlayFabRankingLoader>(name, parent);
+            ranking.isPrestart = isPrestart;
+            ranking.canvasGroup = ranking.gameObject.AddComponent<CanvasGroup>();
+            ranking.rectScroll = Ui<ScrollRect>(name + "Scroll", ranking.transform);
+            ranking.Content = UiObj(name + "Content", ranking.rectScroll.transform);
+            ranking.FriendItem = Prefabs.FriendScoreRow;
+            ranking.inviteFriend = invite;
+            ranking.AddButton = Button(addName, ranking.transform, invite, "Show", "true").gameObject;
+            ranking.AddButton.SetActive(false);
+            return ranking;
         }
 
         /// <summary>Out of moves: buy five more, watch an ad for them (the panel adds that click itself) or give up.</summary>
@@ -561,10 +568,13 @@ namespace Host
             return p;
         }
 
-        /// <summary>The result panel: next / replay / retry / map.</summary>
-        static GameOverPanel GameOver(Transform canvas)
+        /// <summary>The result panel: next / replay / retry / map; a win shows the friends' ranking with the score just made.</summary>
+        static GameOverPanel GameOver(Transform canvas, PopupSendFriendInvite invite)
         {
             GameOverPanel p = Panel<GameOverPanel>("GameOverPanel", canvas);
+            GameObject victory = UiObj("victoryPanel", p.transform, false);
+            Set(p, "victoryPanel", victory);
+            Set(p, "RankingPanel", Ranking("RankingPanel", victory.transform, false, invite, "btnResultRankingInvite").gameObject);
             Set(p, "starList", Hidden("star", p.transform, 3));
             Set(p, "targetList", TargetItems(p.transform));
             Set(p, "victoryEffect", UiObj("victoryEffect", p.transform, false));

@@ -58,6 +58,9 @@ public class MapLoader : MonoBehaviour
         Debug.Log("Level Open____________________" + levelReached);
         this.loadLevelMap();
         this.initCharacterPosition();
+        // A log-in from the map reloads it, so this also runs after one.
+        this.loadUserFacebookInfo();
+        this.processFriend();
 
     }
     void Update()

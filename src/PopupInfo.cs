@@ -31,6 +31,6 @@ public class PopupInfo : UICanvas
 
     public void LogoutFacebook()
     {
-        Singleton<ALLATRO.Sdk.Helper.FacebookHelper.FbController>.Instance.Logout();
+        Singleton<ALLATRO.Sdk.Helper.FacebookHelper.FbController>.Instance.Logout(MasterChief.ScenesID.Loading);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook platform behind Facebook.Unity.FB: a local test user with a small friends list; Graph queries, app requests and shares are answered from and recorded in this state (tests may read it and seed requests).
+// Stand-in for the Facebook platform behind Facebook.Unity.FB: a local test user with a small friends list; Graph queries, app requests and shares are answered from and recorded in this state (tests may read it and seed requests); a friend who plays answers a life request with a life.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,6 +25,8 @@ namespace Facebook.Unity
                 public bool Installed;
                 /// <summary>Score posted to the app, or null.</summary>
                 public int? Score;
+                /// <summary>Levels a friend who plays has cleared (the Firebase stand-in seeds their cloud save with them).</summary>
+                public int Levels;
             }
 
             public class AppRequest
@@ -77,8 +79,8 @@ namespace Facebook.Unity
             {
                 Friends = new List<Friend>
                 {
-                    new Friend { Id = "1000000000000002", Name = "Anna Friend", Installed = true, Score = 1500 },
-                    new Friend { Id = "1000000000000003", Name = "Ben Friend", Installed = true, Score = 900 },
+                    new Friend { Id = "1000000000000002", Name = "Anna Friend", Installed = true, Score = 1500, Levels = 3 },
+                    new Friend { Id = "1000000000000003", Name = "Ben Friend", Installed = true, Score = 900, Levels = 2 },
                     new Friend { Id = "1000000000000004", Name = "Cara Friend", Installed = false },
                 };
                 UserScore = null;
@@ -88,7 +90,7 @@ namespace Facebook.Unity
                 nextId = 500000000000001;
             }
 
-            /// <summary>For tests: a friend sends the test user an app request (e.g. data "liverequest" or "livesend"); returns its Graph id "requestId_userId".</summary>
+            /// <summary>A friend sends the test user an app request (e.g. data "liverequest" or "livesend"; tests call it too); returns its Graph id "requestId_userId".</summary>
             public static string SendRequestToTestUser(string fromFriendId, string message, string data)
             {
                 Friend f = Friends.Find(x => x.Id == fromFriendId);
@@ -115,6 +117,11 @@ namespace Facebook.Unity
                     Message = message, Data = data, CreatedTime = DateTime.UtcNow,
                 };
                 SentRequests.Add(r);
+                foreach (string id in to)
+                {
+                    // A friend who plays answers a life asked of them with a life, as the game sends one.
+                    if (data == "liverequest" && Friends.Find(x => x.Id == id).Installed) SendRequestToTestUser(id, "Here is a life i give you :)", "livesend");
+                }
                 return new Result(new Dictionary<string, object> { { "request", r.RequestId }, { "to", string.Join(",", to) } }) { RequestID = r.RequestId };
             }
 

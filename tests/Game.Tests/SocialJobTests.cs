@@ -302,6 +302,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FriendsAskedForALifeAnswerWithOneThatTheInboxListsAndAccepts()
+        {
+            using (World w = new World())
+            {
+                w.Launch();
+                LogIn(w);
+                w.Run("click Play", "wait 3");
+                PlayerDataManager.Instance.loseLive();
+                PlayerDataManager.Instance.loseLive(); // as two lost levels would
+                w.Run("click btnAddLives", "wait 1", "click btnFacebookLives", "wait 1", "click selectAllPopupAskFriends", "click btnAskFriend", "wait 1",
+                    "click btnCloseLives", "wait 1", "click btnInbox", "wait 1");
+
+                ItemFriend[] rows = Find<PopupMessage>().ListFriendRequest.GetComponentsInChildren<ItemFriend>();
+                Assert.Equal(new[] { "Anna Friend 1", "Ben Friend 1" }, Array.ConvertAll(rows, r => r.friendName.text + " " + r.liveType));
+                w.Run("click selectAllRequests", "click btnAcceptRequests", "wait 1");
+                Assert.DoesNotContain("error:", w.Log.ToString());
+                Assert.Equal(5, TimerManager.Instance.lives);
+                Assert.Empty(FB.StandIn.Inbox);
+            }
+        }
+
+        [Fact]
         public void InvitingSendsAnAppRequestToTheFriendsWhoDoNotPlay()
         {
             using (World w = new World())
@@ -319,12 +341,10 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>With Anna and Ben's cloud saves (two friends joined), logs in, opens the map at 4 lives and the friends progress popup.</summary>
+        /// <summary>With Anna and Ben's cloud saves (the stand-in's two friends who play), logs in, opens the map at 4 lives and the friends progress popup.</summary>
         static void OpenFriendsProgress(World w)
         {
             w.Launch();
-            SeedCloud(Anna, "Anna Friend", 1500, 2);
-            SeedCloud(Ben, "Ben Friend", 900, 1);
             LogIn(w);
             w.Run("click Play", "wait 3");
             PlayerDataManager.Instance.loseLive(); // as a lost level would

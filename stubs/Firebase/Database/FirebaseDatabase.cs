@@ -1,5 +1,6 @@
 // Stand-in for the Firebase Unity SDK's Firebase.Database.FirebaseDatabase: a local Realtime Database kept as one JSON document in
-// <Application.persistentDataPath>/firebase-db.json (loaded on first use, saved on every write, dropped on Engine.OnReset).
+// <Application.persistentDataPath>/firebase-db.json (loaded on first use, saved on every write, dropped on Engine.OnReset);
+// on load it holds a plain save for each friend who plays in the Facebook stand-in (SeedFriends).
 // API (what Cat.FirebaseDB may rely on; every task is already completed when returned):
 //   FirebaseDatabase.DefaultInstance.RootReference
 //   DatabaseReference: Key, Child(string path), SetRawJsonValueAsync(string json) : Task, GetValueAsync() : Task<DataSnapshot>
@@ -9,6 +10,7 @@
 //   Use Firebase.Extensions.TaskExtension.ContinueWithOnMainThread (or check task.IsCompleted) to stay on the engine thread.
 using System.Collections.Generic;
 using System.IO;
+using Facebook.Unity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -39,8 +41,25 @@ namespace Firebase.Database
         {
             get
             {
-                if (root == null) root = File.Exists(FilePath) ? JObject.Parse(File.ReadAllText(FilePath)) : new JObject();
+                if (root == null)
+                {
+                    root = File.Exists(FilePath) ? JObject.Parse(File.ReadAllText(FilePath)) : new JObject();
+                    SeedFriends(root);
+                }
                 return root;
+            }
+        }
+
+        /// <summary>A plain cloud save (users/ID: fbid, name, levels cleared with a score and stars each) for each friend the Facebook stand-in says plays, unless the database holds one.</summary>
+        private static void SeedFriends(JObject db)
+        {
+            if (!(db["users"] is JObject)) db["users"] = new JObject();
+            foreach (FB.StandIn.Friend f in FB.StandIn.Friends)
+            {
+                if (!f.Installed || db["users"][f.Id] != null) continue;
+                JObject levels = new JObject();
+                for (int i = 0; i < f.Levels; i++) levels[i.ToString()] = new JObject { { "score", f.Score ?? 0 }, { "star", 2 } };
+                db["users"][f.Id] = new JObject { { "fbid", f.Id }, { "name", f.Name }, { "levels", levels } };
             }
         }
 

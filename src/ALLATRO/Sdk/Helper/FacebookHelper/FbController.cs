@@ -324,7 +324,7 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
         {
             if (CheckLoggedIn(callback))
             {
-                fbShare.ShareScreenshot(message, fbLogin, callback);
+                fbShare.ShareScreenshot(message, fbLogin, Refetched(callback));
             }
         }
 
@@ -335,7 +335,7 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
         {
             if (CheckLoggedIn(callback))
             {
-                fbShare.ShareImage(message, image, fbLogin, callback);
+                fbShare.ShareImage(message, image, fbLogin, Refetched(callback));
             }
         }
 
@@ -359,6 +359,22 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
             {
                 fbShare.ShareLink(link, callback);
             }
+        }
+
+        /// <summary>
+        /// The share's callback, after asking for the profile again: the publish-permission login
+        /// before a photo post keeps only the player's id.
+        /// </summary>
+        private Action<bool> Refetched(Action<bool> callback)
+        {
+            return shared =>
+            {
+                GetUserInfomation(info => { }, error => { });
+                if (callback != null)
+                {
+                    callback(shared);
+                }
+            };
         }
 
         private IEnumerator CaptureScreenshot()
