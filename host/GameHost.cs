@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using ALLATRO.Sdk.Helper.FacebookHelper;
 using MasterChief;
 using UnityEngine;
 using UnityEngine.Headless;
@@ -212,26 +213,43 @@ namespace Host
             output.WriteLine(sb.ToString());
         }
 
-        /// <summary>Prints the scene, then each shown panel with its texts and buttons.</summary>
+        /// <summary>Prints the scene, then each shown panel with its texts, buttons and profile pictures.</summary>
         void Ui()
         {
             output.WriteLine("scene " + SceneManager.GetActiveScene().name);
             Dictionary<string, List<string>> groups = new Dictionary<string, List<string>>();
             List<string> order = new List<string>();
+            FbController fb = UnityEngine.Object.FindObjectOfType<FbController>();
             foreach (Graphic g in UnityEngine.Object.FindObjectsOfType<Graphic>())
             {
                 Text text = g as Text;
                 Selectable control = g.GetComponent<Selectable>();
-                if (text == null && (control == null || !(control is Button || control is Toggle))) continue;
+                string picture = fb != null && g is Image ? Picture(fb, (Image)g) : null;
+                if (text == null && picture == null && (control == null || !(control is Button || control is Toggle))) continue;
                 UICanvas panel = g.GetComponentInParent<UICanvas>();
                 if (panel != null && !panel.GetComponent<Canvas>().enabled) continue;
                 string group = panel != null ? panel.name : g.transform.root.name;
                 if (!groups.ContainsKey(group)) { groups[group] = new List<string>(); order.Add(group); }
                 if (text != null && text.text.Length > 0) groups[group].Add("\"" + text.text.Replace("\n", " ") + "\"");
+                else if (picture != null) groups[group].Add("<" + picture + ">");
                 else if (control != null) groups[group].Add("[" + g.name + (UIClick.CanClick(g.gameObject) ? "" : " (off)") + (control is Toggle && ((Toggle)control).isOn ? " on" : "") + "]");
             }
             foreach (string group in order)
                 if (groups[group].Count > 0) output.WriteLine("  " + group + ": " + string.Join(" ", groups[group]));
+        }
+
+        /// <summary>Whose profile picture (the player's or a friend's, as FbController holds them) an image shows, with the button beside it (a map node's level); null for other images.</summary>
+        static string Picture(FbController fb, Image image)
+        {
+            if (image.sprite == null || image.transform.IsChildOf(fb.transform)) return null;
+            string who = fb.LoggedInUserInfo != null && fb.userProfilePic != null && image.sprite == fb.userProfilePic.sprite ? fb.LoggedInUserInfo.Name : null;
+            foreach (KeyValuePair<string, Image> friend in fb.friendsPhotoProfiles)
+                if (friend.Value != null && image.sprite == friend.Value.sprite) who = fb.friendsNames[friend.Key];
+            if (who == null) return null;
+            Transform node = image.transform.parent;
+            for (int i = 0; node != null && i < node.childCount; i++)
+                if (node.GetChild(i).GetComponent<Button>() != null) return who + "'s picture at " + node.GetChild(i).name;
+            return who + "'s picture";
         }
     }
 }

@@ -572,12 +572,12 @@ namespace Host
         static GameOverPanel GameOver(Transform canvas, PopupSendFriendInvite invite)
         {
             GameOverPanel p = Panel<GameOverPanel>("GameOverPanel", canvas);
-            GameObject victory = UiObj("victoryPanel", p.transform, false);
-            Set(p, "victoryPanel", victory);
-            Set(p, "RankingPanel", Ranking("RankingPanel", victory.transform, false, invite, "btnResultRankingInvite").gameObject);
             Set(p, "starList", Hidden("star", p.transform, 3));
             Set(p, "targetList", TargetItems(p.transform));
-            Set(p, "victoryEffect", UiObj("victoryEffect", p.transform, false));
+            GameObject effect = UiObj("victoryEffect", p.transform, false);
+            Set(p, "victoryEffect", effect);
+            // The ranking comes up with the win's effect, once the result is shown (the score just made is in the cloud by then).
+            Set(p, "RankingPanel", Ranking("RankingPanel", effect.transform, false, invite, "btnResultRankingInvite").gameObject);
             Set(p, "objTargetScore", UiObj("objTargetScore", p.transform, false));
             Transform buttons = UiObj("GroupBtn", p.transform).transform;
             Set(p, "GroupBtn", buttons.gameObject);
