@@ -186,7 +186,13 @@ namespace Host
             return block == null || block.Info == null ? ' ' : " JICbBL"[Math.Min((int)block.Info.itemType, 6)];
         }
 
-        /// <summary>Prints the board top row first: chip, then the slot's block and the block over the chip.</summary>
+        /// <summary>Special slot marks by SlotSpecialType: conveyors, topping collector, teleport in/out.</summary>
+        static char SpecialCode(SpecialSlot special)
+        {
+            return special == null || special.Info == null ? ' ' : " ><^v=()"[Math.Min((int)special.Info.itemType, 7)];
+        }
+
+        /// <summary>Prints the board top row first: chip, then the slot's block and the block over the chip (after a special slot's mark, on levels with them).</summary>
         void Board()
         {
             GameController gc = GameController.Instance;
@@ -194,8 +200,10 @@ namespace Host
             StringBuilder sb = new StringBuilder();
             sb.Append("level ").Append(GameManager.Instance.currentPlayLevel + 1).Append("  score ").Append((int)gc.Score)
               .Append("  moves ").Append((int)gc.Moves).Append("  state ").Append((GameState)gc.GameFsm.GetCurrentState().Id).AppendLine();
+            bool specials = false;
+            foreach (Slot s in gc.Slots) specials |= s != null && s.specialSlot != null;
             sb.Append("    ");
-            for (int c = 0; c < gc.Setting.totalColumns; c++) sb.Append(c.ToString().PadRight(4));
+            for (int c = 0; c < gc.Setting.totalColumns; c++) sb.Append(specials ? " " + c.ToString().PadRight(4) : c.ToString().PadRight(4));
             sb.AppendLine();
             for (int r = gc.Setting.totalRows - 1; r >= 0; r--)
             {
@@ -203,12 +211,14 @@ namespace Host
                 for (int c = 0; c < gc.Setting.totalColumns; c++)
                 {
                     Slot s = gc.Slots[c, r];
-                    if (s == null || s.obstacle != null) { sb.Append("##  "); continue; }
+                    if (s == null || s.obstacle != null) { sb.Append(specials ? "##   " : "##  "); continue; }
+                    if (specials) sb.Append(SpecialCode(s.specialSlot));
                     sb.Append(ChipCode(s.chip)).Append(BlockCode(s.block)).Append(s.chip != null ? BlockCode(s.chip.Block) : ' ');
                 }
                 sb.AppendLine();
             }
-            sb.Append("(Y yellow B brown O orange L blue W white R red; | - * striped/wrapped, @@ rainbow; blocks J jelly I ice C cream b/B brick L lock)");
+            sb.Append("(Y yellow B brown O orange L blue W white R red; | - * striped/wrapped, @@ rainbow, T8 topping, E1.. enemies; blocks J jelly I ice C cream b/B brick L lock)");
+            if (specials) sb.AppendLine().Append("(special slots > < ^ v conveyors, = topping collector, ( ) teleport in/out)");
             output.WriteLine(sb.ToString());
         }
 

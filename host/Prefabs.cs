@@ -137,7 +137,7 @@ namespace Host
         static GameObject Chip(ChipType type)
         {
             int t = (int)type;
-            Type cls = t <= 6 || t == 26 ? typeof(Chip) : t <= 12 ? typeof(VerticalBreakChip) : t <= 18 ? typeof(HorizontalBreakChip)
+            Type cls = t <= 6 ? typeof(Chip) : t == 26 ? typeof(ToppingChip) : t <= 12 ? typeof(VerticalBreakChip) : t <= 18 ? typeof(HorizontalBreakChip)
                 : t <= 24 ? typeof(BombChip) : t == 25 ? typeof(RainbowChip)
                 : new[] { typeof(EnemyType1), typeof(EnemyType2), typeof(EnemyType3), typeof(EnemyType4) }[t - 27];
             GameObject go = Engine.CreatePrefab("Chip" + type);
@@ -204,6 +204,7 @@ namespace Host
             SpecialSlot s = type >= 1 && type <= 4 ? go.AddComponent<Conveyor>() : type == 5 ? go.AddComponent<CollectTopping>()
                 : type >= 6 ? (SpecialSlot)go.AddComponent<Teleport>() : go.AddComponent<SpecialSlot>();
             Set(s, "_renderer", go.GetComponent<SpriteRenderer>());
+            s.typeSlotSpecial = (TYPE_SLOT_SPECIAL)type;
             return go;
         }
 
@@ -281,7 +282,7 @@ namespace Host
             return go;
         }
 
-        /// <summary>A customer's order bubble for Order levels: three target views.</summary>
+        /// <summary>A customer's order bubble for Order levels: three target views and the customer with its animation names.</summary>
         static GameObject OrderView()
         {
             GameObject go = Engine.CreatePrefab("OrderView");
@@ -290,6 +291,8 @@ namespace Host
             view.targetList = new List<SimpleTarget>();
             for (int i = 0; i < 3; i++) view.targetList.Add(Target("target" + i, go.transform));
             Finish(go);
+            CustomerAnimation customer = view.customer;
+            customer.ANI_TAKE_CAKE = "take_cake"; customer.ANI_IDLE = "idle"; customer.ANI_MOVE = "move"; customer.ANI_MOVE_OUT = "move_out";
             return go;
         }
 

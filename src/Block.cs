@@ -220,9 +220,8 @@ public class Block : Item, IBlock
             return;
         }
 
-        // Throws KeyNotFoundException if type 3 is not a registered target, even when the block's
-        // own type is.
-        if (Singleton<GameController>.Instance.dictTargetOrder1.ContainsKey(Info.itemType) || Info.itemType == 6)
+        // Cream and locks count towards the cream target, so only they fly, and only while it is shown.
+        if (Singleton<GameController>.Instance.dictTargetOrder1.ContainsKey((byte)3) && (Info.itemType == 3 || Info.itemType == 6))
         {
             Block itemBlock = Singleton<GameController>.Instance.Pooler.InstantiateBlock(BlockType.Cream, transform.position, null, null);
             itemBlock.SetInfo(new ItemInfo(2, 3));

@@ -97,12 +97,12 @@ public class ExecutionAction : FSMAction
       	{
 	  		levelController.StartCoroutine(ExecuteBooster());	  
 	  	}
-      	else if( levelController.FirstSwapItem.chip.GetChipCategory() == ChipCategory.SpecialRainbowChip &&
+      	else if( levelController.FirstSwapItem != null && levelController.FirstSwapItem.chip.GetChipCategory() == ChipCategory.SpecialRainbowChip &&
             !levelController.isExcuteComboWrapRainbow && !levelController.isExcuteComboStripedRainbow && !levelController.isExcuteComboRainbow)
         {
             levelController.StartCoroutine(ExcuteRainbowSpecial(levelController.FirstSwapItem.chip, levelController.SecondSwapItem.chip));
         }
-        else if( levelController.SecondSwapItem.chip.GetChipCategory() == ChipCategory.SpecialRainbowChip &&
+        else if( levelController.SecondSwapItem != null && levelController.SecondSwapItem.chip.GetChipCategory() == ChipCategory.SpecialRainbowChip &&
             !levelController.isExcuteComboWrapRainbow && !levelController.isExcuteComboStripedRainbow && !levelController.isExcuteComboRainbow)
         {
             levelController.StartCoroutine(ExcuteRainbowSpecial(levelController.SecondSwapItem.chip, levelController.FirstSwapItem.chip));
