@@ -80,7 +80,7 @@ namespace Game.Tests
         }
 
         /// <summary>Length of the same-colour run through (c, r) along (dc, dr).</summary>
-        static int Run(int[,] g, int c, int r, int dc, int dr)
+        internal static int Run(int[,] g, int c, int r, int dc, int dr)
         {
             int k = g[c, r];
             if (k < 0) return 0;
@@ -101,7 +101,7 @@ namespace Game.Tests
             public override string ToString() { return "swap " + C + " " + R + " " + Dir; }
         }
 
-        static IEnumerable<Move> Moves(GameController gc)
+        internal static IEnumerable<Move> Moves(GameController gc)
         {
             int[,] g = Colours(gc);
             for (int c = 0; c < g.GetLength(0); c++)

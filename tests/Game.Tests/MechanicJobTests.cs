@@ -1,0 +1,138 @@
+using System;
+using MasterChief;
+using Xunit;
+using Xunit.Abstractions;
+using Move = Game.Tests.PlayJobTests.Move;
+using Play = Game.Tests.PlayJobTests.Play;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 11: the levels that lay out blocks, toppings, conveyors, enemies and orders play to a win.</summary>
+    public class MechanicJobTests
+    {
+        readonly ITestOutputHelper log;
+        public MechanicJobTests(ITestOutputHelper log) { this.log = log; }
+
+        /// <summary>Level n from the map (the levels before it saved as passed), past its tutorial step if it has one.</summary>
+        static void Open(Play p, int n)
+        {
+            PlayerDataManager.Instance.saveLevelReached(n - 2);
+            p.OpenLevel(n);
+            p.Run("click btnOkeTut", "wait 1");
+        }
+
+        /// <summary>Plays the level out by rank (an enemy or conveyor turn may still run after a settled move); it ends won.</summary>
+        static void Win(Play p, Func<Move, int> rank)
+        {
+            for (int i = 0; i < 5 && (Play.State == GameState.WaitingUser || Play.State == GameState.Execution); i++)
+            {
+                p.Settle();
+                PlayJobTests.PlayOut(p, rank);
+            }
+            Assert.Equal(GameState.GameOver, Play.State);
+            Assert.True(Play.Gc.IsFinishAllTargets);
+        }
+
+        /// <summary>Ranks a move by its distance to the nearest slot that has the trait (closer is better); moves of a held chip last.</summary>
+        static Func<Move, int> Near(Func<Slot, bool> trait)
+        {
+            return m =>
+            {
+                Slot[,] s = Play.Gc.Slots;
+                if (!s[m.C, m.R].chip.IsMovable() || !s[m.C2, m.R2].chip.IsMovable()) return -1000;
+                int best = 99;
+                foreach (Slot t in s)
+                    if (t != null && trait(t)) best = Math.Min(best, Math.Min(Math.Abs(t.col - m.C) + Math.Abs(t.row - m.R), Math.Abs(t.col - m.C2) + Math.Abs(t.row - m.R2)));
+                return -best;
+            };
+        }
+
+        static bool Is(Slot s, ChipCategory category) { return s.chip != null && s.chip.GetChipCategory() == category; }
+
+        [Fact]
+        public void JellyAndIceOnLevelFiftyBreakToAWin()
+        {
+            using (Play p = new Play(log))
+            {
+                Open(p, 50);
+                Win(p, Near(s => s.block != null || (s.chip != null && s.chip.Block != null)));
+                foreach (Slot s in Play.Gc.Slots) Assert.True(s.block == null && (s.chip == null || s.chip.Block == null));
+            }
+        }
+
+        [Fact]
+        public void ToppingsOnLevelElevenFallToTheCollectorsAndWin()
+        {
+            using (Play p = new Play(log))
+            {
+                Open(p, 11);
+                Assert.Equal(3, Array.FindAll(Flat(Play.Gc.Slots), s => s != null && Is(s, ChipCategory.Topping)).Length);
+                // Moves that clear the most cells under a topping first.
+                Win(p, m =>
+                {
+                    int under = 0;
+                    foreach (Slot t in Play.Gc.Slots)
+                        if (t != null && Is(t, ChipCategory.Topping))
+                            for (int r = 0; r < t.row; r++)
+                                if (PlayJobTests.Run(m.After, t.col, r, 1, 0) >= 3 || PlayJobTests.Run(m.After, t.col, r, 0, 1) >= 3) under++;
+                    return under;
+                });
+                Assert.DoesNotContain(Flat(Play.Gc.Slots), s => s != null && Is(s, ChipCategory.Topping));
+            }
+        }
+
+        static Slot[] Flat(Slot[,] slots) { Slot[] all = new Slot[slots.Length]; int i = 0; foreach (Slot s in slots) all[i++] = s; return all; }
+
+        [Fact]
+        public void LevelSevensConveyorsCarryRowOneRightAndRowFiveLeftEachTurnToAWin()
+        {
+            using (Play p = new Play(log))
+            {
+                Open(p, 7);
+                Slot[,] s = Play.Gc.Slots;
+                Chip[] one = new Chip[7], five = new Chip[7];
+                for (int c = 0; c < 7; c++) { one[c] = s[c, 1].chip; five[c] = s[c, 5].chip; }
+                // A column match between the conveyor rows, so the drop moves few of their chips.
+                PlayJobTests.PlayOut(p, m => m.H1 < 3 && m.H2 < 3 && Math.Min(m.R, m.R2) >= 2 && Math.Max(m.R, m.R2) <= 4 ? 1 : 0, 1);
+                int right = 0, left = 0;
+                for (int c = 0; c < 6; c++) { if (s[c + 1, 1].chip == one[c]) right++; if (s[c, 5].chip == five[c + 1]) left++; }
+                Assert.True(right >= 4 && left >= 4, right + " " + left);
+                p.Settle();
+                Assert.Equal(GameState.WaitingUser, Play.State);
+                Win(p, m => 0);
+            }
+        }
+
+        [Fact]
+        public void EnemiesOnLevelTwelveMoveAndAreBeatenByNeighbouringMatches()
+        {
+            using (Play p = new Play(log))
+            {
+                Open(p, 12);
+                Chip second = Play.Gc.Slots[5, 3].chip;
+                Assert.IsType<EnemyType2>(second);
+                Func<Move, int> near = Near(s => Is(s, ChipCategory.Enemy));
+                PlayJobTests.PlayOut(p, near, 1);
+                Assert.NotNull(second.Slot);
+                Assert.NotSame(Play.Gc.Slots[5, 3], second.Slot);
+                Win(p, near);
+                Assert.DoesNotContain(Flat(Play.Gc.Slots), s => s != null && Is(s, ChipCategory.Enemy));
+            }
+        }
+
+        [Fact]
+        public void LevelThirteensTwoOrdersAreServedToAWinAndTheResultPanel()
+        {
+            using (Play p = new Play(log))
+            {
+                Open(p, 13);
+                Win(p, m => 0);
+                foreach (Order order in Play.Gc.TargetController.OrderList)
+                    foreach (Target t in order.TargetList) Assert.Equal(0, t.remainingCount);
+                for (int i = 0; i < 40 && !PlayJobTests.Shown(UIController.Instance.gameOverPanel); i++) p.Run("wait 0.5", "click btnCloseRate");
+                Assert.True(PlayJobTests.Shown(UIController.Instance.gameOverPanel));
+                Assert.DoesNotContain("Exception", p.Out.ToString());
+            }
+        }
+    }
+}
