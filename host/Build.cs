@@ -120,7 +120,7 @@ namespace Host
         }
 
         /// <summary>Adds a click entry to a button (a second one when it has one already).</summary>
-        public static void Also(Button b, Component target, string method, string arg = null)
+        public static void Also(Button b, UnityEngine.Object target, string method, string arg = null)
         {
             Listener l = b.gameObject.AddComponent<Listener>();
             l.target = target;

@@ -23,8 +23,8 @@ namespace Host
         readonly HashSet<UICanvas> shown = new HashSet<UICanvas>();
         static Action watcher;
 
-        /// <summary>Resets the engine on dataDir with the seed, registers scenes and prefabs and loads scene 0.</summary>
-        public GameHost(string dataDir, int seed, TextWriter output)
+        /// <summary>Resets the engine on dataDir with the seed, registers scenes and prefabs and loads scene 0 (then firstScene, a dev run, if given).</summary>
+        public GameHost(string dataDir, int seed, TextWriter output, string firstScene = null)
         {
             this.output = output;
             Directory.CreateDirectory(dataDir);
@@ -35,10 +35,12 @@ namespace Host
             Engine.LogHandler = line => output.WriteLine(line);
             Prefabs.Build();
             Scenes.Register();
+            Scenes.Dev = firstScene != null;
             Engine.FrameUpdate -= watcher;
             watcher = Watch;
             Engine.FrameUpdate += watcher;
             Engine.Start();
+            if (firstScene != null) SceneManager.LoadScene(firstScene);
         }
 
         /// <summary>Each frame: prints the scene when it changes and each panel when it comes up.</summary>
@@ -68,6 +70,8 @@ namespace Host
                     case "swap": Drag(int.Parse(a[1]), int.Parse(a[2]), a[3], 0f); break;
                     case "hold": Drag(int.Parse(a[1]), int.Parse(a[2]), a[3], Singleton<GameManager>.Instance.gameConfig.timeToSwipe + 0.1f); break;
                     case "tap": Tap(int.Parse(a[1]), int.Parse(a[2])); break;
+                    case "pick": Pick(a[1], int.Parse(a[2])); break;
+                    case "open": Open(line.Trim().Substring(4).Trim()); break;
                     case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true)); break;
                     case "board": Board(); break;
                     case "ui": Ui(); break;
@@ -77,7 +81,7 @@ namespace Host
                         Engine.SendApplicationQuit();
                         ShowDeviceCalls();
                         return false;
-                    default: output.WriteLine("error: unknown command '" + a[0] + "' (wait, click, swap, tap, hold, key, board, ui, pause, resume, quit)"); break;
+                    default: output.WriteLine("error: unknown command '" + a[0] + "' (wait, click, swap, tap, hold, pick, open, key, board, ui, pause, resume, quit)"); break;
                 }
             }
             catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
@@ -105,6 +109,28 @@ namespace Host
                     return;
                 }
             output.WriteLine("error: no active button or toggle named '" + name + "'");
+        }
+
+        /// <summary>Sets the chosen option (0-based) of the active Dropdown of that object name.</summary>
+        void Pick(string name, int value)
+        {
+            foreach (Dropdown d in UnityEngine.Object.FindObjectsOfType<Dropdown>())
+                if (d.name == name && d.gameObject.activeInHierarchy)
+                {
+                    d.value = value;
+                    output.WriteLine("picked " + name + " " + d.value);
+                    return;
+                }
+            output.WriteLine("error: no active dropdown named '" + name + "'");
+        }
+
+        /// <summary>Chooses a file in the scene's file browser (the dev level loader).</summary>
+        void Open(string path)
+        {
+            SugarFactory.UI_FileBrowser browser = UnityEngine.Object.FindObjectOfType<SugarFactory.UI_FileBrowser>();
+            if (browser == null) { output.WriteLine("error: no file browser in this scene"); return; }
+            output.WriteLine("opened " + path);
+            browser.OpenFile(path);
         }
 
         Slot SlotAt(int col, int row)

@@ -12,8 +12,8 @@ namespace Host
     /// </summary>
     public class Listener : MonoBehaviour
     {
-        /// <summary>The component whose method the click calls.</summary>
-        public Component target;
+        /// <summary>The component (or object) whose method the click calls.</summary>
+        public UnityEngine.Object target;
         /// <summary>The method name.</summary>
         public string method;
         /// <summary>The argument as text (converted to the parameter type), or null for none.</summary>

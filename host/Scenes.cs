@@ -19,6 +19,9 @@ namespace Host
     /// </summary>
     public static class Scenes
     {
+        /// <summary>A dev run (started on another scene): the map and the levels also hold the dev tools.</summary>
+        public static bool Dev;
+
         /// <summary>Registers every scene with the engine.</summary>
         public static void Register()
         {
@@ -139,6 +142,8 @@ namespace Host
             settings.musicOff = Button("musicOff", settings.transform, settings, "TurnOnMusic").gameObject;
             settings.seOn = Button("seOn", settings.transform, settings, "TurnOffSFX").gameObject;
             settings.seOff = Button("seOff", settings.transform, settings, "TurnOnSFX").gameObject;
+            Swap(settings.musicOn, settings.musicOff);
+            Swap(settings.seOn, settings.seOff);
             settings.facebookStage = Text("facebookStage", Button("btnSettingFacebook", settings.transform, settings, "LoginOrLogoutFacebook", ((int)ScenesID.MainMenu).ToString()).transform, "Connect");
             Button("btnEULA", settings.transform, settings, "OpenEULAPage");
             Button("btnPolicy", settings.transform, settings, "OpenPolicyPage");
@@ -164,6 +169,16 @@ namespace Host
             slide.musicOff = UiObj("musicOff", root.transform);
             slide.sfxOn = UiObj("sfxOn", root.transform);
             slide.sfxOff = UiObj("sfxOff", root.transform);
+        }
+
+        /// <summary>An on/off pair of buttons: a click on either also hides it and shows the other, as the scene wires them.</summary>
+        static void Swap(GameObject on, GameObject off)
+        {
+            foreach (GameObject b in new[] { on, off })
+            {
+                Also(b.GetComponent<Button>(), on, "SetActive", (b == off).ToString());
+                Also(b.GetComponent<Button>(), off, "SetActive", (b == on).ToString());
+            }
         }
 
         static void Quit(Transform canvas)
@@ -238,6 +253,7 @@ namespace Host
             offerUi.firstPurchasePopup = Offer("FirstPurchase", canvas.transform, offerUi);
             offerUi.starterPackPopup = Offer("StarterPack", canvas.transform, offerUi);
             WorldMap(canvas.transform, loader);
+            if (Dev) Button("btnHackAllLevel", canvas.transform, Ui<Hacker>("Hacker", canvas.transform), "HackAllLevel");
             Finish();
         }
 
@@ -492,6 +508,13 @@ namespace Host
             Tutorial(canvas.transform);
             Quit(canvas.transform);
             SlideMenu(canvas.transform, true);
+            if (Dev)
+            {
+                // The dev level picker: its dropdown lists the loaded levels; play the chosen one, or back to the bundle loader.
+                TestLevelPanel test = Ui<TestLevelPanel>("TestLevelPanel", canvas.transform);
+                Button("btnTestPlay", test.transform, test, "NextLevel");
+                Button("btnTestBack", test.transform, test, "BackToSelectAssetBundle");
+            }
             Finish();
         }
 

@@ -57,6 +57,7 @@ public class GameOverAction : FSMAction
             Singleton<PlayerDataManager>.Instance.SetNumberLoseLevel(Singleton<GameManager>.Instance.currentPlayLevel, currentNumberLose +1);
             var numberLoseNoReset = Singleton<PlayerDataManager>.Instance.GetNumberLoseLevelNoReset(Singleton<GameManager>.Instance.currentPlayLevel);
             Singleton<PlayerDataManager>.Instance.SetNumberLoseNoResetLevel(Singleton<GameManager>.Instance.currentPlayLevel, numberLoseNoReset + 1);
+            Singleton<PlayerDataManager>.Instance.SaveNumberLose(Singleton<PlayerDataManager>.Instance.GetNumberLose() + 1);
 
         }
         levelController.StartCoroutine(CheckBonus());

@@ -116,7 +116,7 @@ public class NotificationOffline : MonoBehaviour
 
         if (!CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("isWaitedForAds"))
         {
-            LocalNotification.SendNotification(7, secondsSendwWheelNotification, Title, MessageLuckyWheel,
+            LocalNotification.SendNotification(8, secondsSendwWheelNotification, Title, MessageLuckyWheel,
                                                new Color32(255, 68, 68, 255), true, true, true, "app_icon");
         }
 

@@ -78,21 +78,25 @@ public class PopupGetSetting : UICanvas
     /// </summary>
     public void TurnOnSFX() {
         AudioController.TurnOnOrOffSFX(false);
+        Singleton<PlayerDataManager>.Instance.saveSE(true);
     }
 
     public void TurnOffSFX()
     {
         AudioController.TurnOnOrOffSFX(true);
+        Singleton<PlayerDataManager>.Instance.saveSE(false);
     }
 
     public void TurnOnMusic()
     {
         AudioController.TurnOnOrOffMusic(false);
+        Singleton<PlayerDataManager>.Instance.saveBGM(true);
     }
 
     public void TurnOffMusic()
     {
         AudioController.TurnOnOrOffMusic(true);
+        Singleton<PlayerDataManager>.Instance.saveBGM(false);
     }  
 
     public void OpenEULAPage()

@@ -1,4 +1,4 @@
-// Stand-in for the Android local notification plugin's LocalNotification: nothing is shown, the scheduled notifications are kept in a list.
+// Stand-in for the Android local notification plugin's LocalNotification: nothing is shown, the scheduled notifications are kept in a list and each call is recorded as a device call.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Headless;
@@ -18,7 +18,7 @@ public static class LocalNotification
 
     static LocalNotification()
     {
-        Engine.OnReset += ClearNotifications;
+        Engine.OnReset += Scheduled.Clear;
     }
 
     /// <summary>Schedules a notification; one with the same id replaces the earlier one.</summary>
@@ -27,10 +27,12 @@ public static class LocalNotification
     {
         Scheduled.RemoveAll(n => n.id == id);
         Scheduled.Add(new Notification { id = id, delay = delay, message = message });
+        Engine.DeviceCalls.Add("SendNotification " + id + " " + delay + " " + message);
     }
 
     public static void ClearNotifications()
     {
         Scheduled.Clear();
+        Engine.DeviceCalls.Add("ClearNotifications");
     }
 }

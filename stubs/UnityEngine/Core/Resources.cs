@@ -12,7 +12,8 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-        static readonly JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings
+        /// <summary>Fills data assets as Unity deserializes them (the AssetBundle stand-in reads its assets with it too).</summary>
+        internal static readonly JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings
         {
             ContractResolver = new FieldResolver(),
             ObjectCreationHandling = ObjectCreationHandling.Replace

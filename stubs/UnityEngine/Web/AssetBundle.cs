@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.AssetBundle (headless engine). A bundle here is a UTF-8 JSON file:
 // {"name": "levels", "assets": [{"name": "Level 1", "type": "LevelSetting", "data": {...public fields...}}]};
-// ScriptableObject assets are made from their "data" on first load (then Awake/OnEnable), other kinds are not held.
+// ScriptableObject assets are made from their "data" on first load, read as Resources reads data files (then Awake/OnEnable), other kinds are not held.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,8 +12,6 @@ namespace UnityEngine
 {
     public sealed class AssetBundle : Object
     {
-        static readonly JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
-
         JArray entries;
         readonly Dictionary<int, Object> loaded = new Dictionary<int, Object>();
 
@@ -77,7 +75,7 @@ namespace UnityEngine
             if (type == null || !typeof(ScriptableObject).IsAssignableFrom(type) || !wanted.IsAssignableFrom(type)) return null;
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
             JToken data = entries[index]["data"];
-            if (data != null) using (JsonReader reader = data.CreateReader()) serializer.Populate(reader, so);
+            if (data != null) using (JsonReader reader = data.CreateReader()) Resources.serializer.Populate(reader, so);
             so.name = (string)entries[index]["name"] ?? "";
             ScriptableObject.Awaken(so);
             loaded[index] = so;
