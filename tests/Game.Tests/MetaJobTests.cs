@@ -234,7 +234,7 @@ namespace Game.Tests
                 Assert.Equal(new long[] { day / 2, day, 3 * day, 7 * day, 15 * day, 30 * day },
                     Enumerable.Range(1, 6).Select(id => LocalNotification.Scheduled.Single(n => n.id == id).delay));
                 // The wheel has never been spun, so its reminder is due at once.
-                LocalNotification.Notification wheel = LocalNotification.Scheduled.Single(n => n.id == 7);
+                LocalNotification.Notification wheel = LocalNotification.Scheduled.Single(n => n.id == 8);
                 Assert.Equal("Lucky wheel is ready! Spin it now?", wheel.message);
                 Assert.InRange(wheel.delay, 0, 1);
 
@@ -255,6 +255,32 @@ namespace Game.Tests
                 LocalNotification.Notification lives = LocalNotification.Scheduled.Single(n => n.id == 7);
                 Assert.Equal("Match me!", lives.message);
                 Assert.InRange(lives.delay, TimerManager.Instance.timeToFillLevel[0] + 3600 - 10, TimerManager.Instance.timeToFillLevel[0] + 3600);
+            }
+        }
+
+        [Fact]
+        public void ALifeLostInALevelComesBackAfterFifteenMinutesOfGameTime()
+        {
+            using (Session s = new Session())
+            {
+                ToMap(s);
+                s.Run("click Level1", "wait 3", "click btnPlay", "wait 2", "swap 2 0 right", "wait 3", "click btnMenu", "click btnQuitLevel", "wait 3");
+                Assert.Equal(4, TimerManager.Instance.lives);
+                s.Run("wait 900");
+                Assert.Equal(5, TimerManager.Instance.lives);
+            }
+        }
+
+        [Fact]
+        public void OutOfLivesGoingToTheBackgroundPrintsTheLivesAndTheWheelReminders()
+        {
+            using (Session s = new Session(p => p.SaveCurrentLives(0)))
+            {
+                s.Run("wait 5");
+                int mark = s.Mark;
+                s.Run("pause");
+                Assert.Matches(@"device: SendNotification 7 4\d\d\d Match me!", s.Since(mark));
+                Assert.Contains("device: SendNotification 8 0 Lucky wheel is ready! Spin it now?", s.Since(mark));
             }
         }
 

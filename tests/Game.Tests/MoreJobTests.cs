@@ -260,7 +260,7 @@ namespace Game.Tests
                 string broken = Path.Combine(p.Dir, "broken.bundle");
                 File.WriteAllText(broken, "not a bundle");
 
-                // No host scene holds TestLevelPanel (whose BackToSelectAssetBundle loads it), so the scene is loaded by name.
+                // The dev scene, loaded by name as the host's --scene does.
                 SceneManager.LoadScene("LoadLevelSetting");
                 p.Run("wait 1");
                 UI_FileBrowser browser = Find<UI_FileBrowser>(); // the file picker: OpenFile is the player choosing a file
@@ -273,7 +273,7 @@ namespace Game.Tests
                 p.Run("wait 1");
                 Assert.Equal("NO level setting in this Asset Bundle!\n Choose other Asset Bundle!!!", logger.text);
                 Assert.Equal("LoadLevelSetting", SceneManager.GetActiveScene().name);
-                Assert.Equal(5, GameManager.Instance.levelInfoList.Length);
+                Assert.Equal(50, GameManager.Instance.levelInfoList.Length);
 
                 browser.OpenFile(good);
                 p.Run("wait 3");

@@ -446,6 +446,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TenLostLevelsThreeDaysAfterTheFirstStartBringASaleOnTheOutOfMovesPanel()
+        {
+            using (Play p = new Play(log))
+            {
+                // Saved: nine lost levels and a first start four days ago.
+                PlayerDataManager.Instance.SaveNumberLose(9);
+                PlayerDataManager.Instance.SaveTimeToSale(DateTime.Now.AddDays(-4).ToString());
+                RunOutOfMovesOnLevelFour(p);
+                p.Run("wait 0.5", "click btnGiveUp", "wait 1");
+                Assert.Equal(10, PlayerDataManager.Instance.GetNumberLose());
+
+                // A restart on the same data (p.Run drives the one engine); with seed 3 the panel's draw at 0 gold is a sale price, not the 30% without one.
+                new GameHost(p.Dir, 3, p.Out);
+                p.Run("wait 5");
+                RunOutOfMovesOnLevelFour(p);
+                p.Run("wait 0.5");
+                Assert.True(PlayerDataManager.Instance.GetSale());
+                Assert.NotEqual("", Build.Get<UnityEngine.UI.Text>(UIController.Instance.preEndPanel, "txtGoldSale").text);
+            }
+        }
+
+        [Fact]
         public void GivingUpEndsTheLevelLostWithALifeLessAndRetryRestartsIt()
         {
             using (Play p = new Play(log))
