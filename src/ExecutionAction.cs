@@ -727,7 +727,17 @@ public class ExecutionAction : FSMAction
         }
     }
 
+    /// <summary>
+    /// The guided match of a tutorial level ends its guided step: the tutorial's event is raised
+    /// once for the 1-based level.
+    /// </summary>
     private void ExcuteUiTutorial()
     {
+        if (!Helper.isShowTutMatchElement)
+            return;
+        Helper.isShowTutMatchElement = false;
+        tutorialEvent.Level = Singleton<GameManager>.Instance.currentPlayLevel + 1;
+        tutorialEvent.IsShowDialog = true;
+        EventManager.Instance.Raise(tutorialEvent);
     }
 }

@@ -17,9 +17,8 @@ public class TutorialAction : FSMAction
     }
     public override void OnEnter()
     {
-        // Entering goes straight to PreparingLevel; the level-specific setup below is not called
-        // from here.
-        Singleton<GameController>.Instance.ChangeState(GameState.PreparingLevel);
+        Helper.Rest();
+        SetUpTutorial(Singleton<GameManager>.Instance.currentPlayLevel + 1);
     }
 
     void FindHintLevel1()
