@@ -291,7 +291,7 @@ namespace Game.Tests
                 Assert.Equal("GamePlay", Scene);
                 Assert.True(Shown("PreStartPanel"));
 
-                s.Run("click btnPlay", "wait 2", "swap 2 0 right", "wait 3");
+                s.Run("click btnPlay", "wait 2", "swap 2 1 down", "wait 3");
                 Assert.Equal(19, (int)GameController.Instance.Moves);
                 s.Run("key Escape", "wait 1");
                 Assert.True(Shown("PopupQuit"));

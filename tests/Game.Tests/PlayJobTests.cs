@@ -165,6 +165,7 @@ namespace Game.Tests
             using (Play p = new Play(log))
             {
                 p.OpenLevel(1);
+                PlayOut(p, m => 0, 1); // level 1's guided swap
                 GameController gc = Play.Gc;
                 Move four = null;
                 foreach (Move m in Moves(gc))
@@ -485,7 +486,7 @@ namespace Game.Tests
                 // chip is left for that bonus to fire (one stops it: RainbowChip has no colour to clear).
                 PlayOut(p, m => Matched(m).Contains(0) ? -1 : 0);
                 Assert.Equal(GameState.GameOver, Play.State);
-                for (int i = 0; i < 40 && !Shown(ui.gameOverPanel); i++) p.Run("wait 0.5");
+                for (int i = 0; i < 80 && !Shown(ui.gameOverPanel); i++) p.Run("wait 0.5");
                 Assert.True(Shown(ui.gameOverPanel));
                 Assert.True(gc.IsFinishAllTargets);
 

@@ -37,7 +37,7 @@ namespace Game.Tests
                 string before = Chips(gc);
                 int score = gc.Score, moves = gc.Moves;
 
-                game.Run("swap 2 0 right");
+                game.Run("swap 2 1 down");
                 game.Run("wait 3");
 
                 Assert.NotEqual(before, Chips(gc));
