@@ -74,7 +74,15 @@ public class BoosterPanel : MonoBehaviour {
 		CheckTutorialBooster ();
 	}
 
+	/// <summary>
+	/// Displayed level 9 teaches booster 1 until it is unlocked: one is given to try, and placing it
+	/// finishes the tutorial (UpdateUIFinishedTut).
+	/// </summary>
 	void CheckTutorialBooster(){
+		if (GameManager.Instance.currentPlayLevel + 1 == 9 && !Helper.CheckUnlockBoosters (1)) {
+			isShowingTut = true;
+			UnlockBooster (1, 1);
+		}
 	}
 
 	public void LockAllBooster(){

@@ -5,7 +5,7 @@ using Play = Game.Tests.PlayJobTests.Play;
 
 namespace Game.Tests
 {
-    /// <summary>Job 39: the tutorial on the early levels (guide and text on level 1, background and hand on level 3, boosters locked).</summary>
+    /// <summary>Job 39: the guided tutorials of the early levels (hand on the hinted move, only that swap taken, the boosters locked until it is made), and the rate popup after a win above level 10.</summary>
     public class TutorialJobTests
     {
         readonly ITestOutputHelper log;
@@ -13,35 +13,82 @@ namespace Game.Tests
 
         static GameObject Part(UITutorial tut, string name) { return Host.Build.Get<GameObject>(tut, name); }
 
+        static GameObject Hand { get { return GameController.Instance.handTutorial; } }
+
+        static bool HandOn(int c, int r) { return Hand.activeSelf && Hand.transform.position == GameController.Instance.Slots[c, r].transform.position; }
+
+        static bool BoostersShown() { return Object.FindObjectOfType<Booster>() != null; }
+
         [Fact]
-        public void LevelOneShowsTheGuideWithItsTextAndLevelThreeOnlyTheHandBothWithTheBoostersLocked()
+        public void LevelOneGuidesItsOneSwapWithTheGuideAndTheHandThenUnlocksTheBoosters()
         {
             using (Play p = new Play(log))
             {
-                PlayerDataManager.Instance.saveLevelReached(1);
                 p.OpenLevel(1);
                 p.Run("wait 2", "ui", "click boosterClearOneBlock");
                 UITutorial tut = Object.FindObjectOfType<UITutorial>();
-                GameObject hand = GameController.Instance.handTutorial;
                 Assert.True(Part(tut, "Character").activeSelf);
                 Assert.True(Part(tut, "Dialog").activeSelf);
                 Assert.True(Part(tut, "bg").activeSelf);
                 Assert.Contains("\"" + GameManager.Instance.textTutorial.textTutorialDictionary[MasterChief.LevelTutorial.Level1] + "\"", p.Out.ToString());
-                Assert.True(hand.activeSelf && hand.GetComponent<Animator>().GetBool("isDown"));
+                Assert.True(HandOn(2, 1) && Hand.GetComponent<Animator>().GetBool("isDown"));
                 Assert.Contains("error: no active button or toggle named 'boosterClearOneBlock'", p.Out.ToString());
 
-                p.Run("click btnMenu", "wait 0.5", "click btnQuitLevel", "wait 3", "click Level3", "wait 3", "click btnPlay", "wait 3");
-                int mark = p.Out.ToString().Length;
-                p.Run("click boosterClearOneBlock");
-                tut = Object.FindObjectOfType<UITutorial>();
-                hand = GameController.Instance.handTutorial;
-                Assert.Equal(2, GameManager.Instance.currentPlayLevel);
+                p.Run("swap 2 1 down");
+                p.Settle();
+                Assert.Equal(19, (int)Play.Gc.Moves);
                 Assert.False(Part(tut, "Character").activeSelf);
-                Assert.False(Part(tut, "Dialog").activeSelf);
+                Assert.False(Part(tut, "bg").activeSelf);
+                Assert.False(Hand.activeSelf);
+                Assert.True(BoostersShown());
+            }
+        }
+
+        [Fact]
+        public void LevelThreeTakesOnlyTheGuidedSwapAndItsGuideClosesWithOk()
+        {
+            using (Play p = new Play(log))
+            {
+                PlayerDataManager.Instance.saveLevelReached(1);
+                p.OpenLevel(3);
+                p.Run("wait 2");
+                UITutorial tut = Object.FindObjectOfType<UITutorial>();
+                Assert.False(Part(tut, "Character").activeSelf);
                 Assert.True(Part(tut, "bg").activeSelf);
-                Assert.True(hand.activeSelf && hand.GetComponent<Animator>().GetBool("isLeft"));
-                Assert.Contains("error: no active button", p.Out.ToString().Substring(mark));
-                Assert.True(GameController.Instance.IsCanTakeInput);
+                Assert.True(HandOn(4, 3) && Hand.GetComponent<Animator>().GetBool("isLeft"));
+
+                // Blue (3, 4) down would also match, but only the hinted chips are taken.
+                p.Run("swap 3 3 up");
+                p.Settle();
+                Assert.Equal(22, (int)Play.Gc.Moves);
+                p.Run("swap 4 3 left");
+                p.Settle();
+                Assert.Equal(21, (int)Play.Gc.Moves);
+                Assert.Equal(1, PlayJobTests.Specials(Play.Gc, 7, 18));
+                Assert.True(Part(tut, "Character").activeSelf);
+                Assert.False(Play.Gc.IsCanTakeInput);
+
+                Assert.False(BoostersShown());
+                p.Run("click btnOkeTut", "wait 1");
+                Assert.True(BoostersShown());
+                Assert.True(Play.Gc.IsCanTakeInput);
+                PlayJobTests.PlayOut(p, m => 0, 1);
+                Assert.Equal(20, (int)Play.Gc.Moves);
+            }
+        }
+
+        [Fact]
+        public void WinningALevelAboveTenShowsTheRatePopup()
+        {
+            using (Play p = new Play(log))
+            {
+                PlayerDataManager.Instance.saveLevelReached(12);
+                p.OpenLevel(14);
+                PlayJobTests.PlayOut(p, m => 0);
+                for (int i = 0; i < 80 && !PlayJobTests.Shown(UIController.Instance.popupRate); i++) p.Run("wait 0.5");
+                Assert.True(Play.Gc.IsFinishAllTargets);
+                Assert.True(PlayJobTests.Shown(UIController.Instance.popupRate));
+                Assert.False(PlayJobTests.Shown(UIController.Instance.gameOverPanel));
             }
         }
     }
