@@ -264,7 +264,7 @@ namespace Game.Tests
             using (Session s = new Session())
             {
                 ToMap(s);
-                s.Run("click Level1", "wait 3", "click btnPlay", "wait 2", "swap 2 0 right", "wait 3", "click btnMenu", "click btnQuitLevel", "wait 3");
+                s.Run("click Level1", "wait 3", "click btnPlay", "wait 2", "swap 2 1 down", "wait 3", "click btnMenu", "click btnQuitLevel", "wait 3");
                 Assert.Equal(4, TimerManager.Instance.lives);
                 s.Run("wait 900");
                 Assert.Equal(5, TimerManager.Instance.lives);

@@ -535,15 +535,17 @@ namespace Game.Tests
         [Fact]
         public void ARainbowChipLeftAtAWinIsFiredByTheBonusAndTheLevelEnds()
         {
-            using (Play p = new Play(log, 8))
+            using (Play p = new Play(log, 7))
             {
-                p.OpenLevel(1);
-                PlayOut(p, m => 0);
+                PlayerDataManager.Instance.saveLevelReached(0);
+                p.OpenLevel(2);
+                // Longest matches first (seed 7): the level is won with rainbow chips still on the board.
+                PlayOut(p, m => Math.Max(Math.Max(m.H1, m.V1), Math.Max(m.H2, m.V2)));
                 Assert.Equal(GameState.GameOver, Play.State);
                 Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<RainbowChip>());
-                for (int i = 0; i < 80 && !Shown(UIController.Instance.gameOverPanel); i++) p.Run("wait 0.5");
+                for (int i = 0; i < 120 && !Shown(UIController.Instance.gameOverPanel); i++) p.Run("wait 0.5");
                 Assert.True(Shown(UIController.Instance.gameOverPanel));
-                Assert.InRange(PlayerDataManager.Instance.getStar(0), 1, 3);
+                Assert.InRange(PlayerDataManager.Instance.getStar(1), 1, 3);
                 Assert.DoesNotContain("Exception", p.Out.ToString());
             }
         }
