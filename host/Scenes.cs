@@ -372,7 +372,9 @@ namespace Host
             inbox.Send = Button("btnAcceptRequests", inbox.MessageContentChild.transform, inbox, "ReceiveRequestAndApply");
             inbox.ButtonConnectFacebook = Button("btnInboxFacebook", inbox.MessageContent.transform, inbox, "LoginFacebook").gameObject;
             Button("btnCloseInbox", inbox.transform, inbox, "Show", "false");
-            Button("btnInbox", canvas, inbox, "Show", "true");
+            // The badge (request count) sits on the button that opens the inbox.
+            inbox.NotifyPanel = UiObj("NotifyPanel", Button("btnInbox", canvas, inbox, "Show", "true").transform, false);
+            inbox.NotifyText = Text("NotifyText", inbox.NotifyPanel.transform);
         }
 
         /// <summary>
@@ -398,7 +400,8 @@ namespace Host
             p.sharingPanel.shareImage = Blank("shareImage");
             p.sharingPanel.ButtonShare = Button("btnShareFacebook", p.sharingPanel.transform, p.sharingPanel, "ShareFacebook").gameObject;
             Button("btnCloseFriends", p.transform, p, "Show", "false");
-            Button("btnFriends", canvas, p, "Show", "true");
+            p.NotifyPanel = UiObj("NotifyPanel", Button("btnFriends", canvas, p, "Show", "true").transform, false);
+            p.NotifyText = Text("NotifyText", p.NotifyPanel.transform);
         }
 
         /// <summary>A toggle (off) whose change calls onChange.</summary>
