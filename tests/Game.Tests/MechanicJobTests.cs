@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using MasterChief;
 using Xunit;
 using Xunit.Abstractions;
@@ -66,7 +67,7 @@ namespace Game.Tests
             using (Play p = new Play(log))
             {
                 Open(p, 11);
-                Assert.Equal(3, Array.FindAll(Flat(Play.Gc.Slots), s => s != null && Is(s, ChipCategory.Topping)).Length);
+                Assert.Equal(3, Play.Gc.Slots.Cast<Slot>().Count(s => s != null && Is(s, ChipCategory.Topping)));
                 // Moves that clear the most cells under a topping first.
                 Win(p, m =>
                 {
@@ -77,11 +78,9 @@ namespace Game.Tests
                                 if (PlayJobTests.Run(m.After, t.col, r, 1, 0) >= 3 || PlayJobTests.Run(m.After, t.col, r, 0, 1) >= 3) under++;
                     return under;
                 });
-                Assert.DoesNotContain(Flat(Play.Gc.Slots), s => s != null && Is(s, ChipCategory.Topping));
+                Assert.DoesNotContain(Play.Gc.Slots.Cast<Slot>(), s => s != null && Is(s, ChipCategory.Topping));
             }
         }
-
-        static Slot[] Flat(Slot[,] slots) { Slot[] all = new Slot[slots.Length]; int i = 0; foreach (Slot s in slots) all[i++] = s; return all; }
 
         [Fact]
         public void LevelSevensConveyorsCarryRowOneRightAndRowFiveLeftEachTurnToAWin()
@@ -116,7 +115,7 @@ namespace Game.Tests
                 Assert.NotNull(second.Slot);
                 Assert.NotSame(Play.Gc.Slots[5, 3], second.Slot);
                 Win(p, near);
-                Assert.DoesNotContain(Flat(Play.Gc.Slots), s => s != null && Is(s, ChipCategory.Enemy));
+                Assert.DoesNotContain(Play.Gc.Slots.Cast<Slot>(), s => s != null && Is(s, ChipCategory.Enemy));
             }
         }
 

@@ -42,7 +42,6 @@ namespace UnityEngine.Headless
         internal static object Call(object target, MethodInfo m, object[] args)
         {
             try { return m.Invoke(target, args); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
             catch (Exception e) { Debug.LogException(e); }
             return null;
         }
