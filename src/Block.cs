@@ -220,21 +220,22 @@ public class Block : Item, IBlock
             return;
         }
 
-        // Cream and locks count towards the cream target, so only they fly, and only while it is shown.
-        if (Singleton<GameController>.Instance.dictTargetOrder1.ContainsKey((byte)3) && (Info.itemType == 3 || Info.itemType == 6))
+        // A block flies to its own target's icon; a lock counts towards the cream target, as Break does.
+        byte targetType = Info.itemType == 6 ? (byte)3 : Info.itemType;
+        if (Singleton<GameController>.Instance.dictTargetOrder1.ContainsKey(targetType))
         {
-            Block itemBlock = Singleton<GameController>.Instance.Pooler.InstantiateBlock(BlockType.Cream, transform.position, null, null);
-            itemBlock.SetInfo(new ItemInfo(2, 3));
+            Block itemBlock = Singleton<GameController>.Instance.Pooler.InstantiateBlock((BlockType)targetType, transform.position, null, null);
+            itemBlock.SetInfo(new ItemInfo(2, targetType));
 
             // Random delay of 2 to 5 seconds staggers flights when several blocks break together.
             float durationDelayX = Random.Range(2f, 5f);
 
-            ParabolaMovement.Instance.MoveParabola(itemBlock.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[(byte)3].position, durationDelayX, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0f, false, () =>
+            ParabolaMovement.Instance.MoveParabola(itemBlock.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[targetType].position, durationDelayX, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0f, false, () =>
             {
                 Singleton<GameController>.Instance.Pooler.DestroyItem(itemBlock);
 
                 //Update target
-                completedMoveTargetEvent.Type = 3;
+                completedMoveTargetEvent.Type = targetType;
                 EventManager.Instance.Raise(completedMoveTargetEvent);
             });
         }

@@ -89,7 +89,7 @@ public class EnemyType2 : EnemyType1
         Block blockDynamic = Singleton<GameController>.Instance.Pooler.InstantiateBlock(BlockType.Jelly, randomSimpleChip.Slot.transform.position, randomSimpleChip.Slot.transform);
 
         blockDynamic.Slot = null;
-        ItemInfo blockInfo = new ItemInfo((byte)BlockType.Jelly, 1);
+        ItemInfo blockInfo = new ItemInfo((byte)ItemLayer.Block, (byte)BlockType.Jelly);
         blockDynamic.SetInfo(blockInfo);
 
         randomSimpleChip.Block = blockDynamic;

@@ -70,8 +70,7 @@ public class VerticalBreakChip : Chip
     }
 
     /// <summary>
-    /// Combo with a wrapped piece. Lines run vertically and horizontally at this slot's row and the
-    /// rows either side. The effects show three columns and three rows.
+    /// Combo with a wrapped piece: three columns and three rows centred on this slot.
     /// </summary>
     public override IEnumerator ExcuteComboStripedWrap(bool isActiveByPlayer, Slot slotSpecialSecond)
     {
@@ -81,8 +80,8 @@ public class VerticalBreakChip : Chip
         this.Slot.Break(true, false);
         slotSpecialSecond.Break(true, false);
         Singleton<GameController>.Instance.LineClearer.ClearLine(curSlot.col, curSlot.row, MasterChief.SwipeDirection.Vertical, false, false, false);
-        Singleton<GameController>.Instance.LineClearer.ClearLine(curSlot.col, curSlot.row - 1, MasterChief.SwipeDirection.Vertical, false, false, false);
-        Singleton<GameController>.Instance.LineClearer.ClearLine(curSlot.col, curSlot.row + 1, MasterChief.SwipeDirection.Vertical, false, false, false);
+        Singleton<GameController>.Instance.LineClearer.ClearLine(curSlot.col - 1, curSlot.row, MasterChief.SwipeDirection.Vertical, false, false, false);
+        Singleton<GameController>.Instance.LineClearer.ClearLine(curSlot.col + 1, curSlot.row, MasterChief.SwipeDirection.Vertical, false, false, false);
 
         Singleton<GameController>.Instance.LineClearer.ClearLine(curSlot.col, curSlot.row, MasterChief.SwipeDirection.Horizontal, false, false, false);
         Singleton<GameController>.Instance.LineClearer.ClearLine(curSlot.col, curSlot.row - 1, MasterChief.SwipeDirection.Horizontal, false, false, false);

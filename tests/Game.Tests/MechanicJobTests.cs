@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using MasterChief;
+using UnityEngine.UI;
 using Xunit;
 using Xunit.Abstractions;
 using Move = Game.Tests.PlayJobTests.Move;
@@ -8,7 +9,7 @@ using Play = Game.Tests.PlayJobTests.Play;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 11: the levels that lay out blocks, toppings, conveyors, enemies and orders play to a win.</summary>
+    /// <summary>Issues 11 and 17: the levels that lay out blocks, toppings, conveyors, enemies and orders play to a win.</summary>
     public class MechanicJobTests
     {
         readonly ITestOutputHelper log;
@@ -58,6 +59,11 @@ namespace Game.Tests
                 Open(p, 50);
                 Win(p, Near(s => s.block != null || (s.chip != null && s.chip.Block != null)));
                 foreach (Slot s in Play.Gc.Slots) Assert.True(s.block == null && (s.chip == null || s.chip.Block == null));
+                // Each broken block flies to its own target's icon, so the HUD counts of jelly and ice fall to 0.
+                p.Run("wait 8");
+                SimpleTarget[] shown = Play.Gc.TargetController.targetNomarl.targetList.Where(t => t.gameObject.activeSelf).ToArray();
+                Assert.Equal(2, shown.Length);
+                Assert.All(shown, t => Assert.Equal("0", t.GetComponentInChildren<Text>().text));
             }
         }
 
@@ -114,8 +120,13 @@ namespace Game.Tests
                 PlayJobTests.PlayOut(p, near, 1);
                 Assert.NotNull(second.Slot);
                 Assert.NotSame(Play.Gc.Slots[5, 3], second.Slot);
-                Win(p, near);
-                Assert.DoesNotContain(Play.Gc.Slots.Cast<Slot>(), s => s != null && Is(s, ChipCategory.Enemy));
+                // Moves away from the enemies until the type-28 enemy has shot its jelly onto a chip; then it breaks and play goes on.
+                Func<Slot, bool> jelly = s => s.chip != null && s.chip.Block != null;
+                for (int i = 0; i < 10 && !Play.Gc.Slots.Cast<Slot>().Any(jelly); i++) { p.Settle(); PlayJobTests.PlayOut(p, m => near(m) == -1000 ? -1000 : -near(m), 1); }
+                Assert.Contains(Play.Gc.Slots.Cast<Slot>(), s => jelly(s));
+                Win(p, Near(s => Is(s, ChipCategory.Enemy) || jelly(s)));
+                Assert.DoesNotContain(Play.Gc.Slots.Cast<Slot>(), s => s != null && (Is(s, ChipCategory.Enemy) || jelly(s)));
+                Assert.DoesNotContain("Exception", p.Out.ToString());
             }
         }
 

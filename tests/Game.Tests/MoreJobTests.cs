@@ -240,7 +240,7 @@ namespace Game.Tests
         }
 
         /// <summary>A level asset bundle file as the AssetBundle stand-in reads it, holding the given assets.</summary>
-        static string Bundle(string dir, string file, params JObject[] assets)
+        internal static string Bundle(string dir, string file, params JObject[] assets)
         {
             string path = Path.Combine(dir, file);
             File.WriteAllText(path, new JObject { ["name"] = "levels", ["assets"] = new JArray(assets) }.ToString());

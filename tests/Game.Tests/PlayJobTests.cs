@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Host;
 using MasterChief;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Headless;
 using Xunit;
@@ -24,10 +25,10 @@ namespace Game.Tests
             public readonly GameHost Game;
             readonly ITestOutputHelper log;
 
-            public Play(ITestOutputHelper log, int seed = 1)
+            public Play(ITestOutputHelper log, int seed = 1, string devScene = null)
             {
                 this.log = log;
-                Game = new GameHost(Dir, seed, Out);
+                Game = new GameHost(Dir, seed, Out, devScene);
                 Run("wait 5");
             }
 
@@ -210,6 +211,33 @@ namespace Game.Tests
                 Assert.Equal(moves - 1, (int)gc.Moves);
                 // Before the release, the held chip's path preview marks the column it clears.
                 Assert.Contains("path preview: " + col + " 0, " + col + " 1, " + col + " 2,", p.Out.ToString());
+            }
+        }
+
+        [Fact]
+        public void AVerticalStripedChipSwappedWithAWrappedChipClearsThreeColumnsAndThreeRows()
+        {
+            using (Play p = new Play(log, 1, "LoadLevelSetting"))
+            {
+                // Level 2 with a brown vertical striped chip at (3, 3) beside an orange wrapped chip, from the dev loader's bundle.
+                JObject combo = JObject.Parse(File.ReadAllText(Path.Combine(Resources.DataRoot, "Map", "Level002.json")));
+                foreach (JToken slot in combo["slots"])
+                    if ((int)slot["row"] == 3 && ((int)slot["col"] == 3 || (int)slot["col"] == 4))
+                        slot["itemList"] = new JObject { ["1"] = new JObject { ["layer"] = 1, ["itemType"] = (int)slot["col"] == 3 ? 8 : 21 } };
+                JObject one = JObject.Parse(File.ReadAllText(Path.Combine(Resources.DataRoot, "Map", "Level001.json")));
+                string bundle = MoreJobTests.Bundle(p.Dir, "combo.bundle", new JObject { ["name"] = "Level001", ["type"] = "LevelSetting", ["data"] = one },
+                    new JObject { ["name"] = "Combo", ["type"] = "LevelSetting", ["data"] = combo });
+                p.Run("open " + bundle, "wait 3", "pick levelDropdown 1", "click btnTestPlay", "wait 3", "click btnPlay", "wait 3");
+                GameController gc = Play.Gc;
+                Assert.IsType<VerticalBreakChip>(gc.Slots[3, 3].chip);
+                Assert.IsType<BombChip>(gc.Slots[4, 3].chip);
+                List<GameObject> cross = new List<GameObject>();
+                foreach (Slot s in gc.Slots)
+                    if ((s.col >= 2 && s.col <= 4) || (s.row >= 2 && s.row <= 4)) cross.Add(s.chip.gameObject);
+
+                HashSet<GameObject> cleared = ClearedWhile(() => { p.Run("swap 3 3 right"); p.Settle(); }, cross);
+
+                Assert.Equal(cross.Count, cleared.Count);
             }
         }
 
