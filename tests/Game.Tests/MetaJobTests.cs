@@ -272,6 +272,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheClockGoesOnFromTheLastRunOnTheSameDataSoALostLifeComesBackInTime()
+        {
+            using (Session s = new Session())
+            {
+                ToMap(s);
+                s.Run("wait 60", "click Level1", "wait 3", "click btnPlay", "wait 2", "swap 2 1 down", "wait 3", "click btnMenu", "click btnQuitLevel", "wait 3");
+                Assert.False(s.Game.Run("quit"));
+
+                GameHost restarted = new GameHost(Application.persistentDataPath, 1, s.Output);
+                restarted.Run("wait 5");
+                Assert.Equal(4, TimerManager.Instance.lives);
+                Assert.InRange(TimerManager.Instance.liveCooldownTimer.TotalMinutes, 14, 15);
+                restarted.Run("wait 900");
+                Assert.Equal(5, TimerManager.Instance.lives);
+            }
+        }
+
+        [Fact]
         public void OutOfLivesGoingToTheBackgroundPrintsTheLivesAndTheWheelReminders()
         {
             using (Session s = new Session(p => p.SaveCurrentLives(0)))

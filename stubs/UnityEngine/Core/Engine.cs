@@ -123,7 +123,8 @@ namespace UnityEngine.Headless
         }
 
         public static void SendApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
-        public static void SendApplicationQuit() { Broadcast("OnApplicationQuit"); }
+        /// <summary>OnApplicationQuit, then PlayerPrefs are written, as Unity does at quit.</summary>
+        public static void SendApplicationQuit() { Broadcast("OnApplicationQuit"); PlayerPrefs.Save(); }
 
         internal static void Broadcast(string message, params object[] args)
         {

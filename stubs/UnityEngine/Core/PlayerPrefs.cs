@@ -1,5 +1,7 @@
-// Stand-in for Unity's UnityEngine.PlayerPrefs (headless engine): kept in prefs.json in Application.persistentDataPath.
+// Stand-in for Unity's UnityEngine.PlayerPrefs (headless engine): kept in prefs.json in Application.persistentDataPath,
+// with clock.txt beside it: the simulated seconds the runs on that folder have used (Time.earlierRuns on the next start).
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -11,6 +13,7 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "prefs.json"); } }
+        static string ClockPath { get { return Path.Combine(Application.persistentDataPath, "clock.txt"); } }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
@@ -27,17 +30,19 @@ namespace UnityEngine
 
         static void Set(string key, object value) { values[key] = value; Save(); }
 
-        /// <summary>Writes every key to prefs.json (also done on every change).</summary>
+        /// <summary>Writes every key to prefs.json (also done on every change and at quit), and the simulated seconds used so far to clock.txt.</summary>
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(values, Formatting.Indented));
+            File.WriteAllText(ClockPath, (Time.earlierRuns + Time.unscaledTime).ToString(CultureInfo.InvariantCulture));
         }
 
-        /// <summary>Reads prefs.json from Application.persistentDataPath (none: empty).</summary>
+        /// <summary>Reads prefs.json and clock.txt from Application.persistentDataPath (none: empty, no seconds).</summary>
         internal static void Load()
         {
             values.Clear();
+            Time.earlierRuns = File.Exists(ClockPath) ? double.Parse(File.ReadAllText(ClockPath), CultureInfo.InvariantCulture) : 0;
             if (!File.Exists(FilePath)) return;
             foreach (KeyValuePair<string, JToken> p in JObject.Parse(File.ReadAllText(FilePath)))
             {

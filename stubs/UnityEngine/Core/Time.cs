@@ -15,6 +15,8 @@ namespace UnityEngine
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameDelta; } }
         public static float unscaledTime { get { return (float)clock; } }
         public static float unscaledDeltaTime { get { return frameDelta; } }
+        /// <summary>Simulated seconds the earlier runs on the data folder used (PlayerPrefs keeps them), for a device clock to go on from.</summary>
+        internal static double earlierRuns;
 
         internal static void Advance(float frame)
         {
