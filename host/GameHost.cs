@@ -270,7 +270,7 @@ namespace Host
             FbController fb = UnityEngine.Object.FindObjectOfType<FbController>();
             foreach (Graphic g in UnityEngine.Object.FindObjectsOfType<Graphic>())
             {
-                Text text = g as Text;
+                string text = g is Text ? ((Text)g).text : g is TMPro.TMP_Text ? ((TMPro.TMP_Text)g).text : null;
                 Selectable control = g.GetComponent<Selectable>();
                 string picture = fb != null && g is Image ? Picture(fb, (Image)g) : null;
                 if (text == null && picture == null && (control == null || !(control is Button || control is Toggle))) continue;
@@ -278,7 +278,7 @@ namespace Host
                 if (panel != null && !panel.GetComponent<Canvas>().enabled) continue;
                 string group = panel != null ? panel.name : g.transform.root.name;
                 if (!groups.ContainsKey(group)) { groups[group] = new List<string>(); order.Add(group); }
-                if (text != null && text.text.Length > 0) groups[group].Add("\"" + text.text.Replace("\n", " ") + "\"");
+                if (text != null && text.Length > 0) groups[group].Add("\"" + text.Replace("\n", " ") + "\"");
                 else if (picture != null) groups[group].Add("<" + picture + ">");
                 else if (control != null) groups[group].Add("[" + g.name + (UIClick.CanClick(g.gameObject) ? "" : " (off)") + (control is Toggle && ((Toggle)control).isOn ? " on" : "") + "]");
             }
