@@ -231,7 +231,14 @@ namespace Host
             return special == null || special.Info == null ? ' ' : " ><^v=()"[Math.Min((int)special.Info.itemType, 7)];
         }
 
-        /// <summary>Prints the board top row first: chip, then the slot's block and the block over the chip (after a special slot's mark, on levels with them).</summary>
+        /// <summary>Whether the chip's hint (Chip.PlayHintAnim's tween) is playing.</summary>
+        static bool Hinting(Chip chip)
+        {
+            LTDescr hint = chip != null ? Build.Get<LTDescr>(chip, "hintLt") : null;
+            return hint != null && LeanTween.isTweening(hint.id);
+        }
+
+        /// <summary>Prints the board top row first: chip, then the slot's block and the block over the chip (after a special slot's mark, on levels with them, and the hint's mark while one plays).</summary>
         void Board()
         {
             GameController gc = GameController.Instance;
@@ -239,10 +246,11 @@ namespace Host
             StringBuilder sb = new StringBuilder();
             sb.Append("level ").Append(GameManager.Instance.currentPlayLevel + 1).Append("  score ").Append((int)gc.Score)
               .Append("  moves ").Append((int)gc.Moves).Append("  state ").Append((GameState)gc.GameFsm.GetCurrentState().Id).AppendLine();
-            bool specials = false;
-            foreach (Slot s in gc.Slots) specials |= s != null && s.specialSlot != null;
+            bool specials = false, hints = false;
+            foreach (Slot s in gc.Slots) { specials |= s != null && s.specialSlot != null; hints |= s != null && Hinting(s.chip); }
+            int marks = (specials ? 1 : 0) + (hints ? 1 : 0);
             sb.Append("    ");
-            for (int c = 0; c < gc.Setting.totalColumns; c++) sb.Append(specials ? " " + c.ToString().PadRight(4) : c.ToString().PadRight(4));
+            for (int c = 0; c < gc.Setting.totalColumns; c++) sb.Append(new string(' ', marks) + c.ToString().PadRight(4));
             sb.AppendLine();
             for (int r = gc.Setting.totalRows - 1; r >= 0; r--)
             {
@@ -250,13 +258,14 @@ namespace Host
                 for (int c = 0; c < gc.Setting.totalColumns; c++)
                 {
                     Slot s = gc.Slots[c, r];
-                    if (s == null || s.obstacle != null) { sb.Append(specials ? "##   " : "##  "); continue; }
+                    if (s == null || s.obstacle != null) { sb.Append("##".PadRight(4 + marks)); continue; }
                     if (specials) sb.Append(SpecialCode(s.specialSlot));
+                    if (hints) sb.Append(Hinting(s.chip) ? '!' : ' ');
                     sb.Append(ChipCode(s.chip)).Append(BlockCode(s.block)).Append(s.chip != null ? BlockCode(s.chip.Block) : ' ');
                 }
                 sb.AppendLine();
             }
-            sb.Append("(Y yellow B brown O orange L blue W white R red; | - * striped/wrapped, @@ rainbow, T8 topping, E1.. enemies; blocks J jelly I ice C cream b/B brick L lock)");
+            sb.Append("(Y yellow B brown O orange L blue W white R red; | - * striped/wrapped, @@ rainbow, T8 topping, E1.. enemies; ! before a chip: its hint is playing; blocks J jelly I ice C cream b/B brick L lock)");
             if (specials) sb.AppendLine().Append("(special slots > < ^ v conveyors, = topping collector, ( ) teleport in/out)");
             output.WriteLine(sb.ToString());
         }

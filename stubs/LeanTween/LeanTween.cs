@@ -92,6 +92,12 @@ public static class LeanTween
         tweens.RemoveAll(d => d.done);
     }
 
+    /// <summary>Whether the tween with that id is still running.</summary>
+    public static bool isTweening(int uniqueId)
+    {
+        return tweens.Exists(d => d.id == uniqueId && !d.done);
+    }
+
     /// <summary>Stops every tween on the object; with <paramref name="callOnComplete"/> their completions run now.</summary>
     public static void cancel(GameObject go, bool callOnComplete)
     {
