@@ -114,14 +114,7 @@ public class Block : Item, IBlock
             Destroy(true, false);
 
             // MAH Ô KHOÁ -> BROKEN ->  UPDATE TARGET 
-            if (Info.itemType == 6)
-            {
-                Singleton<GameController>.Instance.TargetController.UpdateTarget(2, 3, 1);
-            }
-            else
-            {
-                Singleton<GameController>.Instance.TargetController.UpdateTarget(2, Info.itemType, 1);
-            }
+            Singleton<GameController>.Instance.TargetController.UpdateTarget(2, TargetType, 1);
         }
         else
         {
@@ -212,6 +205,12 @@ public class Block : Item, IBlock
         }
     }
     
+    /// <summary>The block target a broken block counts towards: its own type, the cream target for a lock.</summary>
+    private byte TargetType
+    {
+        get { return Info.itemType == 6 ? (byte)3 : Info.itemType; }
+    }
+
     private void MoveItemToTarget()
     {
         if (Singleton<GameController>.Instance.IsTargetItemCollect || Singleton<GameController>.Instance.Setting.gameStage == GameStage.Score
@@ -220,8 +219,8 @@ public class Block : Item, IBlock
             return;
         }
 
-        // A block flies to its own target's icon; a lock counts towards the cream target, as Break does.
-        byte targetType = Info.itemType == 6 ? (byte)3 : Info.itemType;
+        // A block flies to the icon of the target it counts towards.
+        byte targetType = TargetType;
         if (Singleton<GameController>.Instance.dictTargetOrder1.ContainsKey(targetType))
         {
             Block itemBlock = Singleton<GameController>.Instance.Pooler.InstantiateBlock((BlockType)targetType, transform.position, null, null);
