@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using ALLATRO.Sdk.Services.Ads;
+using ALLATRO.Sdk.Services.Manager;
 using ALLATRO.Sdk.Services.Payment;
 using BoosterType = MasterChief.BoosterType;
 using MasterChief;
@@ -60,8 +62,9 @@ namespace Host
 
         /// <summary>
         /// 0: the splash and the objects that live for the whole run and that nothing creates on its
-        /// own: GameManager with its data assets, the payment managers, offline notifications and
-        /// PurchaseManager with its unlimited-lives item.
+        /// own: GameManager with its data assets, the SDK object with its ad service (started at
+        /// launch), the payment managers, offline notifications and PurchaseManager with its
+        /// unlimited-lives item.
         /// </summary>
         static void Splash()
         {
@@ -77,6 +80,11 @@ namespace Host
             gm.textTutorial = Resources.Load<TextCollection>("TextCollection");
             gm.SpriteCollection = Art(Resources.Load<SpriteColectiion>("SpriteColectiion"));
             gm.tippingSprites = Blanks("tipping", 3).ToArray();
+
+            AdManager ads = Obj("SdkManager").AddComponent<AdManager>();
+            ads.gameObject.AddComponent<SdkManager>().adsManager = ads;
+            ads.unityAds = ads.gameObject.AddComponent<UnityAdsController>();
+            ads.unityAds.adsManager = ads;
 
             PaymentManager payment = Obj("PaymentManager").AddComponent<PaymentManager>();
             payment.productList = new List<InAppProduct>();

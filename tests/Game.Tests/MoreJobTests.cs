@@ -151,10 +151,9 @@ namespace Game.Tests
                     w.Launch();
                     w.Run("wait 5", "click Play");
                     WaitUntil(s => w.Run(s), () => SceneManager.GetActiveScene().name == "LevelMap");
-                    // The day's free spin first; the wheel's first showing starts the ad service.
-                    w.Run("click btnWheel", "wait 1", "click btnSpin", "wait 4", "click btnCloseWheel", "wait 1");
-                    WaitUntil(s => w.Run(s), () => Advertisement.IsReady());
-                    w.Run("click btnWheel", "wait 1");
+                    // The day's free spin first; the ad service started with the program, so the same
+                    // showing of the wheel takes the ad spin.
+                    w.Run("click btnWheel", "wait 1", "click btnSpin", "wait 4");
                     PopupWheelLuckySpin wheel = Find<PopupWheelLuckySpin>();
                     PlayerDataManager data = PlayerDataManager.Instance;
                     Assert.Equal("Get Spin", wheel.btnSpinTitle.text);
