@@ -1,10 +1,13 @@
 using System;
+using ALLATRO.Sdk.Services.Manager;
+using UnityEngine.Advertisements;
 using UnityEngine.Headless;
 using Xunit;
+using World = Game.Tests.SocialJobTests.World;
 
 namespace Game.Tests
 {
-    /// <summary>Rules of the game's service-side classes: the lives timer and the profile cipher.</summary>
+    /// <summary>Rules of the game's service-side classes: the lives timer, the profile cipher and saved values, the ad adapter.</summary>
     public class ServiceRulesTests
     {
         [Fact]
@@ -53,6 +56,21 @@ namespace Game.Tests
 
             ProfileManager.Init("profile", "secret-two");
             Assert.NotEqual("42", ProfileManager.DataEncryption.Decrypt(sealedText));
+        }
+
+        [Fact]
+        public void AnAdAskedWithACallbackPlaysAndReportsItWasShown()
+        {
+            using (World w = new World())
+            {
+                w.Launch();
+                for (int i = 0; i < 120 && !Advertisement.isInitialized; i++) w.Run("wait 0.5");
+                bool? shown = null;
+                SdkManager.Instance.AdsManager.unityAds.Show(true, 1, ok => shown = ok);
+                w.Run("wait 1");
+                Assert.True(shown);
+                Assert.Equal(new[] { "rewardedVideo" }, Advertisement.Shown);
+            }
         }
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine.Headless;
 
 namespace UnityEngine
 {
-    public sealed class WWW : CustomYieldInstruction
+    public sealed class WWW : CustomYieldInstruction, System.IDisposable
     {
         readonly WebTransfer transfer;
 
@@ -25,5 +25,8 @@ namespace UnityEngine
         }
 
         public int bytesDownloaded { get { return isDone && transfer.data != null ? transfer.data.Length : 0; } }
+
+        /// <summary>Aborts a request still running.</summary>
+        public void Dispose() { transfer.Abort(); }
     }
 }

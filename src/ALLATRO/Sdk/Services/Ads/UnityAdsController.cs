@@ -90,6 +90,7 @@ namespace ALLATRO.Sdk.Services.Ads
             {
                 StartCoroutine(SetInternetTrue());
             }
+            www.Dispose();
         }
         IEnumerator SetInternetTrue()
         {
@@ -114,47 +115,44 @@ namespace ALLATRO.Sdk.Services.Ads
                 {
                     Advertisement.Initialize(androidGameId, isSandbox);
                 }
-                if (callback != null)
+                // Waits one frame at a time until an ad is ready. If none becomes ready, the
+                // coroutine never ends.
+                while (!Advertisement.IsReady())
                 {
-                    callback.Invoke(false);
+                    yield return null;
                 }
-                else
+                if (Advertisement.IsReady())
                 {
-                    // Waits one frame at a time until an ad is ready. If none becomes ready, the
-                    // coroutine never ends.
-                    while (!Advertisement.IsReady())
+                    if (isReward)
                     {
-                        yield return null;
-                    }
-                    if (Advertisement.IsReady())
-                    {
-                        if (isReward)
-                        {
-                            Advertisement.Show(zoneReward, showOption);
-                        }
-                        else
-                        {
-                            Advertisement.Show(zoneInterstitial, showOption);
-                        }
-                        if (callback != null)
-                        {
-                            callback.Invoke(true);
-                        }
-                        if (adsManager.onLoaded != null)
-                        {
-                            adsManager.onLoaded();
-                        }
-                        if (adsManager.onOpening != null)
-                        {
-                            adsManager.onOpening();
-                        }
+                        Advertisement.Show(zoneReward, showOption);
                     }
                     else
                     {
-                        if (adsManager.onFailedToLoad != null)
-                        {
-                            adsManager.onFailedToLoad("I dont know why");
-                        }
+                        Advertisement.Show(zoneInterstitial, showOption);
+                    }
+                    if (callback != null)
+                    {
+                        callback.Invoke(true);
+                    }
+                    if (adsManager.onLoaded != null)
+                    {
+                        adsManager.onLoaded();
+                    }
+                    if (adsManager.onOpening != null)
+                    {
+                        adsManager.onOpening();
+                    }
+                }
+                else
+                {
+                    if (callback != null)
+                    {
+                        callback.Invoke(false);
+                    }
+                    if (adsManager.onFailedToLoad != null)
+                    {
+                        adsManager.onFailedToLoad("I dont know why");
                     }
                 }
             }
