@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
+using ALLATRO.Sdk.PlayerPrefsHelper;
 using ALLATRO.Sdk.Services.Manager;
+using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Headless;
 using Xunit;
@@ -56,6 +59,28 @@ namespace Game.Tests
 
             ProfileManager.Init("profile", "secret-two");
             Assert.NotEqual("42", ProfileManager.DataEncryption.Decrypt(sealedText));
+        }
+
+        [Fact]
+        public void ARotationSavedWhereTheDecimalSeparatorIsACommaLoadsBackTheSame()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            using (World w = new World())
+            {
+                try
+                {
+                    w.Launch();
+                    w.Run("wait 1");
+                    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                    Quaternion turned = new Quaternion(0.5f, -0.25f, 0.125f, 0.75f);
+                    new QuaternionProfileData("rotation", Quaternion.identity).Set(turned);
+                    Assert.Equal(turned, new QuaternionProfileData("rotation", Quaternion.identity).data);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
+            }
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace ALLATRO.Sdk.PlayerPrefsHelper
@@ -69,16 +70,16 @@ namespace ALLATRO.Sdk.PlayerPrefsHelper
                 int index = 0;
                 int index2 = 0;
                 index2 = stringValue.IndexOf(',');
-                float valueX = float.Parse(stringValue.Substring(index, index2 - index));
+                float valueX = float.Parse(stringValue.Substring(index, index2 - index), CultureInfo.InvariantCulture);
                 index = index2;
                 index2 = stringValue.IndexOf(',', index + 1);
-                float valueY = float.Parse(stringValue.Substring(index + 1, index2 - index - 1));
+                float valueY = float.Parse(stringValue.Substring(index + 1, index2 - index - 1), CultureInfo.InvariantCulture);
                 index = index2;
                 index2 = stringValue.IndexOf(',', index + 1);
-                float valueZ = float.Parse(stringValue.Substring(index + 1, index2 - index - 1));
+                float valueZ = float.Parse(stringValue.Substring(index + 1, index2 - index - 1), CultureInfo.InvariantCulture);
                 index = index2;
                 index2 = stringValue.Length;
-                float valueW = float.Parse(stringValue.Substring(index + 1, index2 - index - 1));
+                float valueW = float.Parse(stringValue.Substring(index + 1, index2 - index - 1), CultureInfo.InvariantCulture);
                 value = new Quaternion(valueX, valueY, valueZ, valueW);
             }
             catch
@@ -91,9 +92,9 @@ namespace ALLATRO.Sdk.PlayerPrefsHelper
 
         protected override void SaveToPlayerPrefs(Quaternion value)
         {
-            // Floats are formatted with the current culture. Where the decimal separator is a
-            // comma, extra commas appear and loading falls back to the default.
-            PlayerPrefs.SetString(encryptedTag, ProfileManager.DataEncryption.Encrypt(value.x + "," + value.y + "," + value.z + "," + value.w));
+            // Floats are formatted with the invariant culture (a dot before the decimals), so the
+            // commas only separate the values whatever the device's culture.
+            PlayerPrefs.SetString(encryptedTag, ProfileManager.DataEncryption.Encrypt(value.x.ToString(CultureInfo.InvariantCulture) + "," + value.y.ToString(CultureInfo.InvariantCulture) + "," + value.z.ToString(CultureInfo.InvariantCulture) + "," + value.w.ToString(CultureInfo.InvariantCulture)));
         }
         #endregion
     }
