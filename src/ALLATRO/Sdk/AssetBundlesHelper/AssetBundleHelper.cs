@@ -45,9 +45,18 @@ namespace ALLATRO.Sdk.AssetBundlesHelper
         /// </summary>
         public void DownloadManifest(Action<BundleManifest> onSuccess, Action<string> onError)
         {
-            // Only androidManifestUrl is passed here, so the other per-platform URL fields have no
-            // effect on which manifest is fetched.
-            downloader.StartDownloadManifest(androidManifestUrl, onSuccess, onError);
+            // The running platform's manifest; a platform without a field of its own uses
+            // otherPlatformManifestUrl.
+            RuntimePlatform platform = Application.platform;
+            string url = platform == RuntimePlatform.Android ? androidManifestUrl
+                : platform == RuntimePlatform.IPhonePlayer ? iOSManifestUrl
+                : platform == RuntimePlatform.WebGLPlayer ? webGlManifestUrl
+                : platform == RuntimePlatform.WindowsPlayer ? windowsManifestUrl
+                : platform == RuntimePlatform.OSXPlayer ? maxOSXManifestUrl
+                : platform == RuntimePlatform.LinuxPlayer ? linuxManifestUrl
+                : platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor ? unityEditorManifestUrl
+                : otherPlatformManifestUrl;
+            downloader.StartDownloadManifest(url, onSuccess, onError);
         }
 
         public void DownloadAssetBundles(Action<List<AssetBundle>> onSuccess, Action<string> onError)
@@ -204,6 +213,14 @@ namespace ALLATRO.Sdk.AssetBundlesHelper
                 return;
             }
 
+            // An empty bundle list has nothing to fetch, so it completes at once.
+            if (manifest.bundles.Count == 0)
+            {
+                downloadState = DownloadState.COMPLETED;
+                OnDownloadAssetBundlesSuccess(onSuccess, assetBundles);
+                return;
+            }
+
             // Bundles are fetched strictly one after another; each coroutine handles bundleIndex
             // and then starts the next one.
             bundleIndex = 0;
@@ -255,8 +272,6 @@ namespace ALLATRO.Sdk.AssetBundlesHelper
 
                     //Try download new asset bundle
                     bundleIndex++;
-                    // With an empty bundle list the first request indexes past the end, so at
-                    // least one entry is required.
                     if (bundleIndex >= manifest.bundles.Count)
                     {
                         downloadState = DownloadState.COMPLETED;
@@ -272,8 +287,8 @@ namespace ALLATRO.Sdk.AssetBundlesHelper
                 }
                 else
                 {
-                    // A network error stops the chain, and the state stays DOWNLOADING because
-                    // nothing sets a failure state.
+                    // A network error stops the chain and marks the download failed.
+                    downloadState = DownloadState.FAILED;
                     OnDownloadAssetBundleError(onError, www.error);
                 }
             }            

@@ -7,6 +7,7 @@ namespace ALLATRO.Sdk.AssetBundlesHelper
     {
         NOT_START,
         DOWNLOADING,
-        COMPLETED
+        COMPLETED,
+        FAILED
     }
 }

@@ -42,7 +42,7 @@ namespace ALLATRO.Sdk.AssetBundlesHelper
                 try
                 {
                     using (UnityWebRequest www =
-                        UnityWebRequest.GetAssetBundle(assetBundleName, bundleInfo.version, bundleInfo.crcHash))
+                        UnityWebRequest.GetAssetBundle(bundleInfo.name, bundleInfo.version, bundleInfo.crcHash))
                     {
                         // This blocks the calling thread until the request completes, freezing the
                         // frame for the whole download.
@@ -109,9 +109,10 @@ namespace ALLATRO.Sdk.AssetBundlesHelper
 
             if (assetBundles.TryGetValue(assetBundleName, out bundle))
             {
-                // The entry stays in the dictionary after unloading, so a later LoadAssetBundle
-                // call returns the unloaded bundle.
+                // The entry is removed after unloading, so a later LoadAssetBundle call loads the
+                // bundle again.
                 bundle.Unload(false);
+                assetBundles.Remove(assetBundleName);
             }
 
             //Remove all resource in memory
