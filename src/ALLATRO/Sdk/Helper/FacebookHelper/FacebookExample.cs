@@ -107,10 +107,9 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
             List<string> ids = new List<string>();
             for (int i = 0; i < chooseInviteFriend.Length; i++)
             {
-                if (chooseInviteFriend[i].isOn)
+                // Only toggles that show a loaded friend count; none do before GetFriends succeeds.
+                if (chooseInviteFriend[i].isOn && friends != null && i < friends.Count)
                 {
-                    // Assumes GetFriends has succeeded already; otherwise friends is null, and any
-                    // toggle index past the list goes out of range.
                     ids.Add(friends[i].Id);
                 }
             }
@@ -174,8 +173,12 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
                 leaderboard.SetActive(true);
             }
 
-            // Slots past leaders.Count are never hidden, so rows from an earlier, longer result
-            // remain visible.
+            // Slots past leaders.Count are hidden, so no row from an earlier, longer result
+            // remains visible.
+            for (int i = leaders.Count; i < leaderNameLabel.Length; i++)
+            {
+                leaderNameLabel[i].transform.parent.gameObject.SetActive(false);
+            }
             for (int i = 0; i < leaders.Count; i++)
             {
                 leaderNameLabel[i].text = string.Format("{0} : {1}", leaders[i].Name, leaders[i].Score);

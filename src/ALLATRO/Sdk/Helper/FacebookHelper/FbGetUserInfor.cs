@@ -112,6 +112,7 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
                     onFail.Invoke(www.error);
                 }
             }
+            www.Dispose();
         }
 
         private IEnumerator AsyncGetProfilePicture(string imageURL, string currentUserImageUrl, Sprite spriteCurrentUser,
@@ -144,6 +145,7 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
                     onFail.Invoke(www.error);
                 }
             }
+            www.Dispose();
         }
 
         /// <summary>
@@ -164,6 +166,7 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
                             Vector2.zero);
                 }
             }
+            www.Dispose();
         }
 
         #region Private Functuons

@@ -97,12 +97,12 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
                 int startIndex = 0;
                 int endIndex = 0;
                 // Picks a contiguous window of at most numberFriendInvite entries. With 250
-                // friends and 10 wanted, start is drawn from 0..239 (the int Range max is
-                // exclusive) and end is start+10. With fewer friends than wanted, all are returned
-                // from index 0.
+                // friends and 10 wanted, start is drawn from 0..240 (the int Range max is
+                // exclusive, hence the + 1) and end is start+10. With fewer friends than wanted,
+                // all are returned from index 0.
                 if (listFriends.Count > numberFriendInvite)
                 {
-                    startIndex = UnityEngine.Random.Range(0, listFriends.Count - numberFriendInvite);
+                    startIndex = UnityEngine.Random.Range(0, listFriends.Count - numberFriendInvite + 1);
                     endIndex = startIndex + numberFriendInvite;
                 }
                 else if (listFriends.Count == numberFriendInvite)
