@@ -29,7 +29,7 @@ namespace ALLATRO.Sdk.PlayerPrefsHelper
 
         public override string ToString()
         {
-            return data.ToString();
+            return data == null ? string.Empty : data.ToString();
         }
 
         protected override void Load(object defaultValue)

@@ -108,7 +108,7 @@ namespace ALLATRO.Sdk.Services.Ads
             {
                 return;
             }
-            // Removed only inside the response callback.
+            // Removed inside the response callback, or here when the request cannot be sent.
             listUrlDownloading.Add(url);
             try
             {
@@ -118,6 +118,7 @@ namespace ALLATRO.Sdk.Services.Ads
             }
             catch (Exception err)
             {
+                listUrlDownloading.Remove(url);
             }
             void OnImageRequestFinished(HTTPRequest request, HTTPResponse response)
             {
@@ -150,6 +151,10 @@ namespace ALLATRO.Sdk.Services.Ads
             }
             catch (Exception err)
             {
+                if (onImageFailedToLoad != null)
+                {
+                    onImageFailedToLoad(bundleId);
+                }
             }
             void OnImageRequestFinished(HTTPRequest request, HTTPResponse response)
             {

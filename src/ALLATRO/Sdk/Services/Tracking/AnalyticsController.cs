@@ -62,7 +62,7 @@ namespace ALLATRO.Sdk.Services.Tracking
         }
 
         /// <summary>
-        /// The value argument is not forwarded, so helpers always receive their default of 0.
+        /// The value argument is forwarded to every helper with the event.
         /// </summary>
         public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value = 0)
         {
@@ -70,7 +70,7 @@ namespace ALLATRO.Sdk.Services.Tracking
             {
                 try
                 {
-                    analyticsHelpers[i].LogEvent(eventCategory, eventAction, eventLabel);
+                    analyticsHelpers[i].LogEvent(eventCategory, eventAction, eventLabel, value);
                 }
                 catch (System.Exception ex)
                 {
