@@ -130,7 +130,7 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
 
                 if (imageURL.Equals(currentUserImageUrl))
                 {
-                    spriteCurrentUser = newSprite;
+                    Singleton<FbController>.Instance.UserProfilePicture = newSprite;
                 }
 
                 if (onSuccess != null)

@@ -17,9 +17,9 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
         /// <param name="callback">Callback when completed share</param>
         public void ShareScreenshot(string message, FbLogin fbLogin, Action<bool> callback = null)
         {
-            // Without publish_actions the user is sent through publish login and the share is
+            // Without a token or publish_actions the user is sent through publish login and the share is
             // retried. If that login fails, callback is never invoked.
-            if (!AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
+            if (AccessToken.CurrentAccessToken == null || !AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
             {
                 fbLogin.LoginWithPublishAction((bool loginStatus) =>
                 {
@@ -51,7 +51,7 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
         /// <param name="callback">Callback when completed share</param>
         public void ShareImage(string message, Texture2D image, FbLogin fbLogin, Action<bool> callback = null)
         {
-            if (!AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
+            if (AccessToken.CurrentAccessToken == null || !AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
             {
                 fbLogin.LoginWithPublishAction((bool loginStatus) =>
                 {
