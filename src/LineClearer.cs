@@ -80,9 +80,9 @@ public class LineClearer
     }
 
     /// <summary>
-    /// Blast of radius two around the centre. Some cells are hit twice, such as (col-2,row-2),
-    /// (col-2,row+1) and (col-1,row+2). A second hit calls Break again. TryToAddSpecialChip ignores
-    /// a chip already in the queue, so the first direction given is the one kept.
+    /// Blast of radius two around the centre: each cell of the 5x5 square but the centre is cleared
+    /// once. TryToAddSpecialChip ignores a chip already in the queue, so the first direction given
+    /// is the one kept.
     /// </summary>
     public void ClearBombAreaCombo(int col, int row, MasterChief.SwipeDirection direction)
     {
@@ -109,10 +109,10 @@ public class LineClearer
         TryClearSlot(col - 1, row + 2, MasterChief.SwipeDirection.Vertical);
         TryClearSlot(col + 1, row + 2, MasterChief.SwipeDirection.Vertical);
 
-        TryClearSlot(col - 1, row + 2, MasterChief.SwipeDirection.Horizontal);
-        TryClearSlot(col - 2, row + 1, MasterChief.SwipeDirection.Vertical);
-        TryClearSlot(col - 2, row - 1, MasterChief.SwipeDirection.Vertical);
-        TryClearSlot(col - 2, row - 2, MasterChief.SwipeDirection.Horizontal);
+        TryClearSlot(col - 2, row - 1, MasterChief.SwipeDirection.Horizontal);
+        TryClearSlot(col + 2, row - 1, MasterChief.SwipeDirection.Horizontal);
+        TryClearSlot(col - 1, row - 2, MasterChief.SwipeDirection.Vertical);
+        TryClearSlot(col + 1, row - 2, MasterChief.SwipeDirection.Vertical);
     }
 
     private void TryClearSlot(int col, int row, MasterChief.SwipeDirection direction)

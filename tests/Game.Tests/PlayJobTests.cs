@@ -214,21 +214,27 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Level 2 from the dev loader's bundle, with chip types left and right at (3, 3) and (4, 3).</summary>
+        static GameController OpenComboLevel(Play p, int left, int right)
+        {
+            JObject combo = JObject.Parse(File.ReadAllText(Path.Combine(Resources.DataRoot, "Map", "Level002.json")));
+            foreach (JToken slot in combo["slots"])
+                if ((int)slot["row"] == 3 && ((int)slot["col"] == 3 || (int)slot["col"] == 4))
+                    slot["itemList"] = new JObject { ["1"] = new JObject { ["layer"] = 1, ["itemType"] = (int)slot["col"] == 3 ? left : right } };
+            JObject one = JObject.Parse(File.ReadAllText(Path.Combine(Resources.DataRoot, "Map", "Level001.json")));
+            string bundle = MoreJobTests.Bundle(p.Dir, "combo.bundle", new JObject { ["name"] = "Level001", ["type"] = "LevelSetting", ["data"] = one },
+                new JObject { ["name"] = "Combo", ["type"] = "LevelSetting", ["data"] = combo });
+            p.Run("open " + bundle, "wait 3", "pick levelDropdown 1", "click btnTestPlay", "wait 3", "click btnPlay", "wait 3");
+            return Play.Gc;
+        }
+
         [Fact]
         public void AVerticalStripedChipSwappedWithAWrappedChipClearsThreeColumnsAndThreeRows()
         {
             using (Play p = new Play(log, 1, "LoadLevelSetting"))
             {
-                // Level 2 with a brown vertical striped chip at (3, 3) beside an orange wrapped chip, from the dev loader's bundle.
-                JObject combo = JObject.Parse(File.ReadAllText(Path.Combine(Resources.DataRoot, "Map", "Level002.json")));
-                foreach (JToken slot in combo["slots"])
-                    if ((int)slot["row"] == 3 && ((int)slot["col"] == 3 || (int)slot["col"] == 4))
-                        slot["itemList"] = new JObject { ["1"] = new JObject { ["layer"] = 1, ["itemType"] = (int)slot["col"] == 3 ? 8 : 21 } };
-                JObject one = JObject.Parse(File.ReadAllText(Path.Combine(Resources.DataRoot, "Map", "Level001.json")));
-                string bundle = MoreJobTests.Bundle(p.Dir, "combo.bundle", new JObject { ["name"] = "Level001", ["type"] = "LevelSetting", ["data"] = one },
-                    new JObject { ["name"] = "Combo", ["type"] = "LevelSetting", ["data"] = combo });
-                p.Run("open " + bundle, "wait 3", "pick levelDropdown 1", "click btnTestPlay", "wait 3", "click btnPlay", "wait 3");
-                GameController gc = Play.Gc;
+                // A brown vertical striped chip at (3, 3) beside an orange wrapped chip.
+                GameController gc = OpenComboLevel(p, 8, 21);
                 Assert.IsType<VerticalBreakChip>(gc.Slots[3, 3].chip);
                 Assert.IsType<BombChip>(gc.Slots[4, 3].chip);
                 List<GameObject> cross = new List<GameObject>();
@@ -238,6 +244,25 @@ namespace Game.Tests
                 HashSet<GameObject> cleared = ClearedWhile(() => { p.Run("swap 3 3 right"); p.Settle(); }, cross);
 
                 Assert.Equal(cross.Count, cleared.Count);
+            }
+        }
+
+        [Fact]
+        public void TwoWrappedChipsSwappedClearTheFiveByFiveSquareAroundTheBlast()
+        {
+            using (Play p = new Play(log, 1, "LoadLevelSetting"))
+            {
+                // A yellow wrapped chip at (3, 3) beside an orange one: the blast centres on (4, 3).
+                GameController gc = OpenComboLevel(p, 19, 21);
+                Dictionary<GameObject, string> square = new Dictionary<GameObject, string>();
+                foreach (Slot s in gc.Slots)
+                    if (Math.Abs(s.col - 4) <= 2 && Math.Abs(s.row - 3) <= 2) square[s.chip.gameObject] = s.col + " " + s.row;
+
+                HashSet<GameObject> cleared = ClearedWhile(() => { p.Run("swap 3 3 right"); p.Settle(); }, square.Keys);
+
+                List<string> kept = new List<string>();
+                foreach (KeyValuePair<GameObject, string> chip in square) if (!cleared.Contains(chip.Key)) kept.Add(chip.Value);
+                Assert.Empty(kept);
             }
         }
 
