@@ -81,9 +81,8 @@ public class LevelCompletedBonus
     {
         GetRemainingSpecialItem();
 
-        // The bound is <=, so a batch spends curTurnItem plus one moves and starts curTurnItem
-        // plus one flights.
-        for (int i = 0; i <= curTurnItem; i++)
+        // A batch spends curTurnItem moves and starts curTurnItem flights.
+        for (int i = 0; i < curTurnItem; i++)
         {
             levelController.TargetController.DecreaseMove();
 
