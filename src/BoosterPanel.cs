@@ -56,13 +56,13 @@ public class BoosterPanel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Placing a booster uses one of it. While a tutorial is showing, the tutorial path runs
-	/// instead and nothing is subtracted.
+	/// Placing a booster uses one of it; a failed placement uses none. While a tutorial is
+	/// showing, the tutorial path runs instead and nothing is subtracted.
 	/// </summary>
 	void OffAllToogle(PlaceBoosterEvent placeEventData){
 		if (isShowingTut) {
 			UpdateUIFinishedTut ();
-		} else {
+		} else if (placeEventData.IsSuccess) {
 			// Requires InitPanel to have run and the placed type to be in boosterList.
 			boosterDict [(byte)placeEventData.Type].DecreaseQuantity ();
 		}

@@ -284,7 +284,7 @@ public class WaitForUserAction : FSMAction
             else
             {
                 PlaceBoosterEvent data = new PlaceBoosterEvent();
-                data.IsSuccess = false;
+                data.IsSuccess = true;
                 data.Type = MasterChief.BoosterType.HandSwap;
                 EventManager.Instance.Raise(data);
                 ChangeState(MasterChief.UserInputState.WaitForInput);
