@@ -78,7 +78,7 @@ public class ChefController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The smile lasts the configured number of seconds and then returns to idle, unless the
-		// give-cake animation has taken over.
+		// give-cake animation has taken over (a result pose ends it at once).
 		if (isShowingAniHappy) {
 			//delay time
 			timeShowAniHappy += Time.deltaTime;
@@ -120,8 +120,10 @@ public class ChefController : MonoBehaviour {
 	}
 
 	void OnCompletedTargetEvent(CompletedTargetEvent data){
-		// While the cake is being handed over, the result is only recorded; it is shown once that
-		// animation ends.
+		// The result pose ends the smile, so its timer does not return the chef to idle. While the
+		// cake is being handed over, the result is only recorded; it is shown once that animation
+		// ends.
+		isShowingAniHappy = false;
 		if (isShowingGiveCake) {
 			if (data.IsCompleted) {
 				isShowVictory = true;
@@ -154,9 +156,11 @@ public class ChefController : MonoBehaviour {
 			isShowingGiveCake = false;
 			skeletonAnimation.state.SetAnimation (0, ANI_IDLE_NORMAL, true);
 			if (isShowSad) {
+				isShowSad = false;
 				skeletonAnimation.state.SetAnimation (0, ANI_IDLE_SAD, true);
 			}
 			if (isShowVictory) {
+				isShowVictory = false;
 				skeletonAnimation.state.SetAnimation (0, ANI_VICTORY, true);
 			}
 			EventManager.Instance.Raise (new CustomerReciveCakeEvent ());

@@ -17,6 +17,7 @@ public class CustomerController : MonoBehaviour {
 		EventManager.Instance.AddListener<NextCustomerMoveEvent> (OnNextCustomerMoveEvent);
 		EventManager.Instance.AddListener<CompletedMoveNextEvent> (OnCompletedMoveNextEvent);
 		EventManager.Instance.AddListener<CompleteMoveCurEvent> (OnCompleteMoveCurEvent);
+		EventManager.Instance.AddListener<CustomerReciveCakeEvent> (OnCustomerReciveCakeEvent);
 	}
 
 	private void OnDestroy() {
@@ -24,7 +25,7 @@ public class CustomerController : MonoBehaviour {
 		EventManager.Instance.RemoveListener<NextCustomerMoveEvent> (OnNextCustomerMoveEvent);
 		EventManager.Instance.RemoveListener<CompletedMoveNextEvent> (OnCompletedMoveNextEvent);
 		EventManager.Instance.RemoveListener<CompleteMoveCurEvent> (OnCompleteMoveCurEvent);
-		EventManager.Instance.RemoveListener<CompleteMoveCurEvent> (OnCompleteMoveCurEvent);
+		EventManager.Instance.RemoveListener<CustomerReciveCakeEvent> (OnCustomerReciveCakeEvent);
 	}
 
 	void OnCurrentCustomerMoveEvent(CurrentCustomerMoveEvent data){
