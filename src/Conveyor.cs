@@ -209,9 +209,8 @@ public class Conveyor : SpecialSlot
 
     private bool IsCheckTargetContainSpecialChipOrNull()
     {
-        // Reads SlotTarget.chip without a null check; it relies on an end conveyor that is marked
-        // special always holding a chip.
-        if (SlotTarget == null || (SlotTarget.specialSlot.IsEndConveyor && (SlotTarget.chip.GetChipCategory() != MasterChief.ChipCategory.SimpleChip || SlotTarget.chip.Block != null)))
+        // An end conveyor that holds no chip (e.g. its chip was destroyed) takes this chip.
+        if (SlotTarget == null || (SlotTarget.specialSlot.IsEndConveyor && SlotTarget.chip != null && (SlotTarget.chip.GetChipCategory() != MasterChief.ChipCategory.SimpleChip || SlotTarget.chip.Block != null)))
         {
             return true;
         }

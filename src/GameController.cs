@@ -815,9 +815,9 @@ public class GameController : Singleton<GameController>
 				if (slots [y, x].obstacle == null)
 				{
 					// A slot counts when its own block can be broken by a pre-start booster or its
-					// chip carries a block; this reads slots[y,x].chip without a null test.
+					// chip carries a block.
 					if (slots[y, x].block != null && !slots[y, x].block.IsBlockNotBreakByPreStartBooster()
-                        || slots [y,x].chip.Block != null) 
+                        || slots [y,x].chip != null && slots [y,x].chip.Block != null) 
 					{
 						ListSlotContainBlock.Add (slots [y, x]);
 					}
