@@ -38,6 +38,7 @@ public class GameOverAction : FSMAction
         if (levelController.IsFinishAllTargets && (int)levelController.Moves >= 0)
         {
             isVictory = true;
+            star = 0;
         }
         else
         {
