@@ -48,7 +48,7 @@ public class TextManager : MonoBehaviour
             // The target is rebuilt from amount, so any numberTo set beforehand is overwritten.
             numberTo = amount + numberFrom;
             AudioManager.Instance.PlayShowScore();
-            LeanTween.value(numberFrom, numberTo, duration)
+            LeanTween.value(gameObject, numberFrom, numberTo, duration)
                 .setOnUpdate(OnUpdateNumberFrom)
                 .setEase(type)
                 .setOnComplete(OnComplete);
@@ -61,7 +61,7 @@ public class TextManager : MonoBehaviour
             counting = true;
             numberFrom = numberTo;
             numberTo = amount + numberFrom;
-            LeanTween.value(numberFrom, numberTo, duration)
+            LeanTween.value(gameObject, numberFrom, numberTo, duration)
                 .setOnUpdate(OnUpdateNumberFrom)
                 .setEase(type)
                 .setOnComplete(OnComplete);

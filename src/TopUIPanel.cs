@@ -23,9 +23,9 @@ public class TopUIPanel : UICanvas {
     private MenuPanel menuPanel;
 
 	/// <summary>
-	/// currentScore starts at 1, so the first count runs from 1 rather than 0.
+	/// currentScore starts at 0, the score the label shows at the start.
 	/// </summary>
-	private int currentScore = 1;
+	private int currentScore = 0;
     private float maxWidth;
     private int maxScore;
 
