@@ -241,13 +241,13 @@ public class BoosterController
                 Singleton<GameController>.Instance.LineClearer.ClearLine(curCol, curRow, direction, true, true, false);
             }
             Slot slot = Singleton<GameController>.Instance.GetSlot(curCol, i);
-            // Slots with neither chip nor block are skipped. The tapped slot is reached through
-            // chip.Slot, so it needs a chip there.
+            // Slots with neither chip nor block are skipped. The tapped line's own slot is broken
+            // directly, so a block there with no chip takes the hit too.
             if (slot != null && !(slot.chip == null && slot.block == null))
             {
                 if (i == curRow)
                 {
-                    slot.chip.Slot.Break(true, false);
+                    slot.Break(true, false);
                 }
                 else if (slot.chip != null && slot.chip.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)
                 {
@@ -284,7 +284,7 @@ public class BoosterController
             {
                 if (i == curCol)
                 {
-                    slot.chip.Slot.Break(true, false);
+                    slot.Break(true, false);
 
                 }
                 else if (slot.chip != null && slot.chip.GetChipCategory() == MasterChief.ChipCategory.SpeicialChip)

@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using MasterChief;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.Headless;
 using UnityEngine.UI;
 using Xunit;
 using Xunit.Abstractions;
@@ -9,7 +14,7 @@ using Play = Game.Tests.PlayJobTests.Play;
 
 namespace Game.Tests
 {
-    /// <summary>Issues 11 and 17: the levels that lay out blocks, toppings, conveyors, enemies and orders play to a win.</summary>
+    /// <summary>Issues 11, 17 and 26: the levels that lay out blocks, toppings, conveyors, enemies and orders play to a win; boosters break the blocks they reach.</summary>
     public class MechanicJobTests
     {
         readonly ITestOutputHelper log;
@@ -64,6 +69,46 @@ namespace Game.Tests
                 SimpleTarget[] shown = Play.Gc.TargetController.targetNomarl.targetList.Where(t => t.gameObject.activeSelf).ToArray();
                 Assert.Equal(2, shown.Length);
                 Assert.All(shown, t => Assert.Equal("0", t.GetComponentInChildren<Text>().text));
+            }
+        }
+
+        /// <summary>From the dev loader: a bundle of level 1 and the given level data, played as level 2 (no tutorial).</summary>
+        static void OpenData(Play p, JObject data)
+        {
+            JObject one = JObject.Parse(File.ReadAllText(Path.Combine(Resources.DataRoot, "Map", "Level001.json")));
+            string bundle = MoreJobTests.Bundle(p.Dir, "mechanic.bundle", new JObject { ["name"] = "Level001", ["type"] = "LevelSetting", ["data"] = one },
+                new JObject { ["name"] = "Custom", ["type"] = "LevelSetting", ["data"] = data });
+            p.Run("open " + bundle, "wait 3", "pick levelDropdown 1", "click btnTestPlay", "wait 3", "click btnPlay", "wait 3");
+        }
+
+        static JObject Level(int n) { return JObject.Parse(File.ReadAllText(Path.Combine(Resources.DataRoot, "Map", "Level" + n.ToString("000") + ".json"))); }
+
+        [Fact]
+        public void TeethAndMonsterBreakABrickWithNoChipWhereTheirLineStarts()
+        {
+            using (Play p = new Play(log, 1, "LoadLevelSetting"))
+            {
+                // Level 6's brick row with single bricks at its ends, and one more brick at the bottom of column 3.
+                JObject data = Level(6);
+                foreach (JToken slot in data["slots"])
+                    if (((int)slot["row"] == 3 && ((int)slot["col"] == 0 || (int)slot["col"] == 6)) || ((int)slot["row"] == 0 && (int)slot["col"] == 3))
+                        slot["itemList"] = new JObject { ["2"] = new JObject { ["layer"] = 2, ["itemType"] = (int)BlockType.Brick } };
+                PlayerDataManager.Instance.updateBooster((int)BoosterType.Teeth, 1);
+                PlayerDataManager.Instance.updateBooster((int)BoosterType.Monster, 1);
+                OpenData(p, data);
+                Slot[,] s = Play.Gc.Slots;
+                Assert.True(s[0, 3].chip == null && s[0, 3].block != null && s[3, 0].chip == null && s[3, 0].block != null);
+
+                // Teeth on row 3 reaches the row from column 0; Monster on column 3 reaches it from row 0.
+                p.Run("click boosterTeeth", "tap 3 3");
+                p.Settle();
+                Assert.True(s[0, 3].block == null);
+                p.Run("click boosterMonster", "tap 3 3");
+                p.Settle();
+                Assert.True(s[3, 0].block == null);
+                Assert.Equal(GameState.WaitingUser, Play.State);
+                Assert.Equal(0, PlayerDataManager.Instance.getBooster((int)BoosterType.Monster));
+                Assert.DoesNotContain("Exception", p.Out.ToString());
             }
         }
 
