@@ -114,12 +114,19 @@ public class OrderExecutor : ITargetExecutor
     }
     private IEnumerator SetPosTargetOrder5()
     {
+        // Every order from the fifth on shares this dictionary, so a later order's view is kept and
+        // its targets wait until the order before it has taken all of its items.
+        OrderView orderView = tempOrderView;
         yield return new WaitForEndOfFrame();
-        for (int i = 0; i < tempOrderView.targetList.Count; i++)
+        while (Singleton<GameController>.Instance.dictTargetOrder5.Count > 0)
         {
-            if (tempOrderView.targetList[i].gameObject.activeSelf)
+            yield return null;
+        }
+        for (int i = 0; i < orderView.targetList.Count; i++)
+        {
+            if (orderView.targetList[i].gameObject.activeSelf)
             {
-                Singleton<GameController>.Instance.dictTargetOrder5.Add(tempOrderView.targetList[i].ItemType, tempOrderView.targetList[i].transform);
+                Singleton<GameController>.Instance.dictTargetOrder5.Add(orderView.targetList[i].ItemType, orderView.targetList[i].transform);
             }
         }
     }

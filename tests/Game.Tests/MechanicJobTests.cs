@@ -189,5 +189,24 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exception", p.Out.ToString());
             }
         }
+
+        [Fact]
+        public void SixOrdersWhoseLastTwoShareAChipAreServedToAWin()
+        {
+            using (Play p = new Play(log, 1, "LoadLevelSetting"))
+            {
+                // Level 13 with six small orders; the fifth and sixth both ask for yellow (1).
+                JObject data = Level(13);
+                int[][] chips = { new[] { 1 }, new[] { 2 }, new[] { 3 }, new[] { 4 }, new[] { 1, 2 }, new[] { 1, 3 } };
+                data["orders"] = new JArray(chips.Select(o => new JObject { ["targets"] = new JArray(o.Select(c => new JObject { ["Type"] = 1, ["Chip"] = c, ["Count"] = 3 })) }));
+                data["limitMoves"] = 40;
+                OpenData(p, data);
+                Assert.Equal(6, Play.Gc.TargetController.OrderList.Count);
+                Win(p, m => 0);
+                foreach (Order order in Play.Gc.TargetController.OrderList)
+                    foreach (Target t in order.TargetList) Assert.Equal(0, t.remainingCount);
+                Assert.DoesNotContain("Exception", p.Out.ToString());
+            }
+        }
     }
 }
