@@ -174,7 +174,9 @@ public class ObjectPooler : ScriptableObject
     {
         temp = FastPoolManager.GetPool(effectList[(byte)type]).FastInstantiate(position, Quaternion.identity, null);
 
-        Destroy(temp,duration);
+        // Goes back to its pool once the duration has passed.
+        GameObject effect = temp;
+        LeanTween.value(effect, 0f, 1f, duration).setOnComplete(() => DestroyEffect(type, effect));
 
         return temp.gameObject;
     }

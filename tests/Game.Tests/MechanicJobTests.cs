@@ -64,8 +64,16 @@ namespace Game.Tests
                 Open(p, 50);
                 Win(p, Near(s => s.block != null || (s.chip != null && s.chip.Block != null)));
                 foreach (Slot s in Play.Gc.Slots) Assert.True(s.block == null && (s.chip == null || s.chip.Block == null));
+                Assert.True((int)Play.Gc.Moves > 0);
                 // Each broken block flies to its own target's icon, so the HUD counts of jelly and ice fall to 0.
-                p.Run("wait 8");
+                // The win bonus's flights (effect 0) go back to their pool when their time is up, not destroyed.
+                HashSet<GameObject> flights = new HashSet<GameObject>();
+                Action watch = () => { foreach (SpecialChipEffect e in UnityEngine.Object.FindObjectsOfType<SpecialChipEffect>()) if (e.name == "Effect0(Clone)") flights.Add(e.gameObject); };
+                Engine.FrameUpdate += watch;
+                try { p.Run("wait 8"); }
+                finally { Engine.FrameUpdate -= watch; }
+                Assert.NotEmpty(flights);
+                Assert.All(flights, f => Assert.True(f != null && !f.activeSelf));
                 SimpleTarget[] shown = Play.Gc.TargetController.targetNomarl.targetList.Where(t => t.gameObject.activeSelf).ToArray();
                 Assert.Equal(2, shown.Length);
                 Assert.All(shown, t => Assert.Equal("0", t.GetComponentInChildren<Text>().text));
