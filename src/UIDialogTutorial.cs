@@ -104,7 +104,7 @@ public class UITutorial : MonoBehaviour
                 Singleton<GameController>.Instance.IsCanTakeInput = false; 
                 break;
             case 30:
-                imgTutTopping.SetActive(true);
+                imgTutBang.SetActive(true);
                 btnOkeTut.gameObject.SetActive(true);
                 ActiveBg(true, false);
                 Singleton<GameController>.Instance.IsCanTakeInput = false;

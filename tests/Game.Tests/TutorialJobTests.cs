@@ -78,6 +78,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LevelThirtysStepShowsTheIceImageNotLevelElevensToppings()
+        {
+            using (Play p = new Play(log))
+            {
+                PlayerDataManager.Instance.saveLevelReached(28);
+                p.OpenLevel(30);
+                p.Run("wait 2");
+                UITutorial tut = Object.FindObjectOfType<UITutorial>();
+                Assert.True(Part(tut, "imgTutBang").activeSelf);
+                Assert.False(Part(tut, "imgTutTopping").activeSelf);
+                Assert.False(Play.Gc.IsCanTakeInput);
+            }
+        }
+
+        [Fact]
         public void WinningALevelAboveTenShowsTheRatePopup()
         {
             using (Play p = new Play(log))
