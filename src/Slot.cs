@@ -551,7 +551,7 @@ public class Slot : MonoBehaviour
         {
             return score;
         }
-        BreakChip(forceBreakSpecialChip, breakBySpecialChip);
+        score = BreakChip(forceBreakSpecialChip, breakBySpecialChip);
         return score;
     }
 
