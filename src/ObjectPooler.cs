@@ -64,8 +64,10 @@ public class ObjectPooler : ScriptableObject
 
     public Slot InstantiateSlot(Vector3 position, Transform parent, string name = null)
     {
-		temp = FastPoolManager.GetPool(emptySlot).FastInstantiate(position, Quaternion.identity, null);
+		temp = FastPoolManager.GetPool(emptySlot).FastInstantiate(position, Quaternion.identity, parent);
 		temp.transform.position = position;
+		if (name != null)
+			temp.name = name;
 
         return temp.GetComponent<Slot>();
     }
@@ -96,14 +98,14 @@ public class ObjectPooler : ScriptableObject
 
     public Obstacle InstantiateObstacle(ObstacleType type, Vector3 position, Transform parent)
     {
-        temp = FastPoolManager.GetPool(obstacleList[(byte)type]).FastInstantiate(position, Quaternion.identity, null);
+        temp = FastPoolManager.GetPool(obstacleList[(byte)type]).FastInstantiate(position, Quaternion.identity, parent);
         return temp.GetComponent<Obstacle>();
     }
 
     public SpecialSlot InstantiateSpecialSlot(SlotSpecialType type, Vector3 position, Transform parent, Quaternion direct)
     {
         // Rotation comes from direct, unlike the other spawns, which use identity.
-        temp = FastPoolManager.GetPool(specialSlotList[(byte)type]).FastInstantiate(position, direct, null);
+        temp = FastPoolManager.GetPool(specialSlotList[(byte)type]).FastInstantiate(position, direct, parent);
         return temp.GetComponent<SpecialSlot>();
     }
 
