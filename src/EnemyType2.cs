@@ -84,8 +84,14 @@ public class EnemyType2 : EnemyType1
 
     void CreatBlockJelly(Chip randomSimpleChip) {
         // isAttack keeps this from acting on finish events raised for other shots, and a chip that
-        // already has a block is left alone.
-        if (!isAttack || randomSimpleChip.Block != null) return;
+        // already has a block is left alone, though the shot still ends.
+        if (!isAttack) return;
+        if (randomSimpleChip.Block != null)
+        {
+            isAttack = false;
+            Singleton<GameController>.Instance.IsEnemyAttack = false;
+            return;
+        }
         Block blockDynamic = Singleton<GameController>.Instance.Pooler.InstantiateBlock(BlockType.Jelly, randomSimpleChip.Slot.transform.position, randomSimpleChip.Slot.transform);
 
         blockDynamic.Slot = null;

@@ -228,6 +228,7 @@ public class HintFinder
         CheckMatchPattern(slot, secondSlot, fourthSlotVersion2, ref hint);
         if (!hint.IsEmpty())
         {
+            fourthSlotVersion2.chip.isKeySwap = true;
             fourthSlotVersion2.chip.slotToSwapMatch = thirthSlot;
             thirthSlot.chip.isKeySwap = true;
         }

@@ -133,6 +133,7 @@ public class PathPreviewer
             slot.isPreviewingPathClear = true;
             GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             hightlightArray[position] = HilightObj;
+            isSet = true;
         }
     }
 
