@@ -276,6 +276,10 @@ public class GameManager:Singleton<GameManager>
                             }
                         }
                     }
+                    else if(preGO)
+                    {
+                        backStack.Push(preGO);
+                    }
 
                 }
             }
@@ -287,9 +291,9 @@ public class GameManager:Singleton<GameManager>
         }
         else if(currentScene == (int) SceneBuilds.LEVEL_PLAYING)
         {
+            if(!GameController.Instance) return;
             if(GameController.Instance.IsCanTakeInput == true)
             {
-                if(!GameController.Instance) return;
                 if(GameController.Instance.Moves == LevelInfo.limitMoves)
                 {
                     backStack.Clear();

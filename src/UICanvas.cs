@@ -21,6 +21,7 @@ public abstract class UICanvas : MonoBehaviour {
 
     public Animator _animator;
     public bool isLocking;
+    private Coroutine deactive;
 
     #region MonoBehaviour
     /// <summary>
@@ -37,18 +38,22 @@ public abstract class UICanvas : MonoBehaviour {
     {       
         if (isShown)
         {
-            // Showing pushes this panel onto the stack. Hiding pops whatever is on top, and does
-            // nothing if the stack is empty.
+            // Showing pushes this panel onto the stack and stops a hide still fading out. Hiding
+            // pops this panel only while it is on top.
             GameManager.Instance.backStack.Push(gameObject);
+            if (deactive != null)
+            {
+                StopCoroutine(deactive);
+            }
             StartCoroutine(WaitForActive());
         }
         else
         {
-            if (GameManager.Instance.backStack.Count > 0)
+            if (GameManager.Instance.backStack.Count > 0 && GameManager.Instance.backStack.Peek() == gameObject)
             {
                 GameManager.Instance.backStack.Pop();                
             }
-            StartCoroutine(WaitForDeactive());
+            deactive = StartCoroutine(WaitForDeactive());
         }
 
     }

@@ -323,6 +323,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BackClosesStackedPopupsOneAtATimeAPopupReopenedAtOnceStaysUpAndBackWhileALevelLoadsIsHarmless()
+        {
+            using (Session s = new Session())
+            {
+                ToMap(s);
+                // Too little gold for unlimited lives: the gold shop opens over the lives popup.
+                s.Run("click btnAddLives", "wait 1", "click btnBuyInfinity", "wait 1");
+                Assert.True(Shown("PopupGetGold"));
+                s.Run("key Escape", "wait 1");
+                Assert.False(Shown("PopupGetGold"));
+                Assert.True(Shown("PopupGetLive"));
+                s.Run("key Escape", "wait 1");
+                Assert.False(Shown("PopupGetLive"));
+                Assert.Equal("LevelMap", Scene);
+
+                // Closed and opened again within its 0.4 s fade-out, the popup stays up.
+                s.Run("click btnAddLives", "wait 1", "click btnCloseLives", "wait 0.2", "click btnAddLives", "wait 1");
+                Assert.True(Shown("PopupGetLive"));
+                s.Run("key Escape", "wait 1");
+                Assert.False(Shown("PopupGetLive"));
+
+                // Back while the level loads does nothing.
+                int mark = s.Mark;
+                s.Run("click Level1", "key Escape", "wait 3");
+                Assert.DoesNotContain("Exception:", s.Since(mark));
+                Assert.Equal("GamePlay", Scene);
+            }
+        }
+
+        [Fact]
         public void BackInALevelRestartsItBeforeAMoveAndAfterOneAsksBeforeQuittingTheGame()
         {
             using (Session s = new Session())
