@@ -113,6 +113,8 @@ public class GameManager:Singleton<GameManager>
 
     public void NextLevel(int nextLevelIndex = -1)
     {
+		isPreEndPanelShowed = false;
+
         if(nextLevelIndex == -1)
         {
             currentPlayLevel ++;    

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Host;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Headless;
 using UnityEngine.Purchasing;
@@ -13,6 +14,9 @@ namespace Game.Tests
     /// <summary>Jobs around the levels: lives popup (4), unlimited lives (26), gold shop (34), offers (35), lucky wheel (32), settings (37), notifications (38), back button and quit (24, main menu ↔ map).</summary>
     public class MetaJobTests
     {
+        readonly Xunit.Abstractions.ITestOutputHelper log;
+        public MetaJobTests(Xunit.Abstractions.ITestOutputHelper log) { this.log = log; }
+
         /// <summary>A fresh game on a temp data folder; save, when given, first writes the player's saved data through the game's own setters.</summary>
         sealed class Session : IDisposable
         {
@@ -349,6 +353,36 @@ namespace Game.Tests
                 s.Run("click Level1", "key Escape", "wait 3");
                 Assert.DoesNotContain("Exception:", s.Since(mark));
                 Assert.Equal("GamePlay", Scene);
+            }
+        }
+
+        [Fact]
+        public void BackAtTheOutOfMovesPanelShowsTheResultAlsoOnTheNextLevel()
+        {
+            using (PlayJobTests.Play p = new PlayJobTests.Play(log, 1, "LoadLevelSetting"))
+            {
+                // The dev loader's bundle: levels 1 and 2 with one move each.
+                Func<string, JObject> level = file =>
+                {
+                    JObject data = JObject.Parse(File.ReadAllText(Path.Combine(Resources.DataRoot, "Map", file + ".json")));
+                    data["limitMoves"] = 1;
+                    return new JObject { ["name"] = file, ["type"] = "LevelSetting", ["data"] = data };
+                };
+                string bundle = MoreJobTests.Bundle(p.Dir, "one-move.bundle", level("Level001"), level("Level002"));
+                // Retry loads level 1 as the map does; its tutorial move is its last: back at the out-of-moves panel shows the result.
+                p.Run("open " + bundle, "wait 3", "click btnSlideRetry", "wait 3", "click btnPlay", "wait 2", "swap 2 1 down", "wait 5");
+                Assert.True(PlayJobTests.Shown(UIController.Instance.preEndPanel));
+                p.Run("key Escape", "wait 2");
+                Assert.True(PlayJobTests.Shown(UIController.Instance.gameOverPanel));
+
+                // On to level 2 and its one move: back shows the result again, and does not restart the level.
+                p.Run("pick levelDropdown 1", "click btnTestPlay", "wait 3", "click btnPlay", "wait 2");
+                p.Run(PlayJobTests.Moves(PlayJobTests.Play.Gc).First(m => m.Matches).ToString(), "wait 5");
+                Assert.True(PlayJobTests.Shown(UIController.Instance.preEndPanel));
+                int mark = p.Out.ToString().Length;
+                p.Run("key Escape", "wait 2");
+                Assert.DoesNotContain("[scene Loading]", p.Out.ToString().Substring(mark));
+                Assert.True(PlayJobTests.Shown(UIController.Instance.gameOverPanel));
             }
         }
 
