@@ -37,6 +37,7 @@ namespace Host
             Prefabs.Build();
             Scenes.Register();
             Scenes.Dev = firstScene != null;
+            Debug.isDebugBuild = Scenes.Dev;
             Engine.FrameUpdate -= watcher;
             watcher = Watch;
             Engine.FrameUpdate += watcher;

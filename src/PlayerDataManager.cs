@@ -176,7 +176,8 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
 
     private void Update()
     {
-        if(Input.GetKeyDown(KeyCode.D))
+        // The D key wipes every save, in development builds only.
+        if(Debug.isDebugBuild && Input.GetKeyDown(KeyCode.D))
         {
             ObscuredPrefs.DeleteAll();
             PlayerPrefs.DeleteAll();

@@ -287,9 +287,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void KeyDWipesTheSavedProgress()
+        public void KeyDWipesTheSavedProgressInADevRunOnly()
         {
             using (Play p = new Play(log))
+            {
+                PlayerDataManager data = PlayerDataManager.Instance;
+                data.saveGame(0, 3, 5000);
+                data.addGold(50);
+                p.Run("key D");
+                Assert.Equal(0, data.getLevelReached());
+                Assert.Equal(50, data.getGold());
+            }
+            using (Play p = new Play(log, 1, "LoadLevelSetting"))
             {
                 PlayerDataManager data = PlayerDataManager.Instance;
                 data.saveGame(0, 3, 5000);

@@ -11,6 +11,9 @@ namespace UnityEngine
         static void Write(string text) { if (Engine.LogHandler != null) Engine.LogHandler(text); }
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
+        /// <summary>Whether this is a development build: false for a player, true for a dev run (the host's --scene).</summary>
+        public static bool isDebugBuild { get; set; }
+
         public static void Log(object message) { Write(Text(message)); }
         public static void LogWarning(object message) { Write("Warning: " + Text(message)); }
         public static void LogError(object message) { Write("Error: " + Text(message)); }
