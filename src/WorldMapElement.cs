@@ -52,6 +52,10 @@ public class WorldMapElement : MonoBehaviour
         starMapInformation.text = setStarInformation(minLevel, maxLevel);
         mapNameText.text = MapName;
 
+        // The chests are made and counted on the first enable only; a later enable keeps them.
+        if (chestElements.Count > 0)
+            return;
+
         // Chest indices start at 1, matching the keys PlayerDataManager uses and the listChest
         // offset.
         for (var i = 1; i <= amountOfChest; i++)
