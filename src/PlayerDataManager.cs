@@ -102,6 +102,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
     /// </summary>
     public void SyncPlayerStarsAndScores(UserData userData)
     {
+        isFirstTime = false;
         userJsonScore = new List<int>();
         userJsonStar = new List<int>();
 
@@ -109,7 +110,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
         {
             // A level with both star and score at zero ends the merge, so later cloud levels are
             // ignored. It also sets isFirstTime, which stops SyncPlayerLevel from raising the
-            // reached level afterwards.
+            // reached level in this sync.
             if (userData.levels[i].star == 0 && userData.levels[i].score == 0)
             {
                 isFirstTime = true;

@@ -45,10 +45,11 @@ public class SettingLoader : MonoBehaviour
 
             var levels = bundle.LoadAllAssets<LevelSetting>();
 
-            // A bundle with no LevelSetting assets shows an error and leaves the GameManager level
-            // list unchanged.
+            // A bundle with no LevelSetting assets is released, shows an error and leaves the
+            // GameManager level list unchanged.
             if(levels == null || levels.Length == 0)
             {
+                bundle.Unload(false);
                 logger.text = "NO level setting in this Asset Bundle!\n Choose other Asset Bundle!!!";
                 return;
             }

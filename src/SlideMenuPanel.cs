@@ -132,7 +132,9 @@ public class SlideMenuPanel : MonoBehaviour
         // Items slide out from last to first and slide back from first to last. Each start is
         // delayDelay apart, so with 3 items and 0.1 s the last one starts 0.2 s after the first.
         for (int i = (listObjects.Count - 1); i >= 0; i--) {
-            Vector3 pos = listObjects[i].transform.localPosition;
+            // The target is measured from the rest position that MoveCoroutineIn returns to, so an
+            // item still sliding back lands in its place.
+            Vector3 pos = Vector3.zero;
             if (isInGame)
                 pos.y += offsetX * (i + 1);
             else

@@ -64,14 +64,14 @@ public class SlideWorldMap : UICanvas
 
         SlideHideMap();
         LeanTween.alphaCanvas(canvasGroup, 0f, 0.5f);
-
-        // The 0.5s wait matches the slide and fade, so the canvas is disabled only after they end.
-        yield return new WaitForSeconds(0.5f);
-
         if (_animator)
         {
             _animator.Play("Close");
         }
+
+        // The 0.5s wait matches the slide and fade, so the canvas is disabled only after they end.
+        yield return new WaitForSeconds(0.5f);
+
         background.gameObject.SetActive(false);
 
         canvas.enabled = false;
