@@ -113,6 +113,8 @@ public class GameManager:Singleton<GameManager>
 
     public void NextLevel(int nextLevelIndex = -1)
     {
+		isPreEndPanelShowed = false;
+
         if(nextLevelIndex == -1)
         {
             currentPlayLevel ++;    
@@ -276,6 +278,10 @@ public class GameManager:Singleton<GameManager>
                             }
                         }
                     }
+                    else if(preGO)
+                    {
+                        backStack.Push(preGO);
+                    }
 
                 }
             }
@@ -287,9 +293,9 @@ public class GameManager:Singleton<GameManager>
         }
         else if(currentScene == (int) SceneBuilds.LEVEL_PLAYING)
         {
+            if(!GameController.Instance) return;
             if(GameController.Instance.IsCanTakeInput == true)
             {
-                if(!GameController.Instance) return;
                 if(GameController.Instance.Moves == LevelInfo.limitMoves)
                 {
                     backStack.Clear();

@@ -102,6 +102,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
     /// </summary>
     public void SyncPlayerStarsAndScores(UserData userData)
     {
+        isFirstTime = false;
         userJsonScore = new List<int>();
         userJsonStar = new List<int>();
 
@@ -109,7 +110,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
         {
             // A level with both star and score at zero ends the merge, so later cloud levels are
             // ignored. It also sets isFirstTime, which stops SyncPlayerLevel from raising the
-            // reached level afterwards.
+            // reached level in this sync.
             if (userData.levels[i].star == 0 && userData.levels[i].score == 0)
             {
                 isFirstTime = true;
@@ -176,7 +177,8 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
 
     private void Update()
     {
-        if(Input.GetKeyDown(KeyCode.D))
+        // The D key wipes every save, in development builds only.
+        if(Debug.isDebugBuild && Input.GetKeyDown(KeyCode.D))
         {
             ObscuredPrefs.DeleteAll();
             PlayerPrefs.DeleteAll();
