@@ -114,7 +114,8 @@ public class PreEndPanel : UICanvas
 
     /// <summary>
     /// Picks the price for this showing. A sale lasts 24 hours from the first check; once it has
-    /// expired, the sale and spend flags are cleared and the price set earlier stays as it was.
+    /// expired, the sale and spend flags are cleared and the full price applies without a sale
+    /// display.
     /// </summary>
     void CheckSale()
     {
@@ -130,6 +131,10 @@ public class PreEndPanel : UICanvas
             {
                 Singleton<PlayerDataManager>.Instance.SaveSale(false);
                 Singleton<PlayerDataManager>.Instance.SaveSpendGold(false);
+                SetGoldToContinue(numberGold);
+                idSale = 0;
+                objDelete.SetActive(false);
+                txtGoldSale.text = string.Empty;
                 return;
             }
             TypeSale packageSale = Helper.PackageSale(Singleton<PlayerDataManager>.Instance.getGold());
@@ -198,6 +203,7 @@ public class PreEndPanel : UICanvas
         else
         {
             SetGoldToContinue(numberGold);
+            idSale = 0;
             objDelete.SetActive(false);
             txtGoldSale.text = string.Empty;
         }

@@ -305,5 +305,26 @@ namespace Game.Tests
                 Assert.Equal(0, data.getBooster((int)BoosterType.Teeth));
             }
         }
+
+        [Fact]
+        public void OutOfMovesOnceTheSalesDayIsOverFiveMovesCostTheFullPrice()
+        {
+            using (new World())
+            using (Play p = new Play(log))
+            {
+                // A move sale whose 24-hour window opened 25 hours ago, and 20 gold.
+                PlayerDataManager data = PlayerDataManager.Instance;
+                data.SaveSale(true);
+                data.SetStartCheckOneDay(DateTime.Now.AddHours(-25).ToString());
+                data.addGold(20 - data.getGold());
+                RunOutOfMovesOnLevelFour(p);
+                Assert.True(Shown(UIController.Instance.preEndPanel));
+
+                p.Run("click btnAddMoves", "wait 0.5");
+                Assert.False(data.GetSale());
+                Assert.Equal(5, data.getGold());
+                Assert.Equal(5, (int)GameController.Instance.Moves);
+            }
+        }
     }
 }
