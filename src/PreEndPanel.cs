@@ -151,6 +151,7 @@ public class PreEndPanel : UICanvas
             else
             {
                 PlayerPrefs.SetInt("CHECK_BUY_MOVE_10", 0);
+                isIgnoreSale10 = false;
             }
             // The same three-showing cooldown applies to the 15 sale package.
             int check_buy_move_15 = PlayerPrefs.GetInt("CHECK_BUY_MOVE_15");
@@ -162,7 +163,12 @@ public class PreEndPanel : UICanvas
             else
             {
                 PlayerPrefs.SetInt("CHECK_BUY_MOVE_15", 0);
+                isIgnoreSale15 = false;
             }
+            // A showing without a discount hides an earlier showing's sale marker and price; the
+            // discounted cases below show the marker again and SetInfo fills the price.
+            objDelete.SetActive(false);
+            txtGoldSale.text = string.Empty;
             switch (packageSale)
             {
                 case TypeSale.NO_SALE:
