@@ -93,8 +93,9 @@ public class PreStartPanel : UICanvas
 
         if (Singleton<GameController>.Instance.Setting.gameMode == GameMode.Move)
         {
-            // The bonus-move flag is only cleared here; the move count text is left as it is for
-            // move-mode levels.
+            // The move count shows the level's move limit; the bonus-move flag is only cleared
+            // here.
+            moveCount.text = Singleton<GameController>.Instance.Setting.limitMoves.ToString();
             if (Singleton<GameController>.Instance.isBonusMove)
             {
                 Singleton<GameController>.Instance.isBonusMove = false;

@@ -121,6 +121,8 @@ namespace Game.Tests
             using (Play p = new Play(log))
             {
                 p.OpenLevel(1, false);
+                // The panel shows the level's 20 moves.
+                Assert.Equal("20", Host.Build.Get<Text>(UIController.Instance.preStartPanel, "moveCount").text);
                 WaitUntil(s => p.Run(s), () => Advertisement.IsReady());
                 PreStartBoosterPanel free = Find<PreStartBoosterPanel>();
                 p.Run("click btnFreeBooster", "wait 0.5");
