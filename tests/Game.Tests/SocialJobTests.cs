@@ -383,5 +383,31 @@ namespace Game.Tests
                 Assert.False(FbController.Instance.IsSendingDataToFacebook);
             }
         }
+
+        [Fact]
+        public void AnAcceptWhoseDeleteFailsLeavesNothingForTheNextAccept()
+        {
+            using (World w = new World())
+            {
+                w.Launch();
+                LogIn(w);
+                FB.StandIn.SendRequestToTestUser(Anna, "Here is a life i give you :)", "livesend");
+                w.Run("click Play", "wait 3", "click btnInbox", "wait 1");
+                PopupMessage inbox = Find<PopupMessage>();
+                // Anna's request is gone (taken on another device) before it is accepted here: its delete fails, and the inbox closes on the failure popup.
+                FB.StandIn.Inbox.Clear();
+                w.Run("click selectAllRequests", "click btnAcceptRequests", "wait 1");
+                Assert.False(PlayJobTests.Shown(inbox));
+                Assert.Contains("[panel PopupInfo", w.Log.ToString());
+                int mark = w.Log.ToString().Length;
+
+                // With Ben's request listed and none ticked, an accept deletes nothing and the inbox stays open.
+                FB.StandIn.SendRequestToTestUser(Ben, "Give me a life :)", "liverequest");
+                w.Run("click btnInbox", "wait 1", "click btnAcceptRequests", "wait 1");
+                Assert.True(PlayJobTests.Shown(inbox));
+                Assert.DoesNotContain("[panel PopupInfo", w.Log.ToString().Substring(mark));
+                Assert.Single(FB.StandIn.Inbox);
+            }
+        }
     }
 }
