@@ -385,6 +385,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheInboxOpenedLoggedOutShowsItsEmptyState()
+        {
+            using (World w = new World())
+            {
+                w.Launch();
+                w.Run("wait 5", "click Play", "wait 3", "click btnInbox", "wait 1");
+                PopupMessage inbox = Find<PopupMessage>();
+                Assert.True(inbox.ButtonConnectFacebook.activeSelf);
+                Assert.True(inbox.MessageEmpty.activeSelf);
+            }
+        }
+
+        [Fact]
         public void AnAcceptWhoseDeleteFailsLeavesNothingForTheNextAccept()
         {
             using (World w = new World())
