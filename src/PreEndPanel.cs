@@ -271,6 +271,8 @@ public class PreEndPanel : UICanvas
         if (Singleton<GameController>.Instance.Setting.gameStage == GameStage.Order)
         {
             isCompleted = Singleton<GameController>.Instance.IsFinishAllTargets;
+            objTargetNormal.SetActive(true);
+            objTargetScore.SetActive(false);
 
             targetList[0].SetInfo(Singleton<GameController>.Instance.Setting.orders.Count, isCompleted);
             for (int j = 1; j < targetList.Count; j++)
@@ -326,8 +328,8 @@ public class PreEndPanel : UICanvas
         }
         // The ad button is disabled when no interstitial is loaded or three ads were already used
         // today. OnClickWatchVideo counts each click, so the counter reaches 3 only through that
-        // path.
-        if(!ALLATRO.Sdk.Services.Manager.SdkManager.Instance.AdsManager.IsInterstitialLoaded(5)||PlayerPrefs.GetInt("ShowAdsMove",0)==3){
+        // path, and passes 3 when a click on a still-open panel follows a failed ad.
+        if(!ALLATRO.Sdk.Services.Manager.SdkManager.Instance.AdsManager.IsInterstitialLoaded(5)||PlayerPrefs.GetInt("ShowAdsMove",0)>=3){
             btnWatchVideo.interactable = false;
         }else{
             btnWatchVideo.interactable = true;
