@@ -114,7 +114,8 @@ public class PreEndPanel : UICanvas
 
     /// <summary>
     /// Picks the price for this showing. A sale lasts 24 hours from the first check; once it has
-    /// expired, the sale and spend flags are cleared and the price set earlier stays as it was.
+    /// expired, the sale and spend flags are cleared and the full price applies without a sale
+    /// display.
     /// </summary>
     void CheckSale()
     {
@@ -130,6 +131,10 @@ public class PreEndPanel : UICanvas
             {
                 Singleton<PlayerDataManager>.Instance.SaveSale(false);
                 Singleton<PlayerDataManager>.Instance.SaveSpendGold(false);
+                SetGoldToContinue(numberGold);
+                idSale = 0;
+                objDelete.SetActive(false);
+                txtGoldSale.text = string.Empty;
                 return;
             }
             TypeSale packageSale = Helper.PackageSale(Singleton<PlayerDataManager>.Instance.getGold());
@@ -146,6 +151,7 @@ public class PreEndPanel : UICanvas
             else
             {
                 PlayerPrefs.SetInt("CHECK_BUY_MOVE_10", 0);
+                isIgnoreSale10 = false;
             }
             // The same three-showing cooldown applies to the 15 sale package.
             int check_buy_move_15 = PlayerPrefs.GetInt("CHECK_BUY_MOVE_15");
@@ -157,7 +163,12 @@ public class PreEndPanel : UICanvas
             else
             {
                 PlayerPrefs.SetInt("CHECK_BUY_MOVE_15", 0);
+                isIgnoreSale15 = false;
             }
+            // A showing without a discount hides an earlier showing's sale marker and price; the
+            // discounted cases below show the marker again and SetInfo fills the price.
+            objDelete.SetActive(false);
+            txtGoldSale.text = string.Empty;
             switch (packageSale)
             {
                 case TypeSale.NO_SALE:
@@ -198,6 +209,7 @@ public class PreEndPanel : UICanvas
         else
         {
             SetGoldToContinue(numberGold);
+            idSale = 0;
             objDelete.SetActive(false);
             txtGoldSale.text = string.Empty;
         }
@@ -259,6 +271,8 @@ public class PreEndPanel : UICanvas
         if (Singleton<GameController>.Instance.Setting.gameStage == GameStage.Order)
         {
             isCompleted = Singleton<GameController>.Instance.IsFinishAllTargets;
+            objTargetNormal.SetActive(true);
+            objTargetScore.SetActive(false);
 
             targetList[0].SetInfo(Singleton<GameController>.Instance.Setting.orders.Count, isCompleted);
             for (int j = 1; j < targetList.Count; j++)
@@ -314,8 +328,8 @@ public class PreEndPanel : UICanvas
         }
         // The ad button is disabled when no interstitial is loaded or three ads were already used
         // today. OnClickWatchVideo counts each click, so the counter reaches 3 only through that
-        // path.
-        if(!ALLATRO.Sdk.Services.Manager.SdkManager.Instance.AdsManager.IsInterstitialLoaded(5)||PlayerPrefs.GetInt("ShowAdsMove",0)==3){
+        // path, and passes 3 when a click on a still-open panel follows a failed ad.
+        if(!ALLATRO.Sdk.Services.Manager.SdkManager.Instance.AdsManager.IsInterstitialLoaded(5)||PlayerPrefs.GetInt("ShowAdsMove",0)>=3){
             btnWatchVideo.interactable = false;
         }else{
             btnWatchVideo.interactable = true;

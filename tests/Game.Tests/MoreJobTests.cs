@@ -121,6 +121,8 @@ namespace Game.Tests
             using (Play p = new Play(log))
             {
                 p.OpenLevel(1, false);
+                // The panel shows the level's 20 moves.
+                Assert.Equal("20", Host.Build.Get<Text>(UIController.Instance.preStartPanel, "moveCount").text);
                 WaitUntil(s => p.Run(s), () => Advertisement.IsReady());
                 PreStartBoosterPanel free = Find<PreStartBoosterPanel>();
                 p.Run("click btnFreeBooster", "wait 0.5");
@@ -312,6 +314,27 @@ namespace Game.Tests
                 Assert.Equal(0, data.getScore(0));
                 Assert.Equal(0, data.getGold());
                 Assert.Equal(0, data.getBooster((int)BoosterType.Teeth));
+            }
+        }
+
+        [Fact]
+        public void OutOfMovesOnceTheSalesDayIsOverFiveMovesCostTheFullPrice()
+        {
+            using (new World())
+            using (Play p = new Play(log))
+            {
+                // A move sale whose 24-hour window opened 25 hours ago, and 20 gold.
+                PlayerDataManager data = PlayerDataManager.Instance;
+                data.SaveSale(true);
+                data.SetStartCheckOneDay(DateTime.Now.AddHours(-25).ToString());
+                data.addGold(20 - data.getGold());
+                RunOutOfMovesOnLevelFour(p);
+                Assert.True(Shown(UIController.Instance.preEndPanel));
+
+                p.Run("click btnAddMoves", "wait 0.5");
+                Assert.False(data.GetSale());
+                Assert.Equal(5, data.getGold());
+                Assert.Equal(5, (int)GameController.Instance.Moves);
             }
         }
     }
