@@ -394,6 +394,7 @@ namespace Game.Tests
                 PopupMessage inbox = Find<PopupMessage>();
                 Assert.True(inbox.ButtonConnectFacebook.activeSelf);
                 Assert.True(inbox.MessageEmpty.activeSelf);
+                Assert.False(inbox.Indicator.activeSelf);
             }
         }
 
