@@ -136,12 +136,16 @@ public class BuyBooster : UICanvas
             // The sale window starts the first time the popup is seen with a sale active.
             if (Singleton<PlayerDataManager>.Instance.GetCheckOneDay() == string.Empty) { Singleton<PlayerDataManager>.Instance.SetStartCheckOneDay(DateTime.Now.ToString()); }
 
-            // After 24 hours from that start the sale is switched off and the current price is
-            // left unchanged.
+            // After 24 hours from that start the sale is switched off and the full price applies
+            // without a sale display.
             if (Helper.CheckDistanceTime(DateTime.Now.ToString(), Singleton<PlayerDataManager>.Instance.GetCheckOneDay(), 24))
             {
                 Singleton<PlayerDataManager>.Instance.SaveSale(false);
                 Singleton<PlayerDataManager>.Instance.SaveSpendGold(false);
+                SetGoldToContinue(boosterConfig.priceBooster[(byte)type]);
+                typeSale = 0;
+                objDelete.SetActive(false);
+                txtGoldSale.text = string.Empty;
                 return;
             }
 

@@ -422,6 +422,27 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void OnceTheSalesDayIsOverABoosterCostsTheFullPrice()
+        {
+            using (Play p = new Play(log))
+            {
+                PlayerDataManager data = PlayerDataManager.Instance;
+                const int teeth = (int)BoosterType.Teeth;
+                data.saveLevelReached(0);
+                data.SaveSale(true);
+                data.SetStartCheckOneDay(DateTime.Now.AddHours(-25).ToString());
+                p.OpenLevel(2);
+                BuyBooster shop = UnityEngine.Object.FindObjectOfType<BuyBooster>();
+                data.addGold(shop.boosterConfig.priceBooster[teeth] - data.getGold());
+
+                p.Run("click boosterTeeth", "wait 0.5", "click btnBuyBooster", "wait 0.5");
+                Assert.False(data.GetSale());
+                Assert.Equal(0, data.getGold());
+                Assert.Equal(shop.boosterConfig.countBooster[teeth], data.getBooster(teeth));
+            }
+        }
+
         /// <summary>Colours of the runs of three or more a move makes (at either swapped cell).</summary>
         static List<int> Matched(Move m)
         {
