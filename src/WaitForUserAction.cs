@@ -34,6 +34,7 @@ public class WaitForUserAction : FSMAction
     GameController levelController;
     Slot tempItem;
     bool isPreGameOverShown;
+    bool isMoveCharged;
 
     /// <summary>
     /// Must run before the state is entered, because the inner FSM and levelController are only
@@ -206,14 +207,16 @@ public class WaitForUserAction : FSMAction
         userInputFsm.Start(WaitForInputStateId);
     }
     /// <summary>
-    /// The move is charged when leaving this state, which covers every exit (execution, shuffle,
-    /// game over) while the flag is still set.
+    /// The move is charged when leaving this state while the flag is set, once a turn: the flag
+    /// stays set through the turn's execution, so a later exit before Reset (game over or shuffle
+    /// after the turn) charges nothing.
     /// </summary>
     public override void OnExit()
     {
         {
-            if (Singleton<GameController>.Instance.ShouldDecreaseMove)
+            if (Singleton<GameController>.Instance.ShouldDecreaseMove && !isMoveCharged)
             {
+                isMoveCharged = true;
                 levelController.TargetController.DecreaseMove();
             }
         }
@@ -411,6 +414,7 @@ public class WaitForUserAction : FSMAction
         canTakeInput = true;
         showHintTimer = 0;
         Singleton<GameController>.Instance.ShouldDecreaseMove = true;
+        isMoveCharged = false;
         Singleton<GameController>.Instance.IsExcuteConveyor = true;
         curSwapPair = new KeyValuePair<Slot, Slot>(null, null);
 

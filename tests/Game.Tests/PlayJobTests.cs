@@ -573,14 +573,14 @@ namespace Game.Tests
         [Fact]
         public void WinningLevelOneSavesStarsAndScoreAndNextOpensLevelTwo()
         {
-            using (Play p = new Play(log, 5))
+            using (Play p = new Play(log))
             {
                 PlayerDataManager data = PlayerDataManager.Instance;
                 p.OpenLevel(1);
                 GameController gc = Play.Gc;
                 UIController ui = UIController.Instance;
                 // Level 1 collects yellow (colour 0). Moves that take the least of it themselves: the
-                // cascades still win it, with moves left for the end bonus (three with seed 5).
+                // cascades still win it, with moves left for the end bonus (five with seed 1).
                 int left = -1;
                 List<int> bonus = new List<int>();
                 EventManager.EventDelegate<UpdateMovesEvent> moves = e => { if (Play.State == GameState.GameOver) bonus.Add(e.moves); else left = e.moves; };
@@ -590,10 +590,10 @@ namespace Game.Tests
                 for (int i = 0; i < 80 && !Shown(ui.gameOverPanel); i++) p.Run("wait 0.5");
                 Assert.True(Shown(ui.gameOverPanel));
                 EventManager.Instance.RemoveListener(moves);
-                // The end bonus spends the moves left one by one, each on one chip it turns special.
-                Assert.Equal(new[] { 2, 1, 0 }, bonus);
-                Assert.Equal(3, left);
-                Assert.Equal(3, AudioController.Calls.FindAll(c => c == "Play " + StringParameters.endexplosion).Count);
+                // The winning swap takes one move; the end bonus spends the moves left one by one, each on one chip it turns special.
+                Assert.Equal(new[] { 4, 3, 2, 1, 0 }, bonus);
+                Assert.Equal(5, left);
+                Assert.Equal(5, AudioController.Calls.FindAll(c => c == "Play " + StringParameters.endexplosion).Count);
                 Assert.True(gc.IsFinishAllTargets);
 
                 int stars = 0;
