@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using UnityEngine;
 
 namespace ALLATRO.Sdk.Utils{
 	public class G2Logger

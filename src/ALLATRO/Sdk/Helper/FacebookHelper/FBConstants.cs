@@ -1,7 +1,3 @@
-using Facebook.Unity;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-
 namespace ALLATRO.Sdk.Helper.FacebookHelper
 {
     /// <summary>

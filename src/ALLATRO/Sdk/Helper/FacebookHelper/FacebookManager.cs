@@ -1,6 +1,3 @@
-using ALLATRO.Sdk.Helper.FacebookHelper;
-using UnityEngine;
-
 namespace ALLATRO.Sdk.Helper.FacebookHelper
 {
     /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine.Networking;
 
 namespace ALLATRO.Sdk.Helper.FacebookHelper

@@ -1,7 +1,3 @@
-using System;
-using UnityEngine;
-using UnityEngine.UI;
-
 namespace ALLATRO.Sdk.Helper.FacebookHelper
 {
     /// <summary>

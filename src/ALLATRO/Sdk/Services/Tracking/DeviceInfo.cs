@@ -2,7 +2,6 @@ using ALLATRO.Sdk.Utils;
 using Firebase.Messaging;
 using Facebook.Unity;
 using UnityEngine;
-using UnityEngine.Scripting;
 
 namespace ALLATRO.Sdk.Services.Tracking
 {

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using UnityEngine.Scripting;
 
 namespace ALLATRO.Sdk.Services.Tracking
 {

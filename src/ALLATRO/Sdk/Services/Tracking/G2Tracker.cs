@@ -1,8 +1,6 @@
-using ALLATRO.Sdk.Services.Interfaces;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Scripting;
 
 namespace ALLATRO.Sdk.Services.Tracking
 {

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using UnityEngine.Scripting;
 
 namespace ALLATRO.Sdk.Services.Tracking
 {

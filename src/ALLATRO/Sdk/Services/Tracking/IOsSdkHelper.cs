@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using UnityEngine.Scripting;
 
 namespace ALLATRO.Sdk.Services.Tracking
 {

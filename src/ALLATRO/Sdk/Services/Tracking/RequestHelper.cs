@@ -1,7 +1,6 @@
 using BestHTTP;
 using System;
 using System.Text;
-using UnityEngine.Scripting;
 
 namespace ALLATRO.Sdk.Services.Tracking
 {

@@ -1,4 +1,3 @@
-using ALLATRO.Sdk.Services.Interfaces;
 using ALLATRO.Sdk.Services.Manager;
 using UnityEngine;
 

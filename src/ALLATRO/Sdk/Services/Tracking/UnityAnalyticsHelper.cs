@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine.Scripting;
 
 namespace ALLATRO.Sdk.Services.Tracking
 {
