@@ -116,7 +116,7 @@ namespace ALLATRO.Sdk.Services.Ads
 
                 request.Send();
             }
-            catch (Exception err)
+            catch (Exception)
             {
                 listUrlDownloading.Remove(url);
             }
@@ -130,7 +130,7 @@ namespace ALLATRO.Sdk.Services.Ads
                     // sprite stays shown.
                     CacheImageToDevice(fullName, url, texTemp);
                 }
-                catch (Exception err)
+                catch (Exception)
                 {
                 }
                 listUrlDownloading.Remove(url);
@@ -149,7 +149,7 @@ namespace ALLATRO.Sdk.Services.Ads
 
                 request.Send();
             }
-            catch (Exception err)
+            catch (Exception)
             {
                 if (onImageFailedToLoad != null)
                 {
@@ -170,7 +170,7 @@ namespace ALLATRO.Sdk.Services.Ads
                     // fires for the same bundle.
                     CacheImageToDevice(gameNameAndType, url, texTemp);
                 }
-                catch (Exception err)
+                catch (Exception)
                 {
                     if (onImageFailedToLoad != null)
                     {
@@ -195,7 +195,7 @@ namespace ALLATRO.Sdk.Services.Ads
                     Sprite spriteTemp = Sprite.Create(texTemp, new Rect(0, 0, texTemp.width, texTemp.height), Vector2.zero);
                     return spriteTemp;
                 }
-                catch (Exception err)
+                catch (Exception)
                 {
                 }
             }

@@ -21,7 +21,7 @@ namespace ALLATRO.Sdk.Services.Tracking
                 // accountId stays 0 while accountName keeps its loaded value.
                 accountId = long.Parse(PlayerPrefs.GetString("ALLATRO.Sdk.Tracking_AccountId", "1"));
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
             }
         }

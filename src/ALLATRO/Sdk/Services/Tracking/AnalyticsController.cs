@@ -26,7 +26,7 @@ namespace ALLATRO.Sdk.Services.Tracking
                 {
                     analyticsHelpers[i].StartSession();
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                 }
             }
@@ -40,7 +40,7 @@ namespace ALLATRO.Sdk.Services.Tracking
                 {
                     analyticsHelpers[i].StopSession();
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                 }
             }
@@ -54,7 +54,7 @@ namespace ALLATRO.Sdk.Services.Tracking
                 {
                     analyticsHelpers[i].LogScreen(screen);
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                 }
             }
@@ -71,7 +71,7 @@ namespace ALLATRO.Sdk.Services.Tracking
                 {
                     analyticsHelpers[i].LogEvent(eventCategory, eventAction, eventLabel, value);
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                 }
             }
@@ -88,7 +88,7 @@ namespace ALLATRO.Sdk.Services.Tracking
                 {
                     analyticsHelpers[i].LogTransaction(transactionId, store, revenue, currencyCode);
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                 }
             }
