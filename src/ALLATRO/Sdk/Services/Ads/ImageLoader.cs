@@ -69,8 +69,7 @@ namespace ALLATRO.Sdk.Services.Ads
         /// </summary>
         bool IsDownLoaded(string fullName, string url, AdEnums.ImageType imageType)
         {
-            string urlTemp = string.Empty;
-            urlTemp = PlayerPrefs.GetString(fullName, string.Empty);
+            string urlTemp = PlayerPrefs.GetString(fullName, string.Empty);
             if (!string.IsNullOrEmpty(urlTemp)
                 && urlTemp.CompareTo(url) == 0)
             {
@@ -192,8 +191,7 @@ namespace ALLATRO.Sdk.Services.Ads
                 texTemp.LoadImage(bytesTemp);
                 try
                 {
-                    Sprite spriteTemp = Sprite.Create(texTemp, new Rect(0, 0, texTemp.width, texTemp.height), Vector2.zero);
-                    return spriteTemp;
+                    return Sprite.Create(texTemp, new Rect(0, 0, texTemp.width, texTemp.height), Vector2.zero);
                 }
                 catch (Exception)
                 {
