@@ -67,19 +67,19 @@ namespace ALLATRO.Sdk.PlayerPrefsHelper
             {
                 // Walks the comma positions. For "1,2,3,4": x=[0,1), y=[2,3), z=[4,5), and w runs
                 // from 6 to the end. Fewer than three commas throws, and defaultValue is returned.
-                int index = 0;
-                int index2 = 0;
-                index2 = stringValue.IndexOf(',');
-                float valueX = float.Parse(stringValue.Substring(index, index2 - index), CultureInfo.InvariantCulture);
-                index = index2;
-                index2 = stringValue.IndexOf(',', index + 1);
-                float valueY = float.Parse(stringValue.Substring(index + 1, index2 - index - 1), CultureInfo.InvariantCulture);
-                index = index2;
-                index2 = stringValue.IndexOf(',', index + 1);
-                float valueZ = float.Parse(stringValue.Substring(index + 1, index2 - index - 1), CultureInfo.InvariantCulture);
-                index = index2;
-                index2 = stringValue.Length;
-                float valueW = float.Parse(stringValue.Substring(index + 1, index2 - index - 1), CultureInfo.InvariantCulture);
+                int start = 0;
+                int end = 0;
+                end = stringValue.IndexOf(',');
+                float valueX = float.Parse(stringValue.Substring(start, end - start), CultureInfo.InvariantCulture);
+                start = end;
+                end = stringValue.IndexOf(',', start + 1);
+                float valueY = float.Parse(stringValue.Substring(start + 1, end - start - 1), CultureInfo.InvariantCulture);
+                start = end;
+                end = stringValue.IndexOf(',', start + 1);
+                float valueZ = float.Parse(stringValue.Substring(start + 1, end - start - 1), CultureInfo.InvariantCulture);
+                start = end;
+                end = stringValue.Length;
+                float valueW = float.Parse(stringValue.Substring(start + 1, end - start - 1), CultureInfo.InvariantCulture);
                 value = new Quaternion(valueX, valueY, valueZ, valueW);
             }
             catch
