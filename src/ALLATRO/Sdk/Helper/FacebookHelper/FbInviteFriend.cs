@@ -121,7 +121,7 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
                     var dict = listFriends[i] as Dictionary<string, object>;
                     string id = dict["id"].ToString();
                     string name = dict["name"].ToString();
-                    string email = string.Empty;
+                    string pictureUrl = string.Empty;
                     int score = 0;
                     // Get friend score
                     if (dict.ContainsKey("score"))
@@ -138,13 +138,12 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
                         }
                     }
                     // Get friend avatar picture
-                    var path = dict["picture"] as Dictionary<string, object>;
-                    var url = path["data"] as Dictionary<string, object>;
-                    // The picture URL is held in email but passed as the profileImageURL argument.
+                    var picture = dict["picture"] as Dictionary<string, object>;
+                    var pictureData = picture["data"] as Dictionary<string, object>;
                     // The friend's Email is always empty.
-                    email = url["url"].ToString();
+                    pictureUrl = pictureData["url"].ToString();
 
-                    friendsList.Add(new FbUserInfo(id, name, string.Empty, score, email));
+                    friendsList.Add(new FbUserInfo(id, name, string.Empty, score, pictureUrl));
                 }
 
                 onSuccess.Invoke(friendsList);
