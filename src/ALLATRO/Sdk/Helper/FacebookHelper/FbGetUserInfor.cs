@@ -73,9 +73,9 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
         {
             StartCoroutine(AsyncGetProfilePicture(imageURL, avatar));
         }
-        public void GetProfilePicture(string imageURL, Image spriteCurrentUser, Action<Image> onSuccess, Action<string> onFail)
+        public void GetProfilePicture(string imageURL, Image avatar, Action<Image> onSuccess, Action<string> onFail)
         {
-            StartCoroutine(AsyncGetProfilePicture(imageURL, spriteCurrentUser, onSuccess, onFail));
+            StartCoroutine(AsyncGetProfilePicture(imageURL, avatar, onSuccess, onFail));
         }
 
         /// <summary>
@@ -83,25 +83,25 @@ namespace ALLATRO.Sdk.Helper.FacebookHelper
         /// onSuccess. If the Image is null, a successful download invokes nothing. onFail runs only
         /// on a request error.
         /// </summary>
-        private IEnumerator AsyncGetProfilePicture(string imageUR, Image spriteCurrentUser, Action<Image> onSuccess, Action<string> onFail)
+        private IEnumerator AsyncGetProfilePicture(string imageURL, Image avatar, Action<Image> onSuccess, Action<string> onFail)
         {
-            UnityWebRequest www = UnityWebRequest.GetTexture(imageUR);
+            UnityWebRequest www = UnityWebRequest.GetTexture(imageURL);
             yield return www.Send();
             if (!www.isError)
             {
                 // Save to texture
-                if(spriteCurrentUser != null)
+                if(avatar != null)
                 {
                     Texture2D webImage = DownloadHandlerTexture.GetContent(www);
 
                     // The rect covers the whole texture, and a pivot of Vector2.zero puts the
                     // pivot at the bottom-left corner.
-                    spriteCurrentUser.sprite = Sprite.Create(
+                    avatar.sprite = Sprite.Create(
                         webImage,
                         new Rect(0.0f, 0.0f, webImage.width, webImage.height),
                         Vector2.zero);
 
-                    onSuccess.Invoke(spriteCurrentUser);
+                    onSuccess.Invoke(avatar);
                 }
             }
             else
