@@ -115,11 +115,11 @@ namespace ALLATRO.Sdk.Services.Tracking
             LogEvent(activityType, eventCategory, value);
         }
 
-        private void LogEvent(ActivityType activityType, string eventLabel, long value)
+        private void LogEvent(ActivityType activityType, string activityTypeExtend, long value)
         {
             Dictionary<string, object> rawDictionary = new Dictionary<string, object>();
             rawDictionary.Add("activityType", (int)activityType);
-            rawDictionary.Add("activityTypeExtend", eventLabel);
+            rawDictionary.Add("activityTypeExtend", activityTypeExtend);
             rawDictionary.Add("amount", value);
             // Install events are sent without account fields.
             if (activityType != ActivityType.INSTALLED)
