@@ -1,4 +1,3 @@
-using Assets.MasterChief.Scripts;
 using UnityEngine;
 
 public abstract class Item : MonoBehaviour

@@ -1,7 +1,6 @@
 using MasterChief;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 public class MultiLineBreakChip : Chip
 {

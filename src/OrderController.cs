@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Holds only the controller reference.
 /// </summary>

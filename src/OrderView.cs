@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering;
-using UnityEngine.UI;
 
 /// <summary>
 /// Pooled view for one order's target icons, which can slide between positions and either idle or

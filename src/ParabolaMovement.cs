@@ -1,4 +1,3 @@
-using Pattern;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,4 @@
 using MasterChief;
-using UnityEngine;
 
 /// <summary>
 /// Reports the booster type and whether placing it worked.

@@ -1,6 +1,4 @@
-using UnityEngine;
 using Common.FSM;
-using ALLATRO.Sdk.Services.Manager;
 
 public class PreGameOverAction : FSMAction
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using UnityEngine;
 
 /// <summary>
 /// Base for slot-bound specials; Destroy does nothing, so these are never removed when the item is

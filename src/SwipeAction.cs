@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using Common.FSM;
 using MasterChief;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using MasterChief;
 using UnityEngine;
-using cakeslice;
 using UnityEngine.UI;
 
 /// <summary>

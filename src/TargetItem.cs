@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Sirenix.OdinInspector;
 
 /// <summary>
 /// One goal icon in the target lists. Target types 1 and 3 use chip sprites, type 2 uses block

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// No behaviour beyond SpecialSlot.
 /// </summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using MasterChief;
-using UnityEngine;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Carries a cake percentage value.
 /// </summary>

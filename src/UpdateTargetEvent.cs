@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Carries an item type and its quantity.
 /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Common.FSM;
 using System.Collections.Generic;
-using System.Linq;
 using System;
 /// <summary>
 /// Game-state action for the player's turn. It runs its own inner FSM (wait, swipe, hold) and
