@@ -50,8 +50,7 @@ public class LineBreakChip : Chip
     public override SwipeDirection GetRandomDirection()
     {
         // Random.Range with ints leaves out the top bound, so only enum values 1 to 4 come out.
-        SwipeDirection direction = (SwipeDirection) (byte) UnityEngine.Random.Range(1, 5);
-        return direction;
+        return (SwipeDirection) (byte) UnityEngine.Random.Range(1, 5);
     }
     
     private void PlayEffect(SwipeDirection direction)

@@ -435,8 +435,7 @@ public class LineClearer
                             // the second +6, and so on. The split follows scan order (column by
                             // column, bottom row first), not chance.
                             random++;
-                            var result = random % 2;
-                            if (result == 0)
+                            if (random % 2 == 0)
                             {
                                 // The cast to byte wraps on overflow. Item types near 255 would
                                 // come out as small values.

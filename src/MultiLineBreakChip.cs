@@ -279,8 +279,7 @@ public class MultiLineBreakChip : Chip
     public override SwipeDirection GetRandomDirection()
     {
         // Int Random.Range leaves out 5, so only direction values 1 to 4 come out.
-        SwipeDirection direction = (SwipeDirection) (byte) UnityEngine.Random.Range(1, 5);
-        return direction;
+        return (SwipeDirection) (byte) UnityEngine.Random.Range(1, 5);
     }
 
     private void DoEffect(SwipeDirection direction)

@@ -56,7 +56,6 @@ public class OrderView : MonoBehaviour, IPoolable
     public void SetInfo(Order _orderInfo, bool showQuantity = true)
     {
         orderInfo = _orderInfo;
-        int count = orderInfo.TargetList.Count;
         for (int i = 0; i < orderInfo.TargetList.Count; i++)
         {
             // Order targets beyond the prefab's slot count are logged and dropped, not shown.

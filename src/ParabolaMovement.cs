@@ -68,7 +68,6 @@ public class ParabolaMovement : MonoBehaviour
         // Rotate projectile to face target
         Quaternion flightDirection = Quaternion.LookRotation(targetPosition - startPos);
 
-        Vector3 lastFramePosition = startPos;
         float elapse_time = 0;
 
         while (elapse_time < flightDuration)
@@ -89,8 +88,6 @@ public class ParabolaMovement : MonoBehaviour
             elapse_time += Time.deltaTime;
 
             yield return null;
-
-            lastFramePosition = moveObject.position;
         }
 
         // The per-frame steps drift and can overshoot, so the object is snapped to the exact

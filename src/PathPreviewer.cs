@@ -130,8 +130,7 @@ public class PathPreviewer
         if (hightlightArray[position] == null)
         {
             slot.isPreviewingPathClear = true;
-            GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-            hightlightArray[position] = HilightObj;
+            hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             isSet = true;
         }
     }
@@ -194,8 +193,7 @@ public class PathPreviewer
             if (hightlightArray[position] == null)
             {
                 slot.isPreviewingPathClear = true;
-                GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-                hightlightArray[position] = HilightObj;
+                hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             }
 
         }
@@ -249,8 +247,7 @@ public class PathPreviewer
             if (hightlightArray[position] == null)
             {
                 slot.isPreviewingPathClear = true;
-                GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-                hightlightArray[position] = HilightObj;
+                hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             }
         }
     }
@@ -305,8 +302,7 @@ public class PathPreviewer
             if (hightlightArray[position] == null)
             {
                 slot.isPreviewingPathClear = true;
-                GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-                hightlightArray[position] = HilightObj;
+                hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             }
         }
     }
@@ -360,8 +356,7 @@ public class PathPreviewer
             if (hightlightArray[position] == null)
             {
                 slot.isPreviewingPathClear = true;
-                GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-                hightlightArray[position] = HilightObj;
+                hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             }
         }
     }
@@ -425,8 +420,7 @@ public class PathPreviewer
         if (hightlightArray[position] == null)
         {
             slot.isPreviewingPathClear = true;
-            GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-            hightlightArray[position] = HilightObj;
+            hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
         }
     }
 }

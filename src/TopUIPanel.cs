@@ -92,7 +92,6 @@ public class TopUIPanel : UICanvas {
     {
         if (data.Score <= maxScore)
         {
-            float width = data.Score * maxWidth / maxScore;
             // This is an integer percentage and it truncates, e.g. 150*100/400 = 37. Above
             // maxScore the bar is clamped to 100.
             scoreBar.valueCurrent = data.Score * 100/maxScore;
