@@ -74,31 +74,31 @@ public partial class SimpleTargetExecutor : ITargetExecutor
 
         // totalTarget of zero divides by zero here; e.g. 10 remaining of 40 gives 25 and 75
         // percent complete.
-        float PIemainCake = (remainingCount * 1f) / (totalTarget * 1f);
-        float PIeComplete = 100 - (PIemainCake * 100f);
+        float percentRemaining = (remainingCount * 1f) / (totalTarget * 1f);
+        float percentComplete = 100 - (percentRemaining * 100f);
 
-        if (PIeComplete < 30)
+        if (percentComplete < 30)
         {
             return;
         }
-        if (PIeComplete < 60)
+        if (percentComplete < 60)
         {
             if(isShowAniYearComplete1)
             {
                 return;
             }
             isShowAniYearComplete1 =true;
-            updateCompletedCake.PercentCake = PIeComplete;
+            updateCompletedCake.PercentCake = percentComplete;
             EventManager.Instance.Raise(updateCompletedCake);
         }
-        else if (PIeComplete < 90)
+        else if (percentComplete < 90)
         {
             if(isShowAniYearComplete2)
             {
                 return;
             }
             isShowAniYearComplete2 =true;
-            updateCompletedCake.PercentCake = PIeComplete;
+            updateCompletedCake.PercentCake = percentComplete;
             EventManager.Instance.Raise(updateCompletedCake);
         }
         else
@@ -108,7 +108,7 @@ public partial class SimpleTargetExecutor : ITargetExecutor
                 return;
             }
             isShowAniYearComplete3 =true;
-            updateCompletedCake.PercentCake = PIeComplete;
+            updateCompletedCake.PercentCake = percentComplete;
             EventManager.Instance.Raise(updateCompletedCake);
         }
 
