@@ -412,7 +412,7 @@ public class LineClearer
 
     public void ChangeChipToSpecialChipStriped(Chip Specialchip)
     {
-        int random = 0;
+        int convertedCount = 0;
         TryToAddSpecialChip(Specialchip, MasterChief.SwipeDirection.Vertical);
 
         for (int i = 0; i < Singleton<GameController>.Instance.Setting.totalColumns; i++)
@@ -434,8 +434,8 @@ public class LineClearer
                             // +12 and even counts get +6, so the first converted chip takes +12,
                             // the second +6, and so on. The split follows scan order (column by
                             // column, bottom row first), not chance.
-                            random++;
-                            if (random % 2 == 0)
+                            convertedCount++;
+                            if (convertedCount % 2 == 0)
                             {
                                 // The cast to byte wraps on overflow. Item types near 255 would
                                 // come out as small values.
