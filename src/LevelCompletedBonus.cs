@@ -130,14 +130,14 @@ public class LevelCompletedBonus
 
     private void PlayBonusEffect(Vector3 destinationBonusPosition, Chip chip, Slot slot)
     {
-        var g = Singleton<GameController>.Instance.Pooler.InstantiateEffect(MasterChief.EffectType.BonusEffect, sourceBonusPosition, 2.2f);
-        var transformIroot = g.transform;
-        Transform ts1 = null;
+        var effect = Singleton<GameController>.Instance.Pooler.InstantiateEffect(MasterChief.EffectType.BonusEffect, sourceBonusPosition, 2.2f);
+        var transformIroot = effect.transform;
+        Transform itemRoot = null;
         foreach (var ts in transformIroot.GetComponentsInChildren<Transform>())
         {
             // This keeps the last transform in the effect hierarchy, which is hidden on landing.
             if (ts == transformIroot.GetComponentsInChildren<Transform>()[transformIroot.GetComponentsInChildren<Transform>().Length - 1])
-                ts1 = ts;
+                itemRoot = ts;
         }
 
         // The control point is pushed sideways by half the target x, so the path bends more for
@@ -152,9 +152,9 @@ public class LevelCompletedBonus
         // takes points in groups of four.
         Vector3[] v3Path = { sourceBonusPosition, centerPosition, centerPosition, destinationBonusPosition };
 
-        LeanTween.move(g, v3Path, 1).setOnComplete(() =>
+        LeanTween.move(effect, v3Path, 1).setOnComplete(() =>
         {
-            DropSpecialItem(chip, slot, ts1);
+            DropSpecialItem(chip, slot, itemRoot);
         });
     }
 
@@ -162,11 +162,11 @@ public class LevelCompletedBonus
     {
         var go = Singleton<GameController>.Instance.Pooler.InstantiateEffect(MasterChief.EffectType.BonusEffect, sourceBonusPosition, 2);
         var transformIroot = go.transform;
-        Transform ts1 = null;
+        Transform itemRoot = null;
         foreach (var ts in transformIroot.GetComponentsInChildren<Transform>())
         {
             if (ts == transformIroot.GetComponentsInChildren<Transform>()[transformIroot.GetComponentsInChildren<Transform>().Length - 1])
-                ts1 = ts;
+                itemRoot = ts;
         }
         float height = Random.Range(30f, 55f);
         ParabolaMovement.Instance.MoveParabola(go.transform, sourceBonusPosition, endPos, height,
@@ -174,7 +174,7 @@ public class LevelCompletedBonus
                 {
                     Singleton<GameController>.Instance.Pooler.DestroyEffect(MasterChief.EffectType.BonusEffect, go);
 
-                    DropSpecialItem(chip, slot, ts1);
+                    DropSpecialItem(chip, slot, itemRoot);
                 });
     }
 
