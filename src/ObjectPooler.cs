@@ -196,9 +196,9 @@ public class ObjectPooler : ScriptableObject
     /// <summary>
     /// type must match the one the effect was created with so it returns to the same pool.
     /// </summary>
-    public void DestroyEffect(EffectType type, GameObject chayEffect)
+    public void DestroyEffect(EffectType type, GameObject effect)
     {
-        FastPoolManager.GetPool(effectList[(byte)type]).FastDestroy(chayEffect);
+        FastPoolManager.GetPool(effectList[(byte)type]).FastDestroy(effect);
     }
 
     public GameObject InstantiateExplosionChipSimple(ExplosionChipType type, Vector3 position)
