@@ -634,9 +634,9 @@ public class Slot : MonoBehaviour
             {
                 // A block whose item type is 6 is counted under target item 3 instead of its own
                 // type.
-                if (block.Info.itemType == 6)
+                if (block.Info.itemType == (byte)MasterChief.BlockType.Locked)
                 {
-                    GameController.Instance.TargetController.UpdateTarget((int)MasterChief.TargetType.Block, 3, 1);
+                    GameController.Instance.TargetController.UpdateTarget((int)MasterChief.TargetType.Block, (byte)MasterChief.BlockType.Cream, 1);
                 }
                 else
                 {
