@@ -11,7 +11,7 @@ public class LineBreakChip : Chip
     public override IEnumerator ExecuteSpecialAbility(SwipeDirection direction, bool isActiveByPlayer)
     {
         var curSlot = Slot;
-        Singleton<GameController>.Instance.TargetController.UpdateTarget(1, this.Info.itemType);
+        Singleton<GameController>.Instance.TargetController.UpdateTarget((byte)TargetType.Chip, this.Info.itemType);
         PlayEffect(direction);
         // ClearLine runs before Break, the reverse of the other line chips, using the slot
         // captured above.

@@ -100,7 +100,7 @@ public class ToppingController
         if (slot != null && slot.chip != null && slot.chip.GetChipCategory() == ChipCategory.Topping)
         {
             // Target type 1 is used for topping collection.
-            levelController.TargetController.UpdateTarget(1, slot.chip.Info.itemType, 1);
+            levelController.TargetController.UpdateTarget((byte)TargetType.Chip, slot.chip.Info.itemType, 1);
 
             if (needToGenerateChips.ContainsKey(slot.chip.Info.itemType))
             {

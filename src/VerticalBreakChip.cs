@@ -35,7 +35,7 @@ public class VerticalBreakChip : Chip
         // this.Slot.Break has run.
         Slot curSlot = this.Slot;
         // Counts this chip toward the level target once per activation.
-        Singleton<GameController>.Instance.TargetController.UpdateTarget(1, Info.itemType, 1);
+        Singleton<GameController>.Instance.TargetController.UpdateTarget((byte)MasterChief.TargetType.Chip, Info.itemType, 1);
         PlayEffect();
         this.Slot.Break(true, false);
         Singleton<GameController>.Instance.LineClearer.ClearLine(curSlot.col, curSlot.row, MasterChief.SwipeDirection.Vertical, false, false, false);
@@ -55,7 +55,7 @@ public class VerticalBreakChip : Chip
     public override IEnumerator ExcuteComboCandy(bool isActiveByPlayer, Slot slotSecond)
     {
         Slot curSlot = this.Slot;
-        Singleton<GameController>.Instance.TargetController.UpdateTarget(1, Info.itemType, 1);
+        Singleton<GameController>.Instance.TargetController.UpdateTarget((byte)MasterChief.TargetType.Chip, Info.itemType, 1);
         PlayEffectVerHor();
         this.Slot.Break(true, false);
         slotSecond.Break(true, false);
@@ -74,7 +74,7 @@ public class VerticalBreakChip : Chip
     public override IEnumerator ExcuteComboStripedWrap(bool isActiveByPlayer, Slot slotSpecialSecond)
     {
         Slot curSlot = this.Slot;
-        Singleton<GameController>.Instance.TargetController.UpdateTarget(1, Info.itemType, 1);
+        Singleton<GameController>.Instance.TargetController.UpdateTarget((byte)MasterChief.TargetType.Chip, Info.itemType, 1);
         PlayEffTrippedWrap();
         this.Slot.Break(true, false);
         slotSpecialSecond.Break(true, false);
