@@ -10,9 +10,9 @@ public class TestMoveParabol : MonoBehaviour
     private float             maxDistance;
     private Vector3           playerPosition;
     /// <summary>
-    /// t is the horizontal direction sign. -1 sends the body toward negative x.
+    /// directionSign is the horizontal direction sign. -1 sends the body toward negative x.
     /// </summary>
-    private float             t = -1;
+    private float             directionSign = -1;
     private Rigidbody2D rigi;
 
     private void Awake()
@@ -43,7 +43,7 @@ public class TestMoveParabol : MonoBehaviour
         // 4 and h 2, Vx is about 6.26. Equal y values give a zero divisor.
         float Vx = Mathf.Sqrt(gravity * Mathf.Pow(distance, 2) / (2 * height));
 
-        rigi.velocity = new Vector2(t * Vx, 0);
+        rigi.velocity = new Vector2(directionSign * Vx, 0);
     }
 
     void ThrowSlant()
@@ -66,7 +66,7 @@ public class TestMoveParabol : MonoBehaviour
         float time = 2 * Vyi / gravity;
         float Vxi = maxDistance / time;
 
-        rigi.velocity = new Vector2(t * Vxi, Vyi);
+        rigi.velocity = new Vector2(directionSign * Vxi, Vyi);
 
 
     }
