@@ -400,7 +400,7 @@ public class PathPreviewer
     }
 
     /// <summary>
-    /// Cells off the board are expected to come back as null from GetSlot; the index at 371 is only
+    /// Cells off the board are expected to come back as null from GetSlot; the index below is only
     /// used after that check.
     /// </summary>
     void PreviewSlot(int col, int row, SwipeDirection direction)
