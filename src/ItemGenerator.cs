@@ -45,8 +45,7 @@ public class ItemGenerator
     {
         while (true)
         {
-            Chip newChip = null;
-            newChip = Singleton<GameController>.Instance.GenerateRandomChip();
+            Chip newChip = Singleton<GameController>.Instance.GenerateRandomChip();
 
             Slot slotDrop = slot.GetDropTarget(dropDirection, newChip, true);
 

@@ -1311,10 +1311,8 @@ public class Slot : MonoBehaviour
     /// </summary>
     private bool IsCheckPermisionMoveBottom(Slot curTarget)
     {
-        Slot target = null;
-        Slot lastTarget = null;
-        target = curTarget;
-        lastTarget = target.BottomNeighbor();
+        Slot target = curTarget;
+        Slot lastTarget = target.BottomNeighbor();
         while (lastTarget != null)
         {
             target = lastTarget;
