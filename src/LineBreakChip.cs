@@ -11,7 +11,7 @@ public class LineBreakChip : Chip
     public override IEnumerator ExecuteSpecialAbility(SwipeDirection direction, bool isActiveByPlayer)
     {
         var curSlot = Slot;
-        Singleton<GameController>.Instance.TargetController.UpdateTarget(1, this.Info.itemType);
+        Singleton<GameController>.Instance.TargetController.UpdateTarget((byte)TargetType.Chip, this.Info.itemType);
         PlayEffect(direction);
         // ClearLine runs before Break, the reverse of the other line chips, using the slot
         // captured above.
@@ -50,8 +50,7 @@ public class LineBreakChip : Chip
     public override SwipeDirection GetRandomDirection()
     {
         // Random.Range with ints leaves out the top bound, so only enum values 1 to 4 come out.
-        SwipeDirection direction = (SwipeDirection) (byte) UnityEngine.Random.Range(1, 5);
-        return direction;
+        return (SwipeDirection) (byte) UnityEngine.Random.Range(1, 5);
     }
     
     private void PlayEffect(SwipeDirection direction)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering;
-using UnityEngine.UI;
 
 /// <summary>
 /// Pooled view for one order's target icons, which can slide between positions and either idle or
@@ -57,7 +56,6 @@ public class OrderView : MonoBehaviour, IPoolable
     public void SetInfo(Order _orderInfo, bool showQuantity = true)
     {
         orderInfo = _orderInfo;
-        int count = orderInfo.TargetList.Count;
         for (int i = 0; i < orderInfo.TargetList.Count; i++)
         {
             // Order targets beyond the prefab's slot count are logged and dropped, not shown.

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -131,8 +130,7 @@ public class PathPreviewer
         if (hightlightArray[position] == null)
         {
             slot.isPreviewingPathClear = true;
-            GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-            hightlightArray[position] = HilightObj;
+            hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             isSet = true;
         }
     }
@@ -195,8 +193,7 @@ public class PathPreviewer
             if (hightlightArray[position] == null)
             {
                 slot.isPreviewingPathClear = true;
-                GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-                hightlightArray[position] = HilightObj;
+                hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             }
 
         }
@@ -250,8 +247,7 @@ public class PathPreviewer
             if (hightlightArray[position] == null)
             {
                 slot.isPreviewingPathClear = true;
-                GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-                hightlightArray[position] = HilightObj;
+                hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             }
         }
     }
@@ -306,8 +302,7 @@ public class PathPreviewer
             if (hightlightArray[position] == null)
             {
                 slot.isPreviewingPathClear = true;
-                GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-                hightlightArray[position] = HilightObj;
+                hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             }
         }
     }
@@ -361,8 +356,7 @@ public class PathPreviewer
             if (hightlightArray[position] == null)
             {
                 slot.isPreviewingPathClear = true;
-                GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-                hightlightArray[position] = HilightObj;
+                hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
             }
         }
     }
@@ -406,7 +400,7 @@ public class PathPreviewer
     }
 
     /// <summary>
-    /// Cells off the board are expected to come back as null from GetSlot; the index at 371 is only
+    /// Cells off the board are expected to come back as null from GetSlot; the index below is only
     /// used after that check.
     /// </summary>
     void PreviewSlot(int col, int row, SwipeDirection direction)
@@ -426,8 +420,7 @@ public class PathPreviewer
         if (hightlightArray[position] == null)
         {
             slot.isPreviewingPathClear = true;
-            GameObject HilightObj = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
-            hightlightArray[position] = HilightObj;
+            hightlightArray[position] = Singleton<GameController>.Instance.Pooler.InstantiateSlotHighlight(slot.transform.position);
         }
     }
 }
