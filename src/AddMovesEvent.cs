@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Carries a number of moves to add.
 /// </summary>

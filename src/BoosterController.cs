@@ -1,7 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using System.Collections.Generic;
-using Common.FSM;
 
 /// <summary>
 /// Applies the selected booster to a tapped slot. Each placer clears CurrentBooster only on

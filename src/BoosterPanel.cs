@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using System.Collections.Generic;
-using System;
 using UnityEngine;
 using MasterChief;
 

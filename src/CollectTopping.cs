@@ -1,8 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
-using MasterChief;
 
 /// <summary>
 /// Adds nothing to SpecialSlot yet; Execute just forwards to the base.

@@ -1,7 +1,3 @@
-using System;
-using UnityEngine;
-
-
 /// <summary>
 /// Carries a byte type value.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Carries whether the target is completed.
 /// </summary>

@@ -1,4 +1,3 @@
-using Assets.MasterChief.Scripts.Items;
 using MasterChief;
 using System.Collections;
 

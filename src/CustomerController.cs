@@ -1,6 +1,4 @@
 using UnityEngine;
-using Spine.Unity;
-using Spine;
 
 /// <summary>
 /// Routes customer movement events: move events start the walk animation, and completed-move events

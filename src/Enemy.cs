@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.UI;
 using MasterChief;
-using System.Collections.Generic;
 using Spine.Unity;
 using Spine;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Rotorz.Extras.Collections;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 
 [CreateAssetMenu(fileName = "Enemy Configuration", menuName = "Master Chief/Enemy Configuration", order = 4)]
 public class EnemyDataCollection : SerializedScriptableObject

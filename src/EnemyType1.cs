@@ -1,5 +1,4 @@
 using UnityEngine;
-using MasterChief;
 
 /// <summary>
 /// Enemy that moves by swapping places with a random neighbouring slot.

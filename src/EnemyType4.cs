@@ -1,6 +1,3 @@
-using UnityEngine;
-using MasterChief;
-
 /// <summary>
 /// Behaves exactly like EnemyType1.
 /// </summary>

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using MasterChief;
-using UnityEngine;
 using Common.FSM;
-using System;
 
 /// <summary>
 /// FSM step that turns one random normal chip into a booster for each listed pre-start booster,

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// Holds the chips of one suggested move; a non-empty hint always has exactly three items, added

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// Scans the board for a swap that would make three in a row, for use as a hint; also flags the
