@@ -91,7 +91,7 @@ public class BoosterController
         else
         {
             this.CurrentBooster = MasterChief.BoosterType.None;
-            Singleton<GameController>.Instance.TargetController.UpdateTarget((int)MasterChief.TypeTarget.NormalItem, slot.chip.Info.itemType, (int)1);
+            Singleton<GameController>.Instance.TargetController.UpdateTarget((int)MasterChief.TypeTarget.NormalItem, slot.chip.Info.itemType, 1);
             slot.chip.NextItemType = (int)MasterChief.NormalItemType.Stripped;
             slot.chip.Destroy(true, false);
             placeEventData.IsSuccess = true;
@@ -111,7 +111,7 @@ public class BoosterController
         else
         {
             this.CurrentBooster = MasterChief.BoosterType.None;
-            Singleton<GameController>.Instance.TargetController.UpdateTarget((int)MasterChief.TypeTarget.NormalItem, slot.chip.Info.itemType, (int)1);
+            Singleton<GameController>.Instance.TargetController.UpdateTarget((int)MasterChief.TypeTarget.NormalItem, slot.chip.Info.itemType, 1);
             slot.chip.Destroy(true, false);
             placeEventData.IsSuccess = true;
             EventManager.Instance.Raise(placeEventData);
@@ -129,7 +129,7 @@ public class BoosterController
         else
         {
             this.CurrentBooster = MasterChief.BoosterType.None;
-            Singleton<GameController>.Instance.TargetController.UpdateTarget((int)MasterChief.TypeTarget.NormalItem, slot.chip.Info.itemType, (int)1);
+            Singleton<GameController>.Instance.TargetController.UpdateTarget((int)MasterChief.TypeTarget.NormalItem, slot.chip.Info.itemType, 1);
             slot.chip.Destroy(true, false);
             placeEventData.IsSuccess = true;
             EventManager.Instance.Raise(placeEventData);

@@ -366,13 +366,13 @@ public class GameController : Singleton<GameController>
 		Vector3 pos = secondItem.transform.position - firstItem.transform.position;
 		if (System.Math.Abs(pos.x) > System.Math.Abs(pos.y))
 		{
-			if ((double)pos.x > 0.0)
+			if (pos.x > 0.0)
 			{
 				return SwipeDirection.ToRight;
 			}
 			return SwipeDirection.ToLeft;
 		}
-		if ((double)pos.y > 0.0)
+		if (pos.y > 0.0)
 		{
 			return SwipeDirection.ToTop;
 		}
