@@ -31,7 +31,7 @@ public class Block : Item, IBlock
 
     public override void Destroy(bool isCalculateScore = false, bool destroyBySpecialItem = false)
     {
-        GameObject explosionEffect = Singleton<GameController>.Instance.Pooler.InstantiateExplosionBlocker((ExplosionBlockerType)Info.itemType, transform.position);
+        Singleton<GameController>.Instance.Pooler.InstantiateExplosionBlocker((ExplosionBlockerType)Info.itemType, transform.position);
         PlayAudio((ExplosionBlockerType)Info.itemType);
 
         if (isCalculateScore)
@@ -103,7 +103,7 @@ public class Block : Item, IBlock
 
     public int Break()
     {
-        GameObject explosionEffect = Singleton<GameController>.Instance.Pooler.InstantiateExplosionBlocker((ExplosionBlockerType)Info.itemType, transform.position);
+        Singleton<GameController>.Instance.Pooler.InstantiateExplosionBlocker((ExplosionBlockerType)Info.itemType, transform.position);
         PlayAudio((ExplosionBlockerType)Info.itemType);
 
         curBreakTime--;

@@ -117,7 +117,6 @@ public class Booster : MonoBehaviour
     {
         imgAddBooster.SetActive(isActive);
         // Empty slots are drawn at 60% opacity.
-        var alpha = isActive ? 0.6f : 1f;
-        canvasGroup.alpha = alpha;
+        canvasGroup.alpha = isActive ? 0.6f : 1f;
     }
 }

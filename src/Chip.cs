@@ -392,8 +392,6 @@ public class Chip : Item, IChip
         // column.
         dropWaitingTime += indexDropInCol * Singleton<GameManager>.Instance.gameConfig.timeWaitDrop;
 
-        Vector3 chipDestinationPosition = DropPath[DropPath.Count - 1];
-
         startTime = Time.time;
         start = DropPath[0];
         destination = DropPath[1];
@@ -526,7 +524,6 @@ public class Chip : Item, IChip
                 StartCoroutine(DestroyChip());
             }
 
-            var boomEffect =
             Singleton<GameController>.Instance.Pooler.InstantiateExplosionChipSimple((ExplosionChipType)Info.itemType, transform.position);
         }
         else

@@ -224,8 +224,8 @@ public class Conveyor : SpecialSlot
             ChipBeforConvey.Slot = null;
             // The chip's itemType byte is cast straight to the explosion enum, so the two
             // numberings must stay aligned.
-            GameObject explosion = Singleton<GameController>.Instance.Pooler.InstantiateExplosionChipSimple((MasterChief.ExplosionChipType)ChipBeforConvey.Info.itemType, this.transform.position);
-            GameObject particaleEffect = Singleton<GameController>.Instance.Pooler.InstanceEffectDestroyElement(this.transform.position);
+            Singleton<GameController>.Instance.Pooler.InstantiateExplosionChipSimple((MasterChief.ExplosionChipType)ChipBeforConvey.Info.itemType, this.transform.position);
+            Singleton<GameController>.Instance.Pooler.InstanceEffectDestroyElement(this.transform.position);
             ChipBeforConvey.DropPath.Clear();
             ChipBeforConvey.FinishDestroyAnimation();
             ChipBeforConvey.transform.parent = null;

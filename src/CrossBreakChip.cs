@@ -10,7 +10,6 @@ public class CrossBreakChip : Chip
 
     public override IEnumerator ExecuteSpecialAbility(SwipeDirection direction, bool isActiveByPlayer)
     {
-        int count = 0;
         // The slot is captured before Break so the line clears still use this chip's column and
         // row after the slot is broken.
         var curSlot = Slot;

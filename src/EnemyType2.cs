@@ -60,7 +60,7 @@ public class EnemyType2 : EnemyType1
 			// Input opens only when the projectile lands, not when Attack returns.
 			Singleton<GameController>.Instance.IsCanTakeInput = true;
             Singleton<GameController>.Instance.Pooler.DestroyEffectEnemyShootJelly(effShoot);
-            GameObject effAppear = Singleton<GameController>.Instance.Pooler.InstanceEffectJellyAppear(randomSimpleChip.Slot.transform.position);
+            Singleton<GameController>.Instance.Pooler.InstanceEffectJellyAppear(randomSimpleChip.Slot.transform.position);
         });
         // Reset here, before the projectile lands.
         curSkillCooldownTurn = skillCooldownTurn;

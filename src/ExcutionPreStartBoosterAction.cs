@@ -28,7 +28,7 @@ public class ExcutionPreStartBoosterAction : FSMAction
 		{
 			Chip randomChip = GetRandomChipNormalOnFile();
 			ChipType nextchip = GetPreStartBoosterType(levelController.listPrestartBooster[i]);
-			Slot result = SetBoosterOnFile(randomChip, nextchip);
+			SetBoosterOnFile(randomChip, nextchip);
 		}
 		levelController.ChangeState(MasterChief.GameState.WaitingUser);
 	}
@@ -63,8 +63,7 @@ public class ExcutionPreStartBoosterAction : FSMAction
 	/// </summary>
 	private Slot SetBoosterOnFile(Chip chip, ChipType nextChip)
 	{
-		byte randomType = (byte)nextChip;
-		chip.NextItemType = randomType;
+		chip.NextItemType = (byte)nextChip;
 		Slot result = chip.Slot;
 		chip.Destroy();
 		return result;
@@ -72,12 +71,10 @@ public class ExcutionPreStartBoosterAction : FSMAction
 
 	private Chip GetRandomChipNormalOnFile()
 	{
-		Chip result = null;
 		int TotalSlotHasNomalChip = levelController.ListSlotContainChipNormal.Count;
 		// Throws if no slot holds a normal chip, because Range(0, 0) gives 0 and index 0 is out of
 		// range.
-		result = levelController.ListSlotContainChipNormal[UnityEngine.Random.Range(0, TotalSlotHasNomalChip)].chip;
-		return result;
+		return levelController.ListSlotContainChipNormal[UnityEngine.Random.Range(0, TotalSlotHasNomalChip)].chip;
 
 	}
 }

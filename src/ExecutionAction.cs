@@ -298,7 +298,6 @@ public class ExecutionAction : FSMAction
         while (tempSlot != null)
         {
             slot = tempSlot;
-            var chip = tempSlot.chip;
             tempSlot = slot.TopNeighbor();
         }
     }
@@ -718,8 +717,7 @@ public class ExecutionAction : FSMAction
                 if (occupiedSlotInCol > 0 &&
                     levelController.ItemGenerateSlots.TryGetValue(col, out itemGenerate))
                 {
-                    int number = 0;
-                    number = itemGenerate.GenerateChip(dropDirection, ref numberWait);
+                    int number = itemGenerate.GenerateChip(dropDirection, ref numberWait);
                     dropRowMax = dropRowMax > number ? dropRowMax : number;
                 }
                 numberWaitDrop = numberWaitDrop > numberWait ? numberWaitDrop :numberWait;

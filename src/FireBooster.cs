@@ -22,7 +22,7 @@ public class FireBooster : MonoBehaviour
     }
     public void OnFinishAnimation()
     {
-        GameObject objFireExplosion = Singleton<GameController>.Instance.Pooler.InstanceFireExplosion(transform.position);
+        Singleton<GameController>.Instance.Pooler.InstanceFireExplosion(transform.position);
         Singleton<GameController>.Instance.Pooler.DestroyBoosterFire(gameObject);
     }
     public void FinshedAniClearOneSlot()

@@ -1195,8 +1195,7 @@ public class GameController : Singleton<GameController>
 
   private ChipGeneration GetChipNotTarget()
   {
-    ChipGeneration tmp = null;
-    return tmp;
+    return null;
   }
 
   public void SetChipGeneration()
