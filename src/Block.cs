@@ -60,9 +60,9 @@ public class Block : Item, IBlock
         if(!Helper.isBreakBlockerFinished)
         {
             Helper.isBreakBlockerFinished = true;
-            TutorialEvent eventt = new TutorialEvent();
-            eventt.Level = Singleton<GameManager>.Instance.currentPlayLevel + 1;
-            EventManager.Instance.Raise(eventt);
+            TutorialEvent tutorialEvent = new TutorialEvent();
+            tutorialEvent.Level = Singleton<GameManager>.Instance.currentPlayLevel + 1;
+            EventManager.Instance.Raise(tutorialEvent);
         }
     }
 
@@ -226,10 +226,10 @@ public class Block : Item, IBlock
             Block itemBlock = Singleton<GameController>.Instance.Pooler.InstantiateBlock((BlockType)targetType, transform.position, null, null);
             itemBlock.SetInfo(new ItemInfo(2, targetType));
 
-            // Random delay of 2 to 5 seconds staggers flights when several blocks break together.
-            float durationDelayX = Random.Range(2f, 5f);
+            // A random firing angle of 2 to 5 degrees staggers flights when several blocks break together.
+            float firingAngle = Random.Range(2f, 5f);
 
-            ParabolaMovement.Instance.MoveParabola(itemBlock.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[targetType].position, durationDelayX, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0f, false, () =>
+            ParabolaMovement.Instance.MoveParabola(itemBlock.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[targetType].position, firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0f, false, () =>
             {
                 Singleton<GameController>.Instance.Pooler.DestroyItem(itemBlock);
 

@@ -297,9 +297,9 @@ public class Chip : Item, IChip
 
         // Only slot references and transform parents are exchanged; slot.chip links and positions
         // are left to the caller.
-        Slot item = Slot;
+        Slot tempSlot = Slot;
         Slot = other.Slot;
-        other.Slot = item;
+        other.Slot = tempSlot;
 
         // update parent of chip sprite item
         transform.parent = Slot.transform;
@@ -597,14 +597,14 @@ public class Chip : Item, IChip
         {
             if (Singleton<GameController>.Instance.dictTargetOrder1.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(2f, 5f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(2f, 5f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -617,14 +617,14 @@ public class Chip : Item, IChip
             // later orders are not fed early.
             if (Singleton<GameController>.Instance.dictTargetOrder1.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -635,14 +635,14 @@ public class Chip : Item, IChip
             }
             else if (Singleton<GameController>.Instance.dictTargetOrder2.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder2[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder2[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -653,14 +653,14 @@ public class Chip : Item, IChip
             }
             else if (Singleton<GameController>.Instance.dictTargetOrder3.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder3[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder3[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -671,14 +671,14 @@ public class Chip : Item, IChip
             }
             else if (Singleton<GameController>.Instance.dictTargetOrder4.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder4[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder4[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -689,14 +689,14 @@ public class Chip : Item, IChip
             }
             else if (Singleton<GameController>.Instance.dictTargetOrder5.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder5[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder5[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });

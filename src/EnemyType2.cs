@@ -54,8 +54,8 @@ public class EnemyType2 : EnemyType1
         Singleton<AudioManager>.Instance.PlayEnemySneezing();
         isAttack = true;
         GameObject effShoot = Singleton<GameController>.Instance.Pooler.InstanceEffectEnemyShootJelly(Slot.transform.position);
-        float maxHeight = Random.Range(30f, 55f);
-        ParabolaMovement.Instance.MoveParabola (effShoot.transform, transform.position, randomSimpleChip.Slot.transform.position, maxHeight, Singleton<GameManager>.Instance.gameConfig.speedAttackEnemy, 0, true, () => {
+        float firingAngle = Random.Range(30f, 55f);
+        ParabolaMovement.Instance.MoveParabola (effShoot.transform, transform.position, randomSimpleChip.Slot.transform.position, firingAngle, Singleton<GameManager>.Instance.gameConfig.speedAttackEnemy, 0, true, () => {
 			SetAnimation (ANI_SMILE, false, 1);
 			// Input opens only when the projectile lands, not when Attack returns.
 			Singleton<GameController>.Instance.IsCanTakeInput = true;
