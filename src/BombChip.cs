@@ -122,9 +122,9 @@ public class BombChip : Chip
         boomEffect.StartDestroy();
     }
 
-    IEnumerator DestroyEffectBombExplosion(GameObject obj)
+    IEnumerator DestroyEffectBombExplosion(GameObject effect)
     {
         yield return new WaitForSeconds(0.5f);
-        Singleton<GameController>.Instance.Pooler.DestroyEffectBombExplosion(obj);
+        Singleton<GameController>.Instance.Pooler.DestroyEffectBombExplosion(effect);
     }
 }

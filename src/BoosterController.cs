@@ -35,9 +35,9 @@ public class BoosterController
     {
         // The booster is copied first because the placers set CurrentBooster to None. The
         // analytics log after the switch still needs the original type.
-        MasterChief.BoosterType Booster = CurrentBooster;
-        placeEventData.Type = Booster;
-        switch (Booster)
+        MasterChief.BoosterType booster = CurrentBooster;
+        placeEventData.Type = booster;
+        switch (booster)
         {
             case MasterChief.BoosterType.ClearOneBlock:
                 yield return levelController.StartCoroutine(ClearOneSlot(slot));
@@ -57,7 +57,7 @@ public class BoosterController
                 EventManager.Instance.Raise(placeEventData);
                 break;
         }
-        Singleton<PlayerDataManager>.Instance.LogEvent(StringParameters.LevelBalance_Boosters, StringParameters.LevelBalance_Boosters_BoosterType_ + Booster, StringParameters.LevelBalance_Boosters_Level_ + Singleton<GameManager>.Instance.currentPlayLevel);
+        Singleton<PlayerDataManager>.Instance.LogEvent(StringParameters.LevelBalance_Boosters, StringParameters.LevelBalance_Boosters_BoosterType_ + booster, StringParameters.LevelBalance_Boosters_Level_ + Singleton<GameManager>.Instance.currentPlayLevel);
     }
 
     private IEnumerator PlaceFire(Slot slot)
@@ -208,10 +208,10 @@ public class BoosterController
             int curRow = 0;
             int startIndex = slot.col - eachSideLine;
             int endIndex = slot.col - eachSideLine + breakLineNum;
-            SpecialChipEffect effectTeeth = Singleton<GameController>.Instance.Pooler.InstantiateEffect((byte)MasterChief.TypeEffect.BoosterMonster, slot.transform.position);
-            effectTeeth.gameObject.SetActive(false);
-            effectTeeth.SetupPosEff(slot.transform.position);
-            effectTeeth.gameObject.SetActive(true);
+            SpecialChipEffect effectMonster = Singleton<GameController>.Instance.Pooler.InstantiateEffect((byte)MasterChief.TypeEffect.BoosterMonster, slot.transform.position);
+            effectMonster.gameObject.SetActive(false);
+            effectMonster.SetupPosEff(slot.transform.position);
+            effectMonster.gameObject.SetActive(true);
             yield return new WaitForSeconds(0.6f);
             ClearMultiLineVertical(curCol, curRow, startIndex, endIndex, MasterChief.SwipeDirection.Vertical);
             yield return new WaitForSeconds(0.2f);

@@ -116,9 +116,9 @@ public class BoosterPanel : MonoBehaviour {
 				GameManager.Instance.boosterQuantities [1] = 3;
 				boosterDict [1].Init (3);
 			} else {
-				int tem = PlayerDataManager.Instance.getBooster (1);
-				GameManager.Instance.boosterQuantities [1] = tem;
-				boosterDict [1].Init (tem);
+				int savedCount = PlayerDataManager.Instance.getBooster (1);
+				GameManager.Instance.boosterQuantities [1] = savedCount;
+				boosterDict [1].Init (savedCount);
 			}
 		}
 		Helper.isUseBooster = false;

@@ -36,8 +36,8 @@ public class EnemyType1 : Enemy {
 			}
 			LeanTween.move(this.Slot.chip.gameObject, randomNearbyEmptySlot.transform.position, Singleton<GameManager>.Instance.gameConfig.swapTime).setEase(Singleton<GameManager>.Instance.gameConfig.swapEaseType).setOnComplete(() => {
 				// About one move in four ends with a smile.
-				float rd = Random.Range(0f, 1f);
-                if (rd <= 0.25f)
+				float roll = Random.Range(0f, 1f);
+                if (roll <= 0.25f)
                 {
                     SetAnimation(ANI_SMILE, false, 1);
                 }

@@ -38,8 +38,8 @@ public class EnemyType3 : Enemy {
 
     IEnumerator SetAniSmile() {
         yield return waitTimeSetSmile;
-        float rd = Random.Range(0f, 1f);
-        if (rd <= 0.25f)
+        float roll = Random.Range(0f, 1f);
+        if (roll <= 0.25f)
         {
             SetAnimation(ANI_SMILE, false, 1f);
         }

@@ -495,12 +495,12 @@ public class ExecutionAction : FSMAction
         // Sắp xếp giảm dần
         combineList = combineList.OrderByDescending(x => x.CountItem()).ToList();
 
-        // Despite its name, true means the combine shares an item with one already accepted, and
+        // True means the combine shares an item with one already accepted, and
         // such a combine is rejected.
-        bool isValid;
+        bool isOverlapping;
         for (int i = 0; i < combineList.Count; i++)
         {
-            isValid = false;
+            isOverlapping = false;
 
             // Kiểm tra tất cả item của mỗi combine
             // Nếu có item bị trùng thì bỏ qua combine đó
@@ -508,13 +508,13 @@ public class ExecutionAction : FSMAction
             {
                 if (scanItemList.Contains(combineList[i].Items[j]))
                 {
-                    isValid = true;
+                    isOverlapping = true;
                     break;
                 }
             }
 
             // Nếu không bị trùng
-            if (!isValid)
+            if (!isOverlapping)
             {
                 // Thêm item vào scan list
                 scanItemList.AddRange(combineList[i].Items);
@@ -586,9 +586,9 @@ public class ExecutionAction : FSMAction
 
             if (levelController.ItemGenerateSlots.TryGetValue(col, out itemGenerator))
             {
-                int item = itemGenerator.SetGeneratedChipPosition();
+                int columnDropCount = itemGenerator.SetGeneratedChipPosition();
                 newGeneratedChip.AddRange(itemGenerator.ChipList);
-                dropCount = item > dropCount ? item : dropCount;
+                dropCount = columnDropCount > dropCount ? columnDropCount : dropCount;
                 itemGenerator.Reset();
             }
         }

@@ -571,7 +571,7 @@ public class GameController : Singleton<GameController>
 	/// </summary>
 	private void CreateField()
 	{
-		SlotInfo slot;
+		SlotInfo slotInfo;
 		Vector2 startPos;
 		Vector3 pos = new Vector3();
 		// The grid is shifted by half the board size so the board is centred on where the grid was
@@ -601,21 +601,21 @@ public class GameController : Singleton<GameController>
 			{
 				// The layout is stored row by row, so column i, row j lives at index i + j *
 				// totalColumns; with 9 columns, column 2 of row 3 is index 29.
-				slot = Setting.slots[i + j * Setting.totalColumns];
+				slotInfo = Setting.slots[i + j * Setting.totalColumns];
 				pos.Set(startPos.x + SlotSize.x * i, startPos.y + SlotSize.y * j, 0);
 
 				//instantiate slot
         slotObject = Pooler.InstantiateSlot(pos, grid.transform);
 				Slots[i, j] = slotObject;
 				// Key 0 marks an obstacle; an obstacle slot gets no chip, block or special cell.
-				if (slot.itemList.ContainsKey(0)) //obstacle
+				if (slotInfo.itemList.ContainsKey(0)) //obstacle
 				{
-					GenerateObstacle(slotObject, slot);
+					GenerateObstacle(slotObject, slotInfo);
 				}
 				else
 				{
-					GenerateSlot(slotObject, slot);
-					GenerateSpecialSlot(slotObject, slot);
+					GenerateSlot(slotObject, slotInfo);
+					GenerateSpecialSlot(slotObject, slotInfo);
 				}
 			}
 
@@ -1061,11 +1061,11 @@ public class GameController : Singleton<GameController>
 		// Every chip type gets an entry, 0 when the level does not generate it, so lookups by type
 		// never miss.
 		System.Array chipTypes = System.Enum.GetValues(typeof(ChipType));
-		foreach (ChipType e1 in chipTypes)
+		foreach (ChipType chipType in chipTypes)
 		{
-			if (AllChipGenPercentDict.ContainsKey((byte)e1))
+			if (AllChipGenPercentDict.ContainsKey((byte)chipType))
 				continue;
-			AllChipGenPercentDict.Add((byte)e1, 0);
+			AllChipGenPercentDict.Add((byte)chipType, 0);
 		}
 	}
 

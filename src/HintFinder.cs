@@ -237,7 +237,7 @@ public class HintFinder
     //xoo.
     //oox.
     //.../
-    private void CheckHorizontal3(Slot slot, ref Hint itemList)
+    private void CheckHorizontal3(Slot slot, ref Hint hint)
     {
         Slot secondSlot = slot.RightNeighbor();
         // neu khong co mot slot ben phai thi quên luôn
@@ -249,8 +249,8 @@ public class HintFinder
         {
             Slot thirthSlot = secondSlot.RightNeighbor().RightNeighbor();
             if (thirthSlot != null && thirthSlot.IsContainMovableChip())
-                CheckMatchPattern(slot, secondSlot, thirthSlot, ref itemList);
-            if (!itemList.IsEmpty())
+                CheckMatchPattern(slot, secondSlot, thirthSlot, ref hint);
+            if (!hint.IsEmpty())
             {
                 thirthSlot.chip.isKeySwap = true;
                 thirthSlot.chip.slotToSwapMatch = thirthSlot.LeftNeighbor();
@@ -264,7 +264,7 @@ public class HintFinder
             Slot fourthSlot = slot.LeftNeighbor().LeftNeighbor();
             if (fourthSlot == null) return;
             if (!fourthSlot.IsContainMovableChip()) return;
-            CheckMatchPattern(slot, secondSlot, fourthSlot, ref itemList);
+            CheckMatchPattern(slot, secondSlot, fourthSlot, ref hint);
         }
     }
 
