@@ -69,11 +69,11 @@ public class Block : Item, IBlock
     public virtual void AddScore()
     {
         // Item types 6 and 3 give no score.
-        if(Info.itemType == 6)
+        if(Info.itemType == (byte)BlockType.Locked)
         {
             return;
         }
-        else if(Info.itemType == 3)
+        else if(Info.itemType == (byte)BlockType.Cream)
         {
             return;
         }
@@ -208,7 +208,7 @@ public class Block : Item, IBlock
     /// <summary>The block target a broken block counts towards: its own type, the cream target for a lock.</summary>
     private byte TargetType
     {
-        get { return Info.itemType == 6 ? (byte)3 : Info.itemType; }
+        get { return Info.itemType == (byte)BlockType.Locked ? (byte)BlockType.Cream : Info.itemType; }
     }
 
     private void MoveItemToTarget()

@@ -78,61 +78,61 @@ public class Combine : IComparable<Combine>, IComparable, IPoolable
             case CombineShape.None:
                 break;
             case CombineShape.StraightFourCheeseVer:
-                Key.NextItemType = 7;
+                Key.NextItemType = (byte)ChipType.YellowVertical;
                 break;
             case CombineShape.StraightFourChocolateVer:
-                Key.NextItemType = 8;
+                Key.NextItemType = (byte)ChipType.BrownVertical;
                 break;
             case CombineShape.StraightFourEggVer:
-                Key.NextItemType = 9;
+                Key.NextItemType = (byte)ChipType.OrangeVertical;
                 break;
             case CombineShape.StraightFourWaterVer:
-                Key.NextItemType = 10;
+                Key.NextItemType = (byte)ChipType.BlueVertical;
                 break;
             case CombineShape.StraightFourMilkVer:
-                Key.NextItemType = 11;
+                Key.NextItemType = (byte)ChipType.WhiteVertical;
                 break;
             case CombineShape.StraightFourFlourVer:
-                Key.NextItemType = 12;
+                Key.NextItemType = (byte)ChipType.RedVertical;
                 break;
             case CombineShape.StraightFourCheeseHor:
-                Key.NextItemType = 13;
+                Key.NextItemType = (byte)ChipType.YellowHorizontal;
                 break;
             case CombineShape.StraightFourChocolateHor:
-                Key.NextItemType = 14;
+                Key.NextItemType = (byte)ChipType.BrownHorizontal;
                 break;
             case CombineShape.StraightFourEggHor:
-                Key.NextItemType = 15;
+                Key.NextItemType = (byte)ChipType.OrangeHorizontal;
                 break;
             case CombineShape.StraightFourWaterHor:
-                Key.NextItemType = 16;
+                Key.NextItemType = (byte)ChipType.BlueHorizontal;
                 break;
             case CombineShape.StraightFourMilkHor:
-                Key.NextItemType = 17;
+                Key.NextItemType = (byte)ChipType.WhiteHorizontal;
                 break;
             case CombineShape.StraightFourFlourHor:
-                Key.NextItemType = 18;
+                Key.NextItemType = (byte)ChipType.RedHorizontal;
                 break;
             case CombineShape.TShapeCheese:
-                Key.NextItemType = 19;
+                Key.NextItemType = (byte)ChipType.YellowWrapped;
                 break;
             case CombineShape.TShapeChocolate:
-                Key.NextItemType = 20;
+                Key.NextItemType = (byte)ChipType.BrownWrapped;
                 break;
             case CombineShape.TShapeEgg:
-                Key.NextItemType = 21;
+                Key.NextItemType = (byte)ChipType.OrangeWrapped;
                 break;
             case CombineShape.TShapeWater:
-                Key.NextItemType = 22;
+                Key.NextItemType = (byte)ChipType.BlueWrapped;
                 break;
             case CombineShape.TShapeMilk:
-                Key.NextItemType = 23;
+                Key.NextItemType = (byte)ChipType.WhiteWrapped;
                 break;
             case CombineShape.TShapeFlour:
-                Key.NextItemType = 24;
+                Key.NextItemType = (byte)ChipType.RedWrapped;
                 break;
             case CombineShape.StraightFive:
-                Key.NextItemType = 25;
+                Key.NextItemType = (byte)ChipType.SevenColor;
                 break;
         }
     }

@@ -1092,7 +1092,7 @@ public class GameController : Singleton<GameController>
 				{
 					// Collect targets with chip 26 or higher are toppings, counted down as they
 					// are placed; order levels skip this.
-					if (Setting.targets[i].Type == (byte)TargetType.COLLECT && Setting.targets[i].Chip >= 26)
+					if (Setting.targets[i].Type == (byte)TargetType.COLLECT && Setting.targets[i].Chip >= (byte)ChipType.Topping8)
 					{
 						//topping
 						ToppingChip.Add(Setting.targets[i].Chip, Setting.targets[i].Count);
