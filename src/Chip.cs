@@ -372,9 +372,8 @@ public class Chip : Item, IChip
         {
             return 0;
         }
-        Vector3 chipPosition = transform.position;
         // Start ad point we drop
-        DropPath.Insert(0, chipPosition);
+        DropPath.Insert(0, transform.position);
         int stepGoUp = DropPath.Count; // Include vertical and diagonal drop, we slow chip position have stop animation
 
         // When more chips drop below than this chip's own steps, it waits for the difference,

@@ -237,10 +237,9 @@ public class ExecutionAction : FSMAction
             var chipTemp = topSlot.chip;
             topSlot.chip = null;
             chipTemp.Slot = null;
-            var tempPos = chipTemp.transform.position;
             // Duration scales with the slot distance. For example, a chip two slot heights above
             // the target gets 2*dropTime.
-            numberSpace = Mathf.RoundToInt(Vector3.Distance(tempPos, targetPos) / Singleton<GameController>.Instance.SlotSize.y);
+            numberSpace = Mathf.RoundToInt(Vector3.Distance(chipTemp.transform.position, targetPos) / Singleton<GameController>.Instance.SlotSize.y);
             LeanTween.move(chipTemp.gameObject, targetPos, Singleton<GameManager>.Instance.gameConfig.dropTime * numberSpace).
                 setOnComplete(() =>
                 {

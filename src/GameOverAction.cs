@@ -185,7 +185,6 @@ public class GameOverAction : FSMAction
 	/// </summary>
 	float CheckPercentComplete()
 	{
-		float percentComplete = 0;
 		float original = 0;
 		float remaining = 0;
 		var listOrder = levelController.TargetController.OrderList;
@@ -232,8 +231,7 @@ public class GameOverAction : FSMAction
 					}
 				}
 
-		percentComplete = 100 - ((remaining/original)*100);
-		return percentComplete;
+		return 100 - ((remaining/original)*100);
 	}
 	
 	/// <summary>
