@@ -31,7 +31,7 @@ public class Block : Item, IBlock
 
     public override void Destroy(bool isCalculateScore = false, bool destroyBySpecialItem = false)
     {
-        GameObject explosionEffect = Singleton<GameController>.Instance.Pooler.InstantiateExplosionBlocker((ExplosionBlockerType)Info.itemType, transform.position);
+        Singleton<GameController>.Instance.Pooler.InstantiateExplosionBlocker((ExplosionBlockerType)Info.itemType, transform.position);
         PlayAudio((ExplosionBlockerType)Info.itemType);
 
         if (isCalculateScore)
@@ -60,20 +60,20 @@ public class Block : Item, IBlock
         if(!Helper.isBreakBlockerFinished)
         {
             Helper.isBreakBlockerFinished = true;
-            TutorialEvent eventt = new TutorialEvent();
-            eventt.Level = Singleton<GameManager>.Instance.currentPlayLevel + 1;
-            EventManager.Instance.Raise(eventt);
+            TutorialEvent tutorialEvent = new TutorialEvent();
+            tutorialEvent.Level = Singleton<GameManager>.Instance.currentPlayLevel + 1;
+            EventManager.Instance.Raise(tutorialEvent);
         }
     }
 
     public virtual void AddScore()
     {
         // Item types 6 and 3 give no score.
-        if(Info.itemType == 6)
+        if(Info.itemType == (byte)BlockType.Locked)
         {
             return;
         }
-        else if(Info.itemType == 3)
+        else if(Info.itemType == (byte)BlockType.Cream)
         {
             return;
         }
@@ -103,7 +103,7 @@ public class Block : Item, IBlock
 
     public int Break()
     {
-        GameObject explosionEffect = Singleton<GameController>.Instance.Pooler.InstantiateExplosionBlocker((ExplosionBlockerType)Info.itemType, transform.position);
+        Singleton<GameController>.Instance.Pooler.InstantiateExplosionBlocker((ExplosionBlockerType)Info.itemType, transform.position);
         PlayAudio((ExplosionBlockerType)Info.itemType);
 
         curBreakTime--;
@@ -208,7 +208,7 @@ public class Block : Item, IBlock
     /// <summary>The block target a broken block counts towards: its own type, the cream target for a lock.</summary>
     private byte TargetType
     {
-        get { return Info.itemType == 6 ? (byte)3 : Info.itemType; }
+        get { return Info.itemType == (byte)BlockType.Locked ? (byte)BlockType.Cream : Info.itemType; }
     }
 
     private void MoveItemToTarget()
@@ -226,10 +226,10 @@ public class Block : Item, IBlock
             Block itemBlock = Singleton<GameController>.Instance.Pooler.InstantiateBlock((BlockType)targetType, transform.position, null, null);
             itemBlock.SetInfo(new ItemInfo(2, targetType));
 
-            // Random delay of 2 to 5 seconds staggers flights when several blocks break together.
-            float durationDelayX = Random.Range(2f, 5f);
+            // A random firing angle of 2 to 5 degrees staggers flights when several blocks break together.
+            float firingAngle = Random.Range(2f, 5f);
 
-            ParabolaMovement.Instance.MoveParabola(itemBlock.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[targetType].position, durationDelayX, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0f, false, () =>
+            ParabolaMovement.Instance.MoveParabola(itemBlock.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[targetType].position, firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0f, false, () =>
             {
                 Singleton<GameController>.Instance.Pooler.DestroyItem(itemBlock);
 

@@ -297,9 +297,9 @@ public class Chip : Item, IChip
 
         // Only slot references and transform parents are exchanged; slot.chip links and positions
         // are left to the caller.
-        Slot item = Slot;
+        Slot tempSlot = Slot;
         Slot = other.Slot;
-        other.Slot = item;
+        other.Slot = tempSlot;
 
         // update parent of chip sprite item
         transform.parent = Slot.transform;
@@ -372,9 +372,8 @@ public class Chip : Item, IChip
         {
             return 0;
         }
-        Vector3 chipPosition = transform.position;
         // Start ad point we drop
-        DropPath.Insert(0, chipPosition);
+        DropPath.Insert(0, transform.position);
         int stepGoUp = DropPath.Count; // Include vertical and diagonal drop, we slow chip position have stop animation
 
         // When more chips drop below than this chip's own steps, it waits for the difference,
@@ -391,8 +390,6 @@ public class Chip : Item, IChip
         // Each later chip in the same column waits one more timeWaitDrop, which staggers the
         // column.
         dropWaitingTime += indexDropInCol * Singleton<GameManager>.Instance.gameConfig.timeWaitDrop;
-
-        Vector3 chipDestinationPosition = DropPath[DropPath.Count - 1];
 
         startTime = Time.time;
         start = DropPath[0];
@@ -526,7 +523,6 @@ public class Chip : Item, IChip
                 StartCoroutine(DestroyChip());
             }
 
-            var boomEffect =
             Singleton<GameController>.Instance.Pooler.InstantiateExplosionChipSimple((ExplosionChipType)Info.itemType, transform.position);
         }
         else
@@ -600,14 +596,14 @@ public class Chip : Item, IChip
         {
             if (Singleton<GameController>.Instance.dictTargetOrder1.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(2f, 5f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(2f, 5f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -620,14 +616,14 @@ public class Chip : Item, IChip
             // later orders are not fed early.
             if (Singleton<GameController>.Instance.dictTargetOrder1.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder1[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -638,14 +634,14 @@ public class Chip : Item, IChip
             }
             else if (Singleton<GameController>.Instance.dictTargetOrder2.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder2[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder2[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -656,14 +652,14 @@ public class Chip : Item, IChip
             }
             else if (Singleton<GameController>.Instance.dictTargetOrder3.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder3[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder3[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -674,14 +670,14 @@ public class Chip : Item, IChip
             }
             else if (Singleton<GameController>.Instance.dictTargetOrder4.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder4[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder4[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });
@@ -692,14 +688,14 @@ public class Chip : Item, IChip
             }
             else if (Singleton<GameController>.Instance.dictTargetOrder5.ContainsKey(Info.itemType))
             {
-                var obj = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
-                obj.SetInfo(new ItemInfo(1, Info.itemType));
+                var itemChip = Singleton<GameController>.Instance.Pooler.InstantiateChip((MasterChief.ChipType)Info.itemType, transform.position);
+                itemChip.SetInfo(new ItemInfo(1, Info.itemType));
 
-                float distanceRandomSpawn = UnityEngine.Random.Range(30f, 50f);
-                ParabolaMovement.Instance.MoveParabola(obj.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder5[Info.itemType].position,
-              distanceRandomSpawn, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
+                float firingAngle = UnityEngine.Random.Range(30f, 50f);
+                ParabolaMovement.Instance.MoveParabola(itemChip.transform, transform.position, Singleton<GameController>.Instance.dictTargetOrder5[Info.itemType].position,
+              firingAngle, Singleton<GameManager>.Instance.gameConfig.speedMoveTarget, 0, false, () =>
               {
-                  Singleton<GameController>.Instance.Pooler.DestroyItem(obj);
+                  Singleton<GameController>.Instance.Pooler.DestroyItem(itemChip);
                   completedMoveTargetEvent.Type = Info.itemType;
                   EventManager.Instance.Raise(completedMoveTargetEvent);
               });

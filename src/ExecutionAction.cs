@@ -237,10 +237,9 @@ public class ExecutionAction : FSMAction
             var chipTemp = topSlot.chip;
             topSlot.chip = null;
             chipTemp.Slot = null;
-            var tempPos = chipTemp.transform.position;
             // Duration scales with the slot distance. For example, a chip two slot heights above
             // the target gets 2*dropTime.
-            numberSpace = Mathf.RoundToInt(Vector3.Distance(tempPos, targetPos) / Singleton<GameController>.Instance.SlotSize.y);
+            numberSpace = Mathf.RoundToInt(Vector3.Distance(chipTemp.transform.position, targetPos) / Singleton<GameController>.Instance.SlotSize.y);
             LeanTween.move(chipTemp.gameObject, targetPos, Singleton<GameManager>.Instance.gameConfig.dropTime * numberSpace).
                 setOnComplete(() =>
                 {
@@ -298,7 +297,6 @@ public class ExecutionAction : FSMAction
         while (tempSlot != null)
         {
             slot = tempSlot;
-            var chip = tempSlot.chip;
             tempSlot = slot.TopNeighbor();
         }
     }
@@ -496,12 +494,12 @@ public class ExecutionAction : FSMAction
         // Sắp xếp giảm dần
         combineList = combineList.OrderByDescending(x => x.CountItem()).ToList();
 
-        // Despite its name, true means the combine shares an item with one already accepted, and
+        // True means the combine shares an item with one already accepted, and
         // such a combine is rejected.
-        bool isValid;
+        bool isOverlapping;
         for (int i = 0; i < combineList.Count; i++)
         {
-            isValid = false;
+            isOverlapping = false;
 
             // Kiểm tra tất cả item của mỗi combine
             // Nếu có item bị trùng thì bỏ qua combine đó
@@ -509,13 +507,13 @@ public class ExecutionAction : FSMAction
             {
                 if (scanItemList.Contains(combineList[i].Items[j]))
                 {
-                    isValid = true;
+                    isOverlapping = true;
                     break;
                 }
             }
 
             // Nếu không bị trùng
-            if (!isValid)
+            if (!isOverlapping)
             {
                 // Thêm item vào scan list
                 scanItemList.AddRange(combineList[i].Items);
@@ -587,9 +585,9 @@ public class ExecutionAction : FSMAction
 
             if (levelController.ItemGenerateSlots.TryGetValue(col, out itemGenerator))
             {
-                int item = itemGenerator.SetGeneratedChipPosition();
+                int columnDropCount = itemGenerator.SetGeneratedChipPosition();
                 newGeneratedChip.AddRange(itemGenerator.ChipList);
-                dropCount = item > dropCount ? item : dropCount;
+                dropCount = columnDropCount > dropCount ? columnDropCount : dropCount;
                 itemGenerator.Reset();
             }
         }
@@ -718,8 +716,7 @@ public class ExecutionAction : FSMAction
                 if (occupiedSlotInCol > 0 &&
                     levelController.ItemGenerateSlots.TryGetValue(col, out itemGenerate))
                 {
-                    int number = 0;
-                    number = itemGenerate.GenerateChip(dropDirection, ref numberWait);
+                    int number = itemGenerate.GenerateChip(dropDirection, ref numberWait);
                     dropRowMax = dropRowMax > number ? dropRowMax : number;
                 }
                 numberWaitDrop = numberWaitDrop > numberWait ? numberWaitDrop :numberWait;
