@@ -1,7 +1,3 @@
-using UnityEngine;
-
-
-
 public class AnimationDialog : AbsAniDialog
 {
     /// <summary>

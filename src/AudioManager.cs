@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Scene-wide audio entry point; every cue goes through CheckAndPlay so restart-versus-overlap is
 /// decided in one place.

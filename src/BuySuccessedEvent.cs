@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Raised without data.
 /// </summary>

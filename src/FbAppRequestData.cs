@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public class FbAppRequestData
 {
     public string requestId;

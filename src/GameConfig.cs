@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Rotorz.Extras.Collections;
-using Sirenix.OdinInspector;
 using System;
-using ALLATRO.Sdk.Services.Payment;
 using Sirenix.Serialization;
 
 

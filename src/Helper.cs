@@ -1,7 +1,6 @@
 using System;
 using MasterChief;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 
 /// <summary>

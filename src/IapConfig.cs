@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using CodeStage.AntiCheat.ObscuredTypes;
 using MasterChief;
 using UnityEngine;
 using Sirenix.OdinInspector;
-using ALLATRO.Sdk.Services.Payment;
 
 [CreateAssetMenu(fileName = "IapConfig", menuName = "Master Chief/IapConfig")]
 public class IapConfig : SerializedScriptableObject

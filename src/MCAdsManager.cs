@@ -1,5 +1,3 @@
-using UnityEngine;
-
 [SingletonAttribute("MCAdsManager", true)]
 public class MCAdsManager : Singleton<MCAdsManager>
 {

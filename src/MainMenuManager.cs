@@ -1,5 +1,4 @@
 using ALLATRO.Sdk.Helper.FacebookHelper;
-using ALLATRO.Sdk.IAP;
 using MasterChief;
 using UnityEngine;
 using UnityEngine.UI;

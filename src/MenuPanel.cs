@@ -1,7 +1,5 @@
-using UnityEngine;
 using UnityEngine.UI;
 using MasterChief;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Pause menu. The game stays paused for as long as this canvas is enabled.

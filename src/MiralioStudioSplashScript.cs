@@ -1,9 +1,7 @@
 using System.Collections;
 using ALLATRO.Sdk.Helper.FacebookHelper;
-using ALLATRO.Sdk.IAP;
 using MasterChief;
 using UnityEngine;
-using Vungle;
 
 public class MiralioStudioSplashScript : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using System;
-using SugarFactory;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using MasterChief;
 
 public class NotificationOfflineController : MonoBehaviour

@@ -1,10 +1,7 @@
 using Cat;
-using System;
 using System.Collections.Generic;
 using ALLATRO.Sdk.Helper.FacebookHelper;
-using I2.Loc;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>

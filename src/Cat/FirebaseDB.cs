@@ -5,7 +5,6 @@ using Firebase.Auth;
 using Firebase.Database;
 using Firebase.Extensions;
 using Newtonsoft.Json;
-using UnityEngine;
 
 namespace Cat
 {
