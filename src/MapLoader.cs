@@ -293,7 +293,7 @@ public class MapLoader : MonoBehaviour
 
     IEnumerator waitForLoadLevel(int duration)
     {
-        yield return new WaitForSeconds((float)duration);
+        yield return new WaitForSeconds(duration);
         isMoving = false;
         if (Application.isLoadingLevel)
             yield break;
