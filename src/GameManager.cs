@@ -205,7 +205,7 @@ public class GameManager:Singleton<GameManager>
         var popup = GameObject.Instantiate(popUpLoad, new Vector3(0, 0, 0), Quaternion.identity).GetComponent<PopupInfo>();
         popup.Show(true);
 
-        if (scene == 2)
+        if (scene == (int)ScenesID.MainMenu)
         {
             popup.GetComponentsInChildren<Button>()[0].onClick.AddListener(LoginFailCallBack);
         }

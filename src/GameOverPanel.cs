@@ -133,9 +133,9 @@ public class GameOverPanel : UICanvas
 		// GameManager.NextLevel has already run before this check. Depending on the level reached,
 		// this loads scene 5, or scene 4 with the move-target animation flagged.
 		if (GameManager.Instance.currentPlayLevel - 1 < PlayerDataManager.Instance.getLevelReached ()) {
-			LoadingManager.Instance.LoadLevelAsync (5);
+			LoadingManager.Instance.LoadLevelAsync ((int)SceneBuilds.LEVEL_PLAYING);
         } else {
-            LoadingManager.Instance.LoadLevelAsync(4);
+            LoadingManager.Instance.LoadLevelAsync((int)SceneBuilds.LEVEL_SELECTION);
             GameManager.Instance.isAnimationMoveTarget = true;
         }
 		AudioManager.Instance.PlayButton ();
@@ -146,17 +146,17 @@ public class GameOverPanel : UICanvas
 		// With no lives and no infinite lives, replay loads scene 4 and flags the ask-for-life
 		// prompt instead of restarting the level.
 		if (TimerManager.Instance.lives > 0 || PlayerDataManager.Instance.getInfinityLiveStatus ()) {
-            LoadingManager.Instance.LoadLevelAsync(5);
+            LoadingManager.Instance.LoadLevelAsync((int)SceneBuilds.LEVEL_PLAYING);
         } else {
             Helper.isShowAskLive = true;
-            LoadingManager.Instance.LoadLevelAsync(4);
+            LoadingManager.Instance.LoadLevelAsync((int)SceneBuilds.LEVEL_SELECTION);
         }
 		AudioManager.Instance.PlayButton ();
 	}
 
 	public void GotoLevelMap()
 	{
-        LoadingManager.Instance.LoadLevelAsync(4);
+        LoadingManager.Instance.LoadLevelAsync((int)SceneBuilds.LEVEL_SELECTION);
 		GameManager.Instance.IsShowPreStartBooster = false;
 		AudioManager.Instance.PlayButton ();
 	}

@@ -32,9 +32,9 @@ public class LoadingScreen : MonoBehaviour
             // A first login forces level index 0 and its level info before loading.
             Helper.isFirstLogin = true;
             GameManager.Instance.currentPlayLevel = 0;
-            GameManager.Instance.currentScene = 4;
+            GameManager.Instance.currentScene = (int)MasterChief.SceneBuilds.LEVEL_SELECTION;
             GameManager.Instance.LevelInfo = GameManager.Instance.levelInfoList[0];
-            asyncOperation = SceneManager.LoadSceneAsync(4);
+            asyncOperation = SceneManager.LoadSceneAsync((int)MasterChief.SceneBuilds.LEVEL_SELECTION);
         }
         else
         {

@@ -78,7 +78,7 @@ public class MainMenuManager : MonoBehaviour, IAudio
 
 	public void PlayGame()
 	{
-		Singleton<LoadingManager>.Instance.LoadLevelAsync(4);
+		Singleton<LoadingManager>.Instance.LoadLevelAsync((int)SceneBuilds.LEVEL_SELECTION);
 	}
 
 	public void Click_MoregameBTN()

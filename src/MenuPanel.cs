@@ -14,7 +14,7 @@ public class MenuPanel : UICanvas {
 			PlayerDataManager.Instance.loseLive();
 			
 		}
-		LoadingManager.Instance.LoadLevelAsync(4);
+		LoadingManager.Instance.LoadLevelAsync((int)SceneBuilds.LEVEL_SELECTION);
     }	
 
 	public override void OnEnableCanvas()

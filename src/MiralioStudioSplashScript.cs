@@ -55,7 +55,7 @@ public class MiralioStudioSplashScript : MonoBehaviour
 			Singleton<FbController>.Instance.LoginFromSplash(ScenesID.MainMenu);
 		}else
 		{
-			Singleton<LoadingManager>.Instance.LoadLevelAsync(2);
+			Singleton<LoadingManager>.Instance.LoadLevelAsync(ScenesID.MainMenu);
 		}
 	}
 }
