@@ -63,14 +63,14 @@ public class NotificationOffline : MonoBehaviour
         int sentTimeFour = 7 * secondsOfDay;
         int sentTimeFive = 15 * secondsOfDay;
         int sentTimeSix = 30 * secondsOfDay;
-        int secondsSendCountdownLuckWheelNotification = 0;
+        int secondsSendLivesNotification = 0;
         // With no lives left, id 7 fires an hour after the life cooldown ends. For example, 600 s
         // of cooldown left gives 4200 s.
-        int currentSpine = Singleton<PlayerDataManager>.Instance.getCurrentLives();
-        if (currentSpine <= 0)
+        int currentLives = Singleton<PlayerDataManager>.Instance.getCurrentLives();
+        if (currentLives <= 0)
         {
             
-            secondsSendCountdownLuckWheelNotification =
+            secondsSendLivesNotification =
                          (int) Singleton<TimerManager>.Instance.liveCooldownTimer.TotalSeconds + 3600;
 
 
@@ -107,9 +107,9 @@ public class NotificationOffline : MonoBehaviour
         LocalNotification.SendNotification(6, sentTimeSix, Title, MessageFullEnergy,
                                            new Color32(255, 68, 68, 255), true, true, true, "app_icon");
 
-        if (currentSpine <= 0)
+        if (currentLives <= 0)
         {
-            LocalNotification.SendNotification(7, secondsSendCountdownLuckWheelNotification, Title, MessagePushBack, new Color32(255, 68, 68, 255)
+            LocalNotification.SendNotification(7, secondsSendLivesNotification, Title, MessagePushBack, new Color32(255, 68, 68, 255)
                                                , true, true, true, "app_icon");
         }
 
