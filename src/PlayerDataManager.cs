@@ -42,12 +42,12 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
     /// </summary>
     private void SyncPlayerLevel(int level)
     {
-        float flLevel = getLevelReached();
-        if (level > flLevel && !isFirstTime)
+        float levelReached = getLevelReached();
+        if (level > levelReached && !isFirstTime)
         {
             saveLevelReached(level);
         }
-        else if (level <= flLevel)
+        else if (level <= levelReached)
         {
             if (Singleton<FbController>.Instance.IsLoggedIn())
             {
@@ -57,7 +57,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                 // Inclusive bound: levels 0 through the reached level are uploaded, so a reached
                 // level of 4 sends 5 entries. If no level has been reached, getLevelReached
                 // returns -1 and the list stays empty.
-                for (int i = 0; i <= flLevel; i++)
+                for (int i = 0; i <= levelReached; i++)
                 {
                     int score = getScore(i);
                     int star = getStar(i);
@@ -553,8 +553,8 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
     {
         // type is an index into the declared order of BoosterType values, so reordering the enum
         // changes which stored key each index reads. An index out of range throws.
-        var myEnumMemberCount = Enum.GetValues(typeof(BoosterType)) as BoosterType[];
-        int numberBooster = ObscuredPrefs.GetInt(myEnumMemberCount[type].ToString(), 0);
+        var boosterTypes = Enum.GetValues(typeof(BoosterType)) as BoosterType[];
+        int numberBooster = ObscuredPrefs.GetInt(boosterTypes[type].ToString(), 0);
         numberBooster += amount;
         // Booster counts never go below zero. Unlike gold, an overspend is clamped to zero and no
         // failure is reported.
@@ -562,20 +562,20 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
         {
             numberBooster = 0;
         }
-        ObscuredPrefs.SetInt(myEnumMemberCount[type].ToString(), numberBooster);
+        ObscuredPrefs.SetInt(boosterTypes[type].ToString(), numberBooster);
     }
     public int getBooster(int type)
     {
-        var myEnumMemberCount = Enum.GetValues(typeof(BoosterType)) as BoosterType[];
-        return ObscuredPrefs.GetInt(myEnumMemberCount[type].ToString(), 0);
+        var boosterTypes = Enum.GetValues(typeof(BoosterType)) as BoosterType[];
+        return ObscuredPrefs.GetInt(boosterTypes[type].ToString(), 0);
     }
 
     public bool updateBonusMoveLeft(int amout)
     {
-        int gold = getBonusMoveLeft();
-        if (gold + amout >= 0)
+        int bonusMoveLeft = getBonusMoveLeft();
+        if (bonusMoveLeft + amout >= 0)
         {
-            ObscuredPrefs.SetInt("updateBonusMoveLeft", (gold + amout));
+            ObscuredPrefs.SetInt("updateBonusMoveLeft", (bonusMoveLeft + amout));
             return true;
         }
         else
