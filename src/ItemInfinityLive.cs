@@ -104,15 +104,15 @@ public class ItemInfinityLive : ItemPurchase
     {
         // Timestamps are stored as the string form of DateTime.ToBinary; a stored 0 or a missing
         // key falls back to defaultValue.
-        var s = Convert.ToInt64(PlayerPrefs.GetString(key, "0"));
+        var binaryTime = Convert.ToInt64(PlayerPrefs.GetString(key, "0"));
 
-        if (s == 0)
+        if (binaryTime == 0)
         {
             return defaultValue;
         }
         else
         {
-            return DateTime.FromBinary(s);
+            return DateTime.FromBinary(binaryTime);
         }
     }
 
