@@ -78,14 +78,14 @@ public class ItemScore : MonoBehaviour
         }
         else
         {
-            float x = fadeCurve.Evaluate(timer * ratio);
+            float fade = fadeCurve.Evaluate(timer * ratio);
             // The fade curve output is inverted: 0 keeps the popup opaque and 1 makes it fully
             // transparent.
-            tempColor.a = Mathf.Lerp(1, 0, x);
+            tempColor.a = Mathf.Lerp(1, 0, fade);
             SetColor(tempColor);
 
-            float y = moveCurve.Evaluate(timer * ratio);
-            objScores[currentTypeScore].transform.localPosition = Vector3.Lerp(startPos, endPos, y);
+            float moveProgress = moveCurve.Evaluate(timer * ratio);
+            objScores[currentTypeScore].transform.localPosition = Vector3.Lerp(startPos, endPos, moveProgress);
         }
     }
 }
