@@ -24,10 +24,10 @@ public class LoadingManager:Singleton<LoadingManager>
     public void LoadLevelAsync(MasterChief.ScenesID scene) { LoadLevelAsync((int)scene); }
     public void LoadLevelAsync(int level)
     {
-        bool flag = false;
-        if (!flag)
+        bool isLoading = false;
+        if (!isLoading)
         {
-            flag = true;
+            isLoading = true;
             GameManager.Instance.currentScene = level;
             SceneManager.LoadSceneAsync(StringParameters.loadingScene);
         }
