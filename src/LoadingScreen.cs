@@ -63,16 +63,16 @@ public class LoadingScreen : MonoBehaviour
     {
     }
 
-    IEnumerator Load(AsyncOperation ass)
+    IEnumerator Load(AsyncOperation operation)
     {
         // Activation is disabled, so progress stops at 0.9. The loop ends there and releases the
         // scene, starting a new half-second tween toward full on each pass.
-        while (ass.progress < 0.9f)
+        while (operation.progress < 0.9f)
         {
             LeanTween.value(gameObject, image.fillAmount, 1f, 0.5f).setOnUpdate(tweenOnUpdateCallBack);
             yield return new WaitForSeconds(0.5f);
         }
-        ass.allowSceneActivation = true;
+        operation.allowSceneActivation = true;
     }
 
     void tweenOnUpdateCallBack(float p)
