@@ -63,9 +63,9 @@ public class GameManager:Singleton<GameManager>
     public void SetSaleBooster()
     {
         bool isSale = Helper.CheckDistanceTime(DateTime.Now.ToString(), PlayerDataManager.Instance.GetCheckThreeDay(), 3 * 24);
-        int minTime = 10;
+        int minLoseCount = 10;
         int lose = PlayerDataManager.Instance.GetNumberLose();
-        if (isSale && lose >= minTime && PlayerDataManager.Instance.GetSpendGold() == false)
+        if (isSale && lose >= minLoseCount && PlayerDataManager.Instance.GetSpendGold() == false)
         {
             PlayerDataManager.Instance.SaveSale(true);
         }
