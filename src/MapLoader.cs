@@ -256,14 +256,14 @@ public class MapLoader : MonoBehaviour
 
     Vector3[] convertListToArray(List<Transform> list)
     {
-        Vector3[] a = new Vector3[list.Count];
-        for (int i = 0; i < a.Length; i++)
+        Vector3[] positions = new Vector3[list.Count];
+        for (int i = 0; i < positions.Length; i++)
         {
-            a[i] = list [i].localPosition;
-            a[i].y -= 60f;
+            positions[i] = list [i].localPosition;
+            positions[i].y -= 60f;
         }
 
-        return a;
+        return positions;
     }
 
 
