@@ -57,54 +57,54 @@ public class PlayFabRankingLoader : MonoBehaviour {
             // Both branches query the top 10 for the current level; only the handler for the
             // result differs.
             FirebaseDB.Instance.GetHighScoreAtLevel(lstFbID, Singleton<GameManager>.Instance.currentPlayLevel, 10, 
-                (callback) =>
+                (result) =>
                 {
-                    OnPreStartLoadRanking(callback);
+                    OnPreStartLoadRanking(result);
                 });
         }
         else
         {
             FirebaseDB.Instance.GetHighScoreAtLevel(lstFbID,  Singleton<GameManager>.Instance.currentPlayLevel, 10, 
-                (callback) =>
+                (result) =>
                 {
-                    OnCompleteLoadingRanking(callback);
+                    OnCompleteLoadingRanking(result);
                 });
         }
     }
 
-    void OnPreStartLoadRanking(List<UserDataFlatten> fjd)
+    void OnPreStartLoadRanking(List<UserDataFlatten> rows)
     {
         // A null result leaves the list empty, with no invite button either.
-        if (fjd == null)
+        if (rows == null)
         {
             return;
         }
         var rank = 0;
-        for (int i = 0; i < fjd.Count; i++)
+        for (int i = 0; i < rows.Count; i++)
         {
             // Entries with a score of 0 are skipped and do not use up a rank number, so ranks stay
             // consecutive.
-            if (fjd[i].score== 0) continue;
+            if (rows[i].score== 0) continue;
             rank++;
             var go = Instantiate(FriendItem);
             go.transform.parent = Content.transform;
             go.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
             var data = go.GetComponent<ItemFriendScore>();
-            data.score.text = fjd[i].score.ToString();
+            data.score.text = rows[i].score.ToString();
             data.rank.text = rank.ToString();
 
             // The player's own row uses the logged-in profile; any other fbid is looked up in the
             // friends' photo and name dictionaries.
-            if (fjd[i].fbid == Singleton<FbController>.Instance.LoggedInUserInfo.Id)
+            if (rows[i].fbid == Singleton<FbController>.Instance.LoggedInUserInfo.Id)
             {
                 data.avatar.sprite = Singleton<FbController>.Instance.userProfilePic.sprite;
                 data.displayName.text = Singleton<FbController>.Instance.LoggedInUserInfo.Name;
             }
             else
             {
-                data.avatar.sprite = Singleton<FbController>.Instance.friendsPhotoProfiles[fjd[i].fbid].sprite;
-                data.displayName.text = Singleton<FbController>.Instance.friendsNames[fjd[i].fbid];
+                data.avatar.sprite = Singleton<FbController>.Instance.friendsPhotoProfiles[rows[i].fbid].sprite;
+                data.displayName.text = Singleton<FbController>.Instance.friendsNames[rows[i].fbid];
             }
         }
         
@@ -118,70 +118,70 @@ public class PlayFabRankingLoader : MonoBehaviour {
             canvasGroup.alpha = 1;
         }
     }
-    void OnCompleteLoadingRanking(List<UserDataFlatten> fjd)
+    void OnCompleteLoadingRanking(List<UserDataFlatten> rows)
     {
-        if (fjd == null)
+        if (rows == null)
         {
             return;
         }
 
-        for (var i = 0; i < fjd.Count; i++)
+        for (var i = 0; i < rows.Count; i++)
         {
             // The player's stored best is raised to the score just earned, so the list includes
             // the current game before it is sorted.
-            if (fjd[i].fbid == Singleton<FbController>.Instance.LoggedInUserInfo.Id &&
-                Singleton<GameController>.Instance.Score > fjd[i].score)
+            if (rows[i].fbid == Singleton<FbController>.Instance.LoggedInUserInfo.Id &&
+                Singleton<GameController>.Instance.Score > rows[i].score)
             {
-                fjd[i].score = Singleton<GameController>.Instance.Score;
+                rows[i].score = Singleton<GameController>.Instance.Score;
                 break;
             }
         }
         
-        // Bubble sort in descending order of score; it does fjd.Count-1 passes over every adjacent
+        // Bubble sort in descending order of score; it does rows.Count-1 passes over every adjacent
         // pair.
-        for (var i = 0; i <= fjd.Count- 2; i++)
+        for (var i = 0; i <= rows.Count- 2; i++)
         {
-            for (var j = 0; j <= fjd.Count - 2; j++)
+            for (var j = 0; j <= rows.Count - 2; j++)
             {
-                if (fjd[j].score < fjd[j + 1].score)
+                if (rows[j].score < rows[j + 1].score)
                 {
-                    var temp = fjd[j + 1];
-                    fjd[j + 1] = fjd[j];
-                    fjd[j] = temp;
+                    var temp = rows[j + 1];
+                    rows[j + 1] = rows[j];
+                    rows[j] = temp;
                 }
             }
         }
         
         // Only the top 10 are kept; example: with 14 entries, indices 13 down to 10 are removed.
-        var countDisplay = (10 > fjd.Count) ? fjd.Count : 10;
+        var countDisplay = (10 > rows.Count) ? rows.Count : 10;
         
-        for (var i = fjd.Count -1; i >= countDisplay; i--)
+        for (var i = rows.Count -1; i >= countDisplay; i--)
         {
-            fjd.RemoveAt(i);
+            rows.RemoveAt(i);
         }
 
         var rank = 0;
-        for (int i = 0; i < fjd.Count; i++)
+        for (int i = 0; i < rows.Count; i++)
         {
-            if (fjd[i].score== 0) continue;
+            if (rows[i].score== 0) continue;
             rank++;
             var go = Instantiate(FriendItem);
             go.transform.parent = Content.transform;
             go.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
             var data = go.GetComponent<ItemFriendScore>();
-            data.score.text = fjd[i].score.ToString();
+            data.score.text = rows[i].score.ToString();
             data.rank.text = rank.ToString();
 
-            if (fjd[i].fbid == Singleton<FbController>.Instance.LoggedInUserInfo.Id)
+            if (rows[i].fbid == Singleton<FbController>.Instance.LoggedInUserInfo.Id)
             {
                 data.avatar.sprite = Singleton<FbController>.Instance.userProfilePic.sprite;
                 data.displayName.text = Singleton<FbController>.Instance.LoggedInUserInfo.Name;
             }
             else
             {
-                data.avatar.sprite = Singleton<FbController>.Instance.friendsPhotoProfiles[fjd[i].fbid].sprite;
-                data.displayName.text = Singleton<FbController>.Instance.friendsNames[fjd[i].fbid];
+                data.avatar.sprite = Singleton<FbController>.Instance.friendsPhotoProfiles[rows[i].fbid].sprite;
+                data.displayName.text = Singleton<FbController>.Instance.friendsNames[rows[i].fbid];
             }
         }
 
