@@ -92,7 +92,7 @@ public class LoadingScreen : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetInt("Check Firt Login", 1);
+            PlayerPrefs.SetInt(Helper.CHECK_FIRST_LOGIN, 1);
             return true;
         }
     }
