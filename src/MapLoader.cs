@@ -167,7 +167,6 @@ public class MapLoader : MonoBehaviour
                 }
 			} else {
                 int starEarn = Singleton<PlayerDataManager>.Instance.getStar(levelElements[i].level) ;
-                int score = Singleton<PlayerDataManager>.Instance.getScore(levelElements[i].level);
                 // The first starEarn star images take the earned sprite. The rest keep their
                 // default.
                 for (int j = 0; j < levelElements [i].stars.Count; j++) {
