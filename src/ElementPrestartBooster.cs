@@ -18,7 +18,7 @@ public class ElementPrestartBooster : MonoBehaviour
     private Text txtCount;
     [SerializeField]
     private GameObject objTick;
-    int indexSelect;
+    int tapCount;
     private int count;
 
     private void Start()
@@ -29,7 +29,7 @@ public class ElementPrestartBooster : MonoBehaviour
     {
         // Resets the toggle parity each time the slot is refreshed; selections already in the game
         // controller list are not cleared here.
-        indexSelect = 0;
+        tapCount = 0;
         count = Singleton<PlayerDataManager>.Instance.GetNumberPrestartBooster((byte)type);
 
         objAddBooster.SetActive(count > 0 ? false : true);
@@ -58,11 +58,11 @@ public class ElementPrestartBooster : MonoBehaviour
     void OnClickWhenHaveBooster()
     {
 
-        indexSelect++;
+        tapCount++;
         // Odd tap counts select the booster and store count - 1; even counts deselect it and
         // restore count. The local count never changes, so repeated toggles never go below count -
         // 1.
-        if (indexSelect % 2 == 1)
+        if (tapCount % 2 == 1)
         {
             objTick.SetActive(true);
             Singleton<GameController>.Instance.listPrestartBooster.Add(type);
