@@ -183,15 +183,15 @@ public static class Helper
     {
         if (gold < 10)
         {
-            // Range with int bounds excludes 100, so count is 0 to 99 and thresholds read directly
+            // Range with int bounds excludes 100, so roll is 0 to 99 and thresholds read directly
             // as percentages.
-            int count = UnityEngine.Random.Range(0, 100);
+            int roll = UnityEngine.Random.Range(0, 100);
 
-            if (count < 30)
+            if (roll < 30)
             {
                 return TypeSale.NO_SALE;
             }
-            else if (count < 80)
+            else if (roll < 80)
             {
                 return TypeSale.SALE_PAC_15;
             }
@@ -202,13 +202,13 @@ public static class Helper
         }
         else if (gold <= 15)
         {
-            int count = UnityEngine.Random.Range(0, 100);
+            int roll = UnityEngine.Random.Range(0, 100);
 
-            if (count < 10)
+            if (roll < 10)
             {
                 return TypeSale.NO_SALE;
             }
-            else if (count < 75)
+            else if (roll < 75)
             {
                 return TypeSale.SALE_PAC_15;
             }
@@ -219,13 +219,13 @@ public static class Helper
         }
         else if (gold <= 25)
         {
-            int count = UnityEngine.Random.Range(0, 100);
+            int roll = UnityEngine.Random.Range(0, 100);
 
-            if (count < 15)
+            if (roll < 15)
             {
                 return TypeSale.NO_SALE;
             }
-            else if (count < 35)
+            else if (roll < 35)
             {
                 return TypeSale.SALE_PAC_15;
             }
@@ -236,13 +236,13 @@ public static class Helper
         }
         else
         {
-            int count = UnityEngine.Random.Range(0, 100);
+            int roll = UnityEngine.Random.Range(0, 100);
 
-            if (count < 5)
+            if (roll < 5)
             {
                 return TypeSale.NO_SALE;
             }
-            else if (count < 25)
+            else if (roll < 25)
             {
                 return TypeSale.SALE_PAC_15;
             }
