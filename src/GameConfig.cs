@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Rotorz.Extras.Collections;
 using System;
-using Sirenix.Serialization;
 
 
 [CreateAssetMenu(fileName = "Game Configuration", menuName = "Master Chief/Game Configuration", order = 3)]

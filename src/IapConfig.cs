@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MasterChief;
 using UnityEngine;
 using Sirenix.OdinInspector;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Firebase.Database;
 
 /// <summary>
 /// Startup loading screen. It picks a random tip image, then loads scene 4 at level index 0 for a
