@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -64,9 +63,9 @@ public class GameManager:Singleton<GameManager>
     public void SetSaleBooster()
     {
         bool isSale = Helper.CheckDistanceTime(DateTime.Now.ToString(), PlayerDataManager.Instance.GetCheckThreeDay(), 3 * 24);
-        int minTime = 10;
+        int minLoseCount = 10;
         int lose = PlayerDataManager.Instance.GetNumberLose();
-        if (isSale && lose >= minTime && PlayerDataManager.Instance.GetSpendGold() == false)
+        if (isSale && lose >= minLoseCount && PlayerDataManager.Instance.GetSpendGold() == false)
         {
             PlayerDataManager.Instance.SaveSale(true);
         }
@@ -206,7 +205,7 @@ public class GameManager:Singleton<GameManager>
         var popup = GameObject.Instantiate(popUpLoad, new Vector3(0, 0, 0), Quaternion.identity).GetComponent<PopupInfo>();
         popup.Show(true);
 
-        if (scene == 2)
+        if (scene == (int)ScenesID.MainMenu)
         {
             popup.GetComponentsInChildren<Button>()[0].onClick.AddListener(LoginFailCallBack);
         }

@@ -1,10 +1,7 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Firebase;
-using Firebase.Database;
 
 /// <summary>
 /// Startup loading screen. It picks a random tip image, then loads scene 4 at level index 0 for a
@@ -34,9 +31,9 @@ public class LoadingScreen : MonoBehaviour
             // A first login forces level index 0 and its level info before loading.
             Helper.isFirstLogin = true;
             GameManager.Instance.currentPlayLevel = 0;
-            GameManager.Instance.currentScene = 4;
+            GameManager.Instance.currentScene = (int)MasterChief.SceneBuilds.LEVEL_SELECTION;
             GameManager.Instance.LevelInfo = GameManager.Instance.levelInfoList[0];
-            asyncOperation = SceneManager.LoadSceneAsync(4);
+            asyncOperation = SceneManager.LoadSceneAsync((int)MasterChief.SceneBuilds.LEVEL_SELECTION);
         }
         else
         {
@@ -65,16 +62,16 @@ public class LoadingScreen : MonoBehaviour
     {
     }
 
-    IEnumerator Load(AsyncOperation ass)
+    IEnumerator Load(AsyncOperation operation)
     {
         // Activation is disabled, so progress stops at 0.9. The loop ends there and releases the
         // scene, starting a new half-second tween toward full on each pass.
-        while (ass.progress < 0.9f)
+        while (operation.progress < 0.9f)
         {
             LeanTween.value(gameObject, image.fillAmount, 1f, 0.5f).setOnUpdate(tweenOnUpdateCallBack);
             yield return new WaitForSeconds(0.5f);
         }
-        ass.allowSceneActivation = true;
+        operation.allowSceneActivation = true;
     }
 
     void tweenOnUpdateCallBack(float p)
@@ -94,7 +91,7 @@ public class LoadingScreen : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetInt("Check Firt Login", 1);
+            PlayerPrefs.SetInt(Helper.CHECK_FIRST_LOGIN, 1);
             return true;
         }
     }

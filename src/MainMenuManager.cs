@@ -1,5 +1,4 @@
 using ALLATRO.Sdk.Helper.FacebookHelper;
-using ALLATRO.Sdk.IAP;
 using MasterChief;
 using UnityEngine;
 using UnityEngine.UI;
@@ -79,7 +78,7 @@ public class MainMenuManager : MonoBehaviour, IAudio
 
 	public void PlayGame()
 	{
-		Singleton<LoadingManager>.Instance.LoadLevelAsync(4);
+		Singleton<LoadingManager>.Instance.LoadLevelAsync((int)SceneBuilds.LEVEL_SELECTION);
 	}
 
 	public void Click_MoregameBTN()

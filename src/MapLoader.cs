@@ -167,7 +167,6 @@ public class MapLoader : MonoBehaviour
                 }
 			} else {
                 int starEarn = Singleton<PlayerDataManager>.Instance.getStar(levelElements[i].level) ;
-                int score = Singleton<PlayerDataManager>.Instance.getScore(levelElements[i].level);
                 // The first starEarn star images take the earned sprite. The rest keep their
                 // default.
                 for (int j = 0; j < levelElements [i].stars.Count; j++) {
@@ -256,14 +255,14 @@ public class MapLoader : MonoBehaviour
 
     Vector3[] convertListToArray(List<Transform> list)
     {
-        Vector3[] a = new Vector3[list.Count];
-        for (int i = 0; i < a.Length; i++)
+        Vector3[] positions = new Vector3[list.Count];
+        for (int i = 0; i < positions.Length; i++)
         {
-            a[i] = list [i].localPosition;
-            a[i].y -= 60f;
+            positions[i] = list [i].localPosition;
+            positions[i].y -= 60f;
         }
 
-        return a;
+        return positions;
     }
 
 
@@ -293,7 +292,7 @@ public class MapLoader : MonoBehaviour
 
     IEnumerator waitForLoadLevel(int duration)
     {
-        yield return new WaitForSeconds((float)duration);
+        yield return new WaitForSeconds(duration);
         isMoving = false;
         if (Application.isLoadingLevel)
             yield break;

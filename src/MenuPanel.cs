@@ -1,7 +1,4 @@
-using UnityEngine;
-using UnityEngine.UI;
 using MasterChief;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Pause menu. The game stays paused for as long as this canvas is enabled.
@@ -16,7 +13,7 @@ public class MenuPanel : UICanvas {
 			PlayerDataManager.Instance.loseLive();
 			
 		}
-		LoadingManager.Instance.LoadLevelAsync(4);
+		LoadingManager.Instance.LoadLevelAsync((int)SceneBuilds.LEVEL_SELECTION);
     }	
 
 	public override void OnEnableCanvas()

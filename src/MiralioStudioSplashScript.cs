@@ -1,9 +1,7 @@
 using System.Collections;
 using ALLATRO.Sdk.Helper.FacebookHelper;
-using ALLATRO.Sdk.IAP;
 using MasterChief;
 using UnityEngine;
-using Vungle;
 
 public class MiralioStudioSplashScript : MonoBehaviour
 {
@@ -57,7 +55,7 @@ public class MiralioStudioSplashScript : MonoBehaviour
 			Singleton<FbController>.Instance.LoginFromSplash(ScenesID.MainMenu);
 		}else
 		{
-			Singleton<LoadingManager>.Instance.LoadLevelAsync(2);
+			Singleton<LoadingManager>.Instance.LoadLevelAsync(ScenesID.MainMenu);
 		}
 	}
 }
