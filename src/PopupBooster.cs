@@ -1,7 +1,3 @@
-using Sirenix.Serialization;
-using UnityEngine;
-using UnityEngine.UI;
-
 public class PopupBooster: UICanvas
 {
   

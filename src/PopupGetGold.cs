@@ -1,4 +1,3 @@
-using UnityEngine;
 using ALLATRO.Sdk.Services.Payment;
 using ALLATRO.Sdk.Services.Manager;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using ALLATRO.Sdk.Helper.FacebookHelper;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Lives popup: spend gold on unlimited lives, or log in and ask friends for lives.

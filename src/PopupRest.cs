@@ -1,6 +1,3 @@
-using UnityEngine;
-using UnityEngine.SceneManagement;
-
 public class PopupRest : UICanvas
 {
     public override void Show(bool isShown)

@@ -2,7 +2,6 @@ using ALLATRO.Sdk.Services.Manager;
 using I2.MiniGames;
 using System;
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using ALLATRO.Sdk.Services.AdsManager;
 using ALLATRO.Sdk.Services.Manager;
 using UnityEngine;
 using UnityEngine.UI;

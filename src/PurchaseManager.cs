@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
-using UnityEngine.UI;
 
 /// <summary>
 /// Singleton that restores and starts the unlimited-lives item. infinityDuration is in seconds:

@@ -2,9 +2,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Events;
 using SugarFactory;
-using S0011.CSVSystem;
 using System;
 
 public class SettingLoader : MonoBehaviour

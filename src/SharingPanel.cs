@@ -2,7 +2,6 @@ using ALLATRO.Sdk.Constant;
 using ALLATRO.Sdk.Services.Manager;
 using ALLATRO.Sdk.Helper.FacebookHelper;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Pushes itself onto the back stack each time it is enabled, so the back action can close it.

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Declares no members.
 /// </summary>

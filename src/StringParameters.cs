@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Only the first region holds const values, which are fixed at each use. All other fields are
 /// non-readonly statics, so any code can reassign them at runtime.

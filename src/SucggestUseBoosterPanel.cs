@@ -1,6 +1,3 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// All of the show and hide behaviour comes from UICanvas.
 /// </summary>

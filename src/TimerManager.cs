@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Keeps the lives count and refills it one life at a time up to the maximum

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The level map's UI hub: the top panel and the first-purchase and starter-pack offer popups
 /// (store popups whose buy buttons call BuyFirstPurchase / BuyStarterPack). Lives in the map
