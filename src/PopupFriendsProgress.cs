@@ -58,7 +58,7 @@ public class PopupFriendsProgress : UICanvas
              if (!result)
              {
                  this.Show(false);
-                 GameManager.Instance.ShowPopupInfo(0); // No internet
+                 GameManager.Instance.ShowPopupInfo(PopupNotify.ENoConnection); // No internet
              }
         })); // no internet popup
 

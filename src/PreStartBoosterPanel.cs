@@ -53,7 +53,7 @@ public class PreStartBoosterPanel : UICanvas
             }
             else
             {
-                Singleton<GameManager>.Instance.ShowPopupInfo(0);
+                Singleton<GameManager>.Instance.ShowPopupInfo(PopupNotify.ENoConnection);
             }
         }));
     }
