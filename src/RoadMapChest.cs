@@ -1,4 +1,5 @@
 using Cat;
+using MasterChief;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,10 +21,10 @@ public class RoadMapChest : MonoBehaviour
 
     private void Start()
     {
-        if (Singleton<PlayerDataManager>.Instance.getChestInfor(this.mapIndex, this.chestIndex) == 1 || Singleton<PlayerDataManager>.Instance.getChestInfor(this.mapIndex, this.chestIndex) == 3)
+        if (Singleton<PlayerDataManager>.Instance.getChestInfor(this.mapIndex, this.chestIndex) == (int)ChestStage.NotUnlocked || Singleton<PlayerDataManager>.Instance.getChestInfor(this.mapIndex, this.chestIndex) == (int)ChestStage.Claimed)
         {
             // State 3 is logged as already got. States 1 and 3 both disable the button.
-            if (Singleton<PlayerDataManager>.Instance.getChestInfor(this.mapIndex, this.chestIndex) == 3) Singleton<PlayerDataManager>.Instance.LogEvent(StringParameters.BonusGame_Balance, StringParameters.Star_chest, StringParameters.Star_chest_Got_ + this.mapIndex + "_" + this.chestIndex);
+            if (Singleton<PlayerDataManager>.Instance.getChestInfor(this.mapIndex, this.chestIndex) == (int)ChestStage.Claimed) Singleton<PlayerDataManager>.Instance.LogEvent(StringParameters.BonusGame_Balance, StringParameters.Star_chest, StringParameters.Star_chest_Got_ + this.mapIndex + "_" + this.chestIndex);
             this.gameObject.GetComponent<Button>().interactable = false;
         }
         else
@@ -40,10 +41,10 @@ public class RoadMapChest : MonoBehaviour
         else reward = this.randomReward();
         int isOpen = Singleton<PlayerDataManager>.Instance.getChestInfor(this.mapIndex, this.chestIndex);
         // State goes to 3 before granting, so a repeat click finds 3 and grants nothing more.
-        if (isOpen == 2)
+        if (isOpen == (int)ChestStage.Unlocked)
         {
             sharingPanel.index = reward;
-            Singleton<PlayerDataManager>.Instance.setChestInfo(this.mapIndex, this.chestIndex, 3);
+            Singleton<PlayerDataManager>.Instance.setChestInfo(this.mapIndex, this.chestIndex, (int)ChestStage.Claimed);
             // chestIndex is one-based against chestElements.
             this.worldMap.chestElements[this.chestIndex-1].SetInfor(false, true);
             this.worldMap.slideWorldMap.NotifyUpdate(-1);

@@ -122,31 +122,31 @@ public class WorldMapElement : MonoBehaviour
             {
                 case 1:
                     if (starGained < 24)
-                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, 1);
+                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, (int)ChestStage.NotUnlocked);
                     else
                     {
                         // State 3 is left as it is, so a chest that is already at 3 is not moved
                         // back to 2.
-                        if (Singleton<PlayerDataManager>.Instance.getChestInfor(MapIndex, i) == 3) break;
-                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, 2);
+                        if (Singleton<PlayerDataManager>.Instance.getChestInfor(MapIndex, i) == (int)ChestStage.Claimed) break;
+                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, (int)ChestStage.Unlocked);
                     }
                     break;
                 case 2:
                     if (starGained < 57)
-                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, 1);
+                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, (int)ChestStage.NotUnlocked);
                     else
                     {
-                        if (Singleton<PlayerDataManager>.Instance.getChestInfor(MapIndex, i) == 3) break;
-                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, 2);
+                        if (Singleton<PlayerDataManager>.Instance.getChestInfor(MapIndex, i) == (int)ChestStage.Claimed) break;
+                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, (int)ChestStage.Unlocked);
                     }
                     break;
                 case 3:
                     if (starGained < 90)
-                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, 1);
+                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, (int)ChestStage.NotUnlocked);
                     else
                     {
-                        if (Singleton<PlayerDataManager>.Instance.getChestInfor(MapIndex, i) == 3) break;
-                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, 2);
+                        if (Singleton<PlayerDataManager>.Instance.getChestInfor(MapIndex, i) == (int)ChestStage.Claimed) break;
+                        Singleton<PlayerDataManager>.Instance.setChestInfo(MapIndex, i, (int)ChestStage.Unlocked);
                     }
                     break;
                 default:
