@@ -73,9 +73,9 @@ public class PopupGetLive : UICanvas
                 goldPanel.Show();
             }
 
-            TimerInstance[] tempObject = FindObjectsOfType<TimerInstance>();
+            TimerInstance[] timers = FindObjectsOfType<TimerInstance>();
 
-            for (int i = 0; i < tempObject.Length; i++)
+            for (int i = 0; i < timers.Length; i++)
             {
             }
         }
