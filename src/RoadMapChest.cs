@@ -39,9 +39,9 @@ public class RoadMapChest : MonoBehaviour
         // The last chest always gives the last reward in listReward. The others pick at random.
         if (this.isLast) reward = listReward.Count - 1;
         else reward = this.randomReward();
-        int isOpen = Singleton<PlayerDataManager>.Instance.getChestInfor(this.mapIndex, this.chestIndex);
+        int chestState = Singleton<PlayerDataManager>.Instance.getChestInfor(this.mapIndex, this.chestIndex);
         // State goes to 3 before granting, so a repeat click finds 3 and grants nothing more.
-        if (isOpen == (int)ChestStage.Unlocked)
+        if (chestState == (int)ChestStage.Unlocked)
         {
             sharingPanel.index = reward;
             Singleton<PlayerDataManager>.Instance.setChestInfo(this.mapIndex, this.chestIndex, (int)ChestStage.Claimed);
