@@ -56,8 +56,8 @@ public class ScoreBoard : AutoReferencer<ScoreBoard>
         {
             // Multiplying before dividing keeps the float precision; for example, a score of 200
             // gives 200 * 300 / 400 = 150.
-            float temp = data.Score * maxWidth / maxScore;
-            scoreBar.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, temp);
+            float barWidth = data.Score * maxWidth / maxScore;
+            scoreBar.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, barWidth);
         }
         else
         {
