@@ -17,20 +17,20 @@ public class SplashLoading : MonoBehaviour
         StartCoroutine (Load (asyncOperation));
     }
 
-    System.Collections.IEnumerator Load (AsyncOperation ass)
+    System.Collections.IEnumerator Load (AsyncOperation operation)
     {
         // Each pass starts a new 0.5 s tween toward a full bar, so the bar can fill before the
         // load finishes.
-        while (ass.progress < 0.9f) {
+        while (operation.progress < 0.9f) {
             LeanTween.value (gameObject, image.fillAmount, 1f, 0.5f)
                 .setOnUpdate (tweenOnUpdateCallBack);
             yield return new WaitForSeconds (0.5f);
         }
-        ass.allowSceneActivation = true;
+        operation.allowSceneActivation = true;
     }
 
-    private void tweenOnUpdateCallBack (float p)
+    private void tweenOnUpdateCallBack (float fill)
     {
-        image.fillAmount = p;
+        image.fillAmount = fill;
     }
 }
