@@ -185,16 +185,16 @@ public class TimerInstance : MonoBehaviour
             if (hour >= 1)
             {
 
-                int TotalMinute = (int)time.TotalMinutes % 60;
+                int minutesInHour = (int)time.TotalMinutes % 60;
                 string minuteStr = string.Empty;
                 string hourStr = string.Empty;
-                if (TotalMinute < 10)
+                if (minutesInHour < 10)
                 {
-                    minuteStr = "0" + TotalMinute;
+                    minuteStr = "0" + minutesInHour;
                 }
                 else
                 {
-                    minuteStr = TotalMinute.ToString();
+                    minuteStr = minutesInHour.ToString();
                 }
                 if (hour < 10)
                 {
@@ -209,7 +209,7 @@ public class TimerInstance : MonoBehaviour
             else
             {
                 int minutes = (int)time.TotalMinutes;
-                int SecondsinminUteStr = (int)time.TotalSeconds % 60;
+                int secondsInMinute = (int)time.TotalSeconds % 60;
                 string minuteStr = string.Empty;
                 string secondStr = string.Empty;
 
@@ -221,13 +221,13 @@ public class TimerInstance : MonoBehaviour
                 {
                     minuteStr = minutes.ToString();
                 }
-                if (SecondsinminUteStr < 10)
+                if (secondsInMinute < 10)
                 {
-                    secondStr = "0" + SecondsinminUteStr;
+                    secondStr = "0" + secondsInMinute;
                 }
                 else
                 {
-                    secondStr = SecondsinminUteStr.ToString();
+                    secondStr = secondsInMinute.ToString();
                 }
                 return minuteStr + ":" + secondStr;
             }
