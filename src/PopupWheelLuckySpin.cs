@@ -101,7 +101,7 @@ public class PopupWheelLuckySpin : UICanvas
 
         spiningCooldownFiller = UnbiasedTime.Instance.Now().AddSeconds(0);
         // The cooldown end is the current unbiased time plus timeRemaining seconds.
-        spiningCooldownFiller = spiningCooldownFiller.AddSeconds((double)timeRemaining);
+        spiningCooldownFiller = spiningCooldownFiller.AddSeconds(timeRemaining);
         WriteTimestamp("unbiasedSpiningTimer", spiningCooldownFiller);
     }
 
