@@ -36,7 +36,7 @@ public class PopupWheelLuckySpin : UICanvas
     public Text btnSpinTitle;
     public GameObject AdsPanel;
     private int spinningLeft;
-    private int isFirstTimePlay;
+    private int dayChangeCount;
     private int watchAdsCountered;
 
     public GameObject PanelReward;
@@ -227,7 +227,7 @@ public class PopupWheelLuckySpin : UICanvas
             Singleton<PlayerDataManager>.Instance.setSpinning(spinningLeft);
         }
 
-        isFirstTimePlay = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("isFirstTimePlay", 0);
+        dayChangeCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("isFirstTimePlay", 0);
         watchAdsCountered = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("watchAdsCountered", 0);
 
         // A new day is detected by comparing the day-of-year number as a string against the saved
@@ -238,17 +238,17 @@ public class PopupWheelLuckySpin : UICanvas
         }
         else
         {
-            string d = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("DayOfYear", string.Empty);
-            if (!d.Equals(DateTime.Today.DayOfYear.ToString()))
+            string savedDay = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("DayOfYear", string.Empty);
+            if (!savedDay.Equals(DateTime.Today.DayOfYear.ToString()))
             {
                 CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("DayOfYear", DateTime.Today.DayOfYear.ToString());
                 spinningLeft = Singleton<PlayerDataManager>.Instance.getSpinning();
                 spinningLeft++;
                 Singleton<PlayerDataManager>.Instance.setSpinning(spinningLeft);
-                // isFirstTimePlay counts day changes seen, so 0 means the first day and 1 the
+                // dayChangeCount counts day changes seen, so 0 means the first day and 1 the
                 // second; StartSpin reads it to pick fixed prizes.
-                isFirstTimePlay++;
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("isFirstTimePlay", isFirstTimePlay);
+                dayChangeCount++;
+                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("isFirstTimePlay", dayChangeCount);
             }
         }
 
@@ -334,7 +334,7 @@ public class PopupWheelLuckySpin : UICanvas
             {
                 spinningLeft--;
                 Singleton<PlayerDataManager>.Instance.setSpinning(spinningLeft);
-                switch (isFirstTimePlay) {
+                switch (dayChangeCount) {
                     case 0:
                         Debug.Log("First free day spin");
                         forceReward = 4;
@@ -473,13 +473,13 @@ public class PopupWheelLuckySpin : UICanvas
     {
         // Timestamps are stored as DateTime.ToBinary text. A stored "0" or a missing key returns
         // defaultValue, and text that isn't a number makes Convert.ToInt64 throw.
-        long temp = Convert.ToInt64(PlayerPrefs.GetString(key, "0"));
+        long binary = Convert.ToInt64(PlayerPrefs.GetString(key, "0"));
 
-        if (temp == 0)
+        if (binary == 0)
         {
             return defaultValue;
         }
-        return DateTime.FromBinary(temp);
+        return DateTime.FromBinary(binary);
 
     }
 
