@@ -337,11 +337,11 @@ public class PopupWheelLuckySpin : UICanvas
                 switch (dayChangeCount) {
                     case 0:
                         Debug.Log("First free day spin");
-                        forceReward = 4;
+                        forceReward = (int)RewardType._1Bua;
                         break;
                     case 1:
                         Debug.Log("Second free day spin");
-                        forceReward = 1;
+                        forceReward = (int)RewardType._3Move;
                         break;
                     default:
                         break;
@@ -363,7 +363,7 @@ public class PopupWheelLuckySpin : UICanvas
                     {
                         case 0:
                             Debug.Log("First watch ads spin");
-                            forceReward = 0;
+                            forceReward = (int)RewardType._CanBot;
                             watchAdsCountered++;
                             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("watchAdsCountered", watchAdsCountered);
                             break;
@@ -374,7 +374,7 @@ public class PopupWheelLuckySpin : UICanvas
                             break;
                         case 2:
                             Debug.Log("Third watch spin");
-                            forceReward = 5;
+                            forceReward = (int)RewardType._Infinity;
                             watchAdsCountered++;
                             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("watchAdsCountered", watchAdsCountered);
                             break;
@@ -441,16 +441,16 @@ public class PopupWheelLuckySpin : UICanvas
     private void updatePlayerData() {
         switch (forceReward)
         {
-            case 0:
+            case (int)RewardType._CanBot:
                 Singleton<PlayerDataManager>.Instance.updateBooster(3, 1);
                 break;
-            case 1:
+            case (int)RewardType._3Move:
                 Singleton<PlayerDataManager>.Instance.updateBonusMoveLeft(1);
                 break;
-            case 2:
+            case (int)RewardType._20Gold:
                 Singleton<PlayerDataManager>.Instance.addGold(20);
                 break;
-            case 3:
+            case (int)RewardType._1Life:
                 if (!isReceiBonusLive)
                 {
                     isReceiBonusLive = true;
@@ -458,10 +458,10 @@ public class PopupWheelLuckySpin : UICanvas
                     isReceiBonusLive = false;
                 }
                 break;
-            case 4:
+            case (int)RewardType._1Bua:
                 Singleton<PlayerDataManager>.Instance.updateBooster(1, 1);
                 break;
-            case 5:
+            case (int)RewardType._Infinity:
                 getLive.receiveInfinityLive(3600f);
                 break;
             default:
