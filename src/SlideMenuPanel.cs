@@ -197,7 +197,7 @@ public class SlideMenuPanel : MonoBehaviour
 
     public void QuitToMainMenu ()
     {
-        LoadingManager.Instance.LoadLevelAsync (2);
+        LoadingManager.Instance.LoadLevelAsync (MasterChief.ScenesID.MainMenu);
     }
 
     /// <summary>
@@ -216,9 +216,9 @@ public class SlideMenuPanel : MonoBehaviour
         }
         yield return new WaitForSeconds (0.1f);
         if (isQuit)
-            LoadingManager.Instance.LoadLevelAsync (4);
+            LoadingManager.Instance.LoadLevelAsync (MasterChief.ScenesID.GameView);
         else
-            LoadingManager.Instance.LoadLevelAsync (5);
+            LoadingManager.Instance.LoadLevelAsync (MasterChief.ScenesID.GamePlay);
     }
 
     public void Login (int sceneId)

@@ -12,7 +12,7 @@ public class SplashLoading : MonoBehaviour
     {
         // Scene 2 loads with activation held back, so progress stops at 0.9 until activation is
         // allowed.
-        asyncOperation = SceneManager.LoadSceneAsync (2);
+        asyncOperation = SceneManager.LoadSceneAsync ((int)MasterChief.ScenesID.MainMenu);
         asyncOperation.allowSceneActivation = false;
         StartCoroutine (Load (asyncOperation));
     }
