@@ -17,7 +17,7 @@ public class SlideMenuPanel : MonoBehaviour
     public LeanTweenType typeRotate;
     public GameObject moreGamePanel;
     public GameObject btnSetting;
-    float offsetX;
+    float step;
     [SerializeField] private GameObject background;
     bool isExpand;
     bool isMoving;
@@ -74,9 +74,9 @@ public class SlideMenuPanel : MonoBehaviour
             // uses the width, plus a 25 unit gap. Example: a 100 wide image gives a step of 125,
             // so item 0 moves 125 and item 2 moves 375.
             if (isInGame)
-                offsetX = listObjects[0].GetComponent<Image> ().rectTransform.sizeDelta.y + 25;
+                step = listObjects[0].GetComponent<Image> ().rectTransform.sizeDelta.y + 25;
             else
-                offsetX = listObjects[0].GetComponent<Image> ().rectTransform.sizeDelta.x + 25;
+                step = listObjects[0].GetComponent<Image> ().rectTransform.sizeDelta.x + 25;
             if (!isExpand) {
                 if (btnSetting) {
                     if (!isInGame)
@@ -130,15 +130,15 @@ public class SlideMenuPanel : MonoBehaviour
     System.Collections.IEnumerator MoveCoroutineOut ()
     {
         // Items slide out from last to first and slide back from first to last. Each start is
-        // delayDelay apart, so with 3 items and 0.1 s the last one starts 0.2 s after the first.
+        // delayTime apart, so with 3 items and 0.1 s the last one starts 0.2 s after the first.
         for (int i = (listObjects.Count - 1); i >= 0; i--) {
             // The target is measured from the rest position that MoveCoroutineIn returns to, so an
             // item still sliding back lands in its place.
             Vector3 pos = Vector3.zero;
             if (isInGame)
-                pos.y += offsetX * (i + 1);
+                pos.y += step * (i + 1);
             else
-                pos.x += offsetX * (i + 1);
+                pos.x += step * (i + 1);
             moveOutObject (listObjects[i].gameObject, pos);
             yield return new WaitForSeconds (delayTime);
         }
@@ -168,10 +168,10 @@ public class SlideMenuPanel : MonoBehaviour
         LeanTween.moveLocal (go, pos, speed).setEase (typeIn).setOnComplete (onLeanComplete);
     }
 
-    void rotateObject (GameObject go, Vector3 pos)
+    void rotateObject (GameObject go, Vector3 angles)
     {
         isMoving = true;
-        LeanTween.rotateLocal (go, pos, speed).setEase (typeRotate).setOnComplete (onLeanComplete);
+        LeanTween.rotateLocal (go, angles, speed).setEase (typeRotate).setOnComplete (onLeanComplete);
     }
 
     void onLeanComplete ()
