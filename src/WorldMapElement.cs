@@ -71,7 +71,7 @@ public class WorldMapElement : MonoBehaviour
             chestElements.Add(chest);
 
             //Check State
-            int star = getStartFromMap(minLevel, maxLevel);
+            int star = getStarFromMap(minLevel, maxLevel);
 
             switch ((ChestStage) Singleton<PlayerDataManager>.Instance.getChestInfor(MapIndex, i))
             {
@@ -96,7 +96,7 @@ public class WorldMapElement : MonoBehaviour
 
     string setStarInformation(int start, int end)
     {
-        totalStarGained = getStartFromMap(start, end);
+        totalStarGained = getStarFromMap(start, end);
         UpdateChestSystem(totalStarGained);
 
         // Each level can give at most 3 stars; example: levels 1..30 give 90.
@@ -159,13 +159,13 @@ public class WorldMapElement : MonoBehaviour
     /// Adds up the stars saved for every level from levelAtMapstart to levelAtMapend, both ends
     /// included.
     /// </summary>
-    int getStartFromMap(int levelAtMapstart, int levelAtMapend)
+    int getStarFromMap(int levelAtMapstart, int levelAtMapend)
     {
         var result = 0;
         for (int index = levelAtMapstart; index <= levelAtMapend; index++)
         {
-            int start = Singleton<PlayerDataManager>.Instance.getStar(index);
-            result += start;
+            int star = Singleton<PlayerDataManager>.Instance.getStar(index);
+            result += star;
         }
 
         return result;
