@@ -66,7 +66,6 @@ public class RoadMapChest : MonoBehaviour
     {
         // Integer Random.Range excludes the upper bound, giving 0 to 3. listReward needs at least
         // four entries.
-        int reward = Random.Range(0, 4);
-        return reward;
+        return Random.Range(0, 4);
     }
 }
