@@ -127,7 +127,7 @@ public class PopupFriendsProgress : UICanvas
     void GetFriendProgress()
     {
         // For example, 25 friends with a range of 50 fills half the bar.
-        progress.fillAmount = (float)_friendAmount / range;
+        progress.fillAmount = _friendAmount / range;
         friendAmount.text = _friendAmount + " friends joined the game";
     }
 
