@@ -1,7 +1,6 @@
 using ALLATRO.Sdk.Helper.FacebookHelper;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Lives popup: spend gold on unlimited lives, or log in and ask friends for lives.
@@ -74,9 +73,9 @@ public class PopupGetLive : UICanvas
                 goldPanel.Show();
             }
 
-            TimerInstance[] tempObject = FindObjectsOfType<TimerInstance>();
+            TimerInstance[] timers = FindObjectsOfType<TimerInstance>();
 
-            for (int i = 0; i < tempObject.Length; i++)
+            for (int i = 0; i < timers.Length; i++)
             {
             }
         }

@@ -2,7 +2,6 @@ using ALLATRO.Sdk.Services.Manager;
 using I2.MiniGames;
 using System;
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,7 +36,7 @@ public class PopupWheelLuckySpin : UICanvas
     public Text btnSpinTitle;
     public GameObject AdsPanel;
     private int spinningLeft;
-    private int isFirstTimePlay;
+    private int dayChangeCount;
     private int watchAdsCountered;
 
     public GameObject PanelReward;
@@ -102,7 +101,7 @@ public class PopupWheelLuckySpin : UICanvas
 
         spiningCooldownFiller = UnbiasedTime.Instance.Now().AddSeconds(0);
         // The cooldown end is the current unbiased time plus timeRemaining seconds.
-        spiningCooldownFiller = spiningCooldownFiller.AddSeconds((double)timeRemaining);
+        spiningCooldownFiller = spiningCooldownFiller.AddSeconds(timeRemaining);
         WriteTimestamp("unbiasedSpiningTimer", spiningCooldownFiller);
     }
 
@@ -228,7 +227,7 @@ public class PopupWheelLuckySpin : UICanvas
             Singleton<PlayerDataManager>.Instance.setSpinning(spinningLeft);
         }
 
-        isFirstTimePlay = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("isFirstTimePlay", 0);
+        dayChangeCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("isFirstTimePlay", 0);
         watchAdsCountered = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("watchAdsCountered", 0);
 
         // A new day is detected by comparing the day-of-year number as a string against the saved
@@ -239,17 +238,17 @@ public class PopupWheelLuckySpin : UICanvas
         }
         else
         {
-            string d = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("DayOfYear", string.Empty);
-            if (!d.Equals(DateTime.Today.DayOfYear.ToString()))
+            string savedDay = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("DayOfYear", string.Empty);
+            if (!savedDay.Equals(DateTime.Today.DayOfYear.ToString()))
             {
                 CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("DayOfYear", DateTime.Today.DayOfYear.ToString());
                 spinningLeft = Singleton<PlayerDataManager>.Instance.getSpinning();
                 spinningLeft++;
                 Singleton<PlayerDataManager>.Instance.setSpinning(spinningLeft);
-                // isFirstTimePlay counts day changes seen, so 0 means the first day and 1 the
+                // dayChangeCount counts day changes seen, so 0 means the first day and 1 the
                 // second; StartSpin reads it to pick fixed prizes.
-                isFirstTimePlay++;
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("isFirstTimePlay", isFirstTimePlay);
+                dayChangeCount++;
+                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("isFirstTimePlay", dayChangeCount);
             }
         }
 
@@ -335,14 +334,14 @@ public class PopupWheelLuckySpin : UICanvas
             {
                 spinningLeft--;
                 Singleton<PlayerDataManager>.Instance.setSpinning(spinningLeft);
-                switch (isFirstTimePlay) {
+                switch (dayChangeCount) {
                     case 0:
                         Debug.Log("First free day spin");
-                        forceReward = 4;
+                        forceReward = (int)RewardType._1Bua;
                         break;
                     case 1:
                         Debug.Log("Second free day spin");
-                        forceReward = 1;
+                        forceReward = (int)RewardType._3Move;
                         break;
                     default:
                         break;
@@ -364,7 +363,7 @@ public class PopupWheelLuckySpin : UICanvas
                     {
                         case 0:
                             Debug.Log("First watch ads spin");
-                            forceReward = 0;
+                            forceReward = (int)RewardType._CanBot;
                             watchAdsCountered++;
                             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("watchAdsCountered", watchAdsCountered);
                             break;
@@ -375,7 +374,7 @@ public class PopupWheelLuckySpin : UICanvas
                             break;
                         case 2:
                             Debug.Log("Third watch spin");
-                            forceReward = 5;
+                            forceReward = (int)RewardType._Infinity;
                             watchAdsCountered++;
                             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("watchAdsCountered", watchAdsCountered);
                             break;
@@ -442,16 +441,16 @@ public class PopupWheelLuckySpin : UICanvas
     private void updatePlayerData() {
         switch (forceReward)
         {
-            case 0:
+            case (int)RewardType._CanBot:
                 Singleton<PlayerDataManager>.Instance.updateBooster(3, 1);
                 break;
-            case 1:
+            case (int)RewardType._3Move:
                 Singleton<PlayerDataManager>.Instance.updateBonusMoveLeft(1);
                 break;
-            case 2:
+            case (int)RewardType._20Gold:
                 Singleton<PlayerDataManager>.Instance.addGold(20);
                 break;
-            case 3:
+            case (int)RewardType._1Life:
                 if (!isReceiBonusLive)
                 {
                     isReceiBonusLive = true;
@@ -459,10 +458,10 @@ public class PopupWheelLuckySpin : UICanvas
                     isReceiBonusLive = false;
                 }
                 break;
-            case 4:
+            case (int)RewardType._1Bua:
                 Singleton<PlayerDataManager>.Instance.updateBooster(1, 1);
                 break;
-            case 5:
+            case (int)RewardType._Infinity:
                 getLive.receiveInfinityLive(3600f);
                 break;
             default:
@@ -474,13 +473,13 @@ public class PopupWheelLuckySpin : UICanvas
     {
         // Timestamps are stored as DateTime.ToBinary text. A stored "0" or a missing key returns
         // defaultValue, and text that isn't a number makes Convert.ToInt64 throw.
-        long temp = Convert.ToInt64(PlayerPrefs.GetString(key, "0"));
+        long binary = Convert.ToInt64(PlayerPrefs.GetString(key, "0"));
 
-        if (temp == 0)
+        if (binary == 0)
         {
             return defaultValue;
         }
-        return DateTime.FromBinary(temp);
+        return DateTime.FromBinary(binary);
 
     }
 

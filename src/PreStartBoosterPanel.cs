@@ -1,4 +1,3 @@
-using ALLATRO.Sdk.Services.AdsManager;
 using ALLATRO.Sdk.Services.Manager;
 using UnityEngine;
 using UnityEngine.UI;
@@ -54,7 +53,7 @@ public class PreStartBoosterPanel : UICanvas
             }
             else
             {
-                Singleton<GameManager>.Instance.ShowPopupInfo(0);
+                Singleton<GameManager>.Instance.ShowPopupInfo(PopupNotify.ENoConnection);
             }
         }));
     }

@@ -12,25 +12,25 @@ public class SplashLoading : MonoBehaviour
     {
         // Scene 2 loads with activation held back, so progress stops at 0.9 until activation is
         // allowed.
-        asyncOperation = SceneManager.LoadSceneAsync (2);
+        asyncOperation = SceneManager.LoadSceneAsync ((int)MasterChief.ScenesID.MainMenu);
         asyncOperation.allowSceneActivation = false;
         StartCoroutine (Load (asyncOperation));
     }
 
-    System.Collections.IEnumerator Load (AsyncOperation ass)
+    System.Collections.IEnumerator Load (AsyncOperation operation)
     {
         // Each pass starts a new 0.5 s tween toward a full bar, so the bar can fill before the
         // load finishes.
-        while (ass.progress < 0.9f) {
+        while (operation.progress < 0.9f) {
             LeanTween.value (gameObject, image.fillAmount, 1f, 0.5f)
                 .setOnUpdate (tweenOnUpdateCallBack);
             yield return new WaitForSeconds (0.5f);
         }
-        ass.allowSceneActivation = true;
+        operation.allowSceneActivation = true;
     }
 
-    private void tweenOnUpdateCallBack (float p)
+    private void tweenOnUpdateCallBack (float fill)
     {
-        image.fillAmount = p;
+        image.fillAmount = fill;
     }
 }
